@@ -21,9 +21,9 @@ using VelbeTix;
 using ParentPlus_Android.Adapter;
 using ParentPlus_Android.Model;
 using ParentPlus_Android.Activities;
-using static CurvedBottomNavigationView;
-using static reusables;
+using static ParentPlus_Android.reusables;
 using System.Reflection;
+using Android.Support.V4.View;
 
 namespace ParentPlus_Android
 {

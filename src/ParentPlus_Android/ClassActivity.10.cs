@@ -23,20 +23,15 @@ using Android.Graphics.Drawables;
 using Java.IO;
 using Android.Webkit;
 using Android.Provider;
-using ParentPlus_Android.Lesson_Plans;
 using ParentPlus_Android.Activities;
-using ParentPlus_Android.Fragments;
 using Java.Util;
 using ParentPlus_Android.Extensions;
 using Android.Support.V4.View;
-using ParentPlus_Android.CalenderActivites;
 using Android.Util;
 using Android.Support.V7.Widget;
 using Android.Support.V4.App;
 using ParentPlus_Android.Classes;
 using Android.Text;
-using System.Net.Http.Formatting;
-using ParentPlus_Android.Tabs_UI;
 using System.Globalization;
 
 namespace ParentPlus_Android

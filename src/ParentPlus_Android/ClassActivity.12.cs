@@ -37,7 +37,7 @@ namespace ParentPlus_Android
                 // withdrawn courses are never added on this path.
                 if (current_menu_option == "Reportcard")
                 {
-                    List<VelbeTix.Student.StudentGradeInfo> stdGrdInfo = VelbeTix.CyteRix.cyteRix().student.studentGrades.ToList();
+                    List<VelbeTix.StudentGradeInfo> stdGrdInfo = VelbeTix.CyteRix.cyteRix().student.studentGrades.ToList();
                     DDcourse = stdGrdInfo.Select(row => row.CourseName).ToList();
                     section_list = stdGrdInfo.Select(row => row.SectionId).ToList();
                 }
@@ -461,7 +461,7 @@ namespace ParentPlus_Android
                 }
                 else
                 {
-                    VelbeTix.Student.StudentSectionInfo course = null;
+                    VelbeTix.StudentSectionInfo course = null;
                     int numberOfSections = 0;
                     if (VelbeTix.CyteRix.cyteRix().student.sections != null)
                     {
@@ -690,7 +690,7 @@ namespace ParentPlus_Android
                         ShowPeriodAtt();
                     }
 
-                    VelbeTix.Student.StudentSectionInfo course = null;
+                    VelbeTix.StudentSectionInfo course = null;
                     int numberOfSections = 0;
                     if (VelbeTix.CyteRix.cyteRix().student.sections != null)
                     {
@@ -796,7 +796,7 @@ namespace ParentPlus_Android
                         progressBar.Visibility = Android.Views.ViewStates.Gone;
                         reusables.ShowNetworkAlertMessage(this);
                     }
-                    VelbeTix.Student.StudentSectionInfo course = null;
+                    VelbeTix.StudentSectionInfo course = null;
                     int numberOfSections = 0;
                     if (VelbeTix.CyteRix.cyteRix().student.sections != null)
                     {

@@ -8,7 +8,6 @@ using Android.Support.V4.Widget;
 using Android.Views;
 using Android.Widget;
 using ParentPlus_Android.Activities;
-using ParentPlus_Android.BackClasses;
 using VelbeTix;
 using Newtonsoft.Json;
 using System;

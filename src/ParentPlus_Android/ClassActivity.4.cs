@@ -5,7 +5,6 @@ using Android.Util;
 using Android.Views;
 using Android.Widget;
 using System.Net.Http;
-using System.Net.Http.Formatting;
 using System;
 using System.Collections.Generic;
 using System.Web;
@@ -23,6 +22,7 @@ using Android.Support.V4.Widget;
 using Android.Runtime;
 using Android.Text.Style;
 using ParentPlus_Android.Activities;
+using Android.Support.V4.View;
 
 namespace ParentPlus_Android
 {

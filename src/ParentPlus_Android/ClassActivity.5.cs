@@ -14,10 +14,8 @@ using VelbeTix;
 using Android.Support.V4.Widget;
 using Java.Interop;
 using Android.Provider;
-using TextDrawable;
 using Java.Net;
 using Android.Graphics.Drawables.Shapes;
-using ParentPlus_Android.MenuTopics;
 using ParentPlus_Android;
 namespace ParentPlus_Android
 {

@@ -11,11 +11,9 @@ using Android.Support.V4.View;
 using Android.Util;
 using Android.Views;
 using Android.Widget;
-using ADPAndroidWrapper.GradeBook;
 using VelbeTix;
 using Java.Interop;
 using ParentPlus_Android.Activities;
-using ParentPlus_Android.Adapters;
 using Exception = System.Exception;
 
 namespace ParentPlus_Android

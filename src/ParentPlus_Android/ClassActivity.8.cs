@@ -1,4 +1,5 @@
 using System;
+using VelbeTix;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -22,7 +23,6 @@ using Android.Widget;
 using Java.IO;
 using ParentPlus_Android.Activities;
 using ParentPlus_Android.Adapter;
-using ParentPlus_Android.Helper;
 
 namespace ParentPlus_Android
 {

@@ -19,7 +19,6 @@ using Android.Net;
 using System.Net.Http;
 using Android.Provider;
 using Java.IO;
-using Xamarin.Android.Net;
 using Android.Support.Design.Widget;
 using Android.Support.V4.Widget;
 using Android.Support.V7.App;
@@ -69,6 +68,8 @@ namespace ParentPlus_Android
         TextView stuname, tabName;
         string[] tags;
         ListView datalist, scd_list, FilesDatalist, lessondetail_list;
+        View scheduleLayout => scd_list;
+        LinearLayout studentGPAInfoDetails => FindViewById<LinearLayout>(Resource.Id.myScrollRC);
         LinearLayout listwithheading;
         TextView currentMPtext, currentLUnitsHeadtext;
         ExpandableListView Exp_list, Exp_ProgressReport;

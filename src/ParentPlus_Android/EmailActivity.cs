@@ -1,4 +1,5 @@
 using System;
+using VelbeTix;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
@@ -21,6 +22,7 @@ using static VelbeTix.Common;
 using static Android.Widget.ExpandableListView;
 using static ParentPlus_Android.Activities.CommonActivity;
 using static ParentPlus_Android.reusables;
+using Timer = ParentPlus_Android;
 
 namespace ParentPlus_Android
 {
@@ -198,7 +200,7 @@ namespace ParentPlus_Android
                 notifCount.Text = 0.ToString("00");
                 anounceCount.Text = 0.ToString("00");
                 TextView parentName = (TextView)FindViewById(Resource.Id.parentName);
-                parentName.Text = ParentPlus_Android.Helper.reusables.parentname;
+                parentName.Text = reusables.parentname;
                 // Group 1 of the side menu holds the user's shortcut. It is shown with the
                 // shortcut's name and icon, unless ShrtCutImg is -1.
                 if (reusables.ShrtCutImg == -1)

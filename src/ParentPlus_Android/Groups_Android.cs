@@ -14,7 +14,6 @@ using Android.Support.V7.App;
 using Android.Views;
 using Android.Webkit;
 using Android.Widget;
-using Android.Widget.ExpandableHeightListViewHelper;
 using static VelbeTix.CyteRix;
 
 namespace ParentPlus_Android

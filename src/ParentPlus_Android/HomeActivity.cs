@@ -312,10 +312,10 @@ protected override void OnResume()
                                 reusables.navigate(this, typeof(ClassActivity).Name, null);
                                 break;
                             case 2:
-                                reusables.navigate(this, typeof(SwitchSchoolActivity).Name, null);
+                                reusables.navigate(this, "SwitchSchoolActivity", null);
                                 break;
                             case 3:
-                                reusables.navigate(this, typeof(Homework).Name, null);
+                                reusables.navigate(this, "Homework", null);
                                 break;
                             case 4:
                                 reusables.navigate(this, typeof(SchoolAnnouncements).Name, "fromAnnoucements", (int)reusables.Announcement.newsFeedPage);
@@ -336,7 +336,7 @@ protected override void OnResume()
                                     var editor = preference.Edit();
                                     editor.PutString("frompage", "");
                                     editor.Apply();
-                                    reusables.navigate(this, typeof(OpenEmail).Name, null);
+                                    reusables.navigate(this, "OpenEmail", null);
                                 }
                                 else if (reusables.leftMenuList[e.GroupPosition].Name.ToString() == "Message")
                                 {
@@ -345,7 +345,7 @@ protected override void OnResume()
                                     var editor = preference.Edit();
                                     editor.PutString("frompage", "");
                                     editor.Apply();
-                                    reusables.navigate(this, typeof(OpenMessage).Name, null);
+                                    reusables.navigate(this, "OpenMessage", null);
                                 }
                                 break;
                             case 7:
@@ -358,10 +358,10 @@ protected override void OnResume()
                                 reusables.TimerReset(this);
                                 break;
                             case 10:
-                                reusables.navigate(this, typeof(Directory).Name, null);
+                                reusables.navigate(this, "Directory", null);
                                 break;
                             case 11:
-                                reusables.navigate(this, typeof(LinksAndFiles).Name, null);
+                                reusables.navigate(this, "LinksAndFiles", null);
                                 break;
                             case 12:
                                 reusables.navigate(this, typeof(GroupsActivity).Name, null);
@@ -408,10 +408,10 @@ protected override void OnResume()
                             reusables.navigate(this, typeof(ClassActivity).Name, null);
                             break;
                         case 2:
-                            reusables.navigate(this, typeof(SwitchSchoolActivity).Name, null);
+                            reusables.navigate(this, "SwitchSchoolActivity", null);
                             break;
                         case 3:
-                            reusables.navigate(this, typeof(Homework).Name, null);
+                            reusables.navigate(this, "Homework", null);
                             break;
                         case 4:
                             reusables.navigate(this, typeof(SchoolAnnouncements).Name, "fromAnnoucements", (int)reusables.Announcement.newsFeedPage);
@@ -428,7 +428,7 @@ protected override void OnResume()
                                 var editor = preference.Edit();
                                 editor.PutString("frompage", "");
                                 editor.Apply();
-                                reusables.navigate(this, typeof(OpenEmail).Name, null);
+                                reusables.navigate(this, "OpenEmail", null);
                             }
                             else if (e.ChildPosition == 1)
                             {
@@ -437,7 +437,7 @@ protected override void OnResume()
                                 var editor = preference.Edit();
                                 editor.PutString("frompage", "");
                                 editor.Apply();
-                                reusables.navigate(this, typeof(OpenMessage).Name, null);
+                                reusables.navigate(this, "OpenMessage", null);
                             }
                             break;
                         case 7:
@@ -452,14 +452,14 @@ protected override void OnResume()
                                 var editor = preference.Edit();
                                 editor.PutString("frompage", "");
                                 editor.Apply();
-                                reusables.navigate(this, typeof(OpenPortfolio).Name, null);
+                                reusables.navigate(this, "OpenPortfolio", null);
                             }
                             break;
                         case 10:
-                            reusables.navigate(this, typeof(Directory).Name, null);
+                            reusables.navigate(this, "Directory", null);
                             break;
                         case 11:
-                            reusables.navigate(this, typeof(LinksAndFiles).Name, null);
+                            reusables.navigate(this, "LinksAndFiles", null);
                             break;
                         case 12:
                             reusables.navigate(this, typeof(GroupsActivity).Name, null);
@@ -528,7 +528,7 @@ protected override void OnResume()
                         // This marks that back navigation from the mail screens started from a
                         // push.
                         reusables.messageAndEmailBackpress = true;
-                        reusables.navigate(this, typeof(OpenMessage).Name, null);
+                        reusables.navigate(this, "OpenMessage", null);
                     }
                     else
                     {
@@ -546,7 +546,7 @@ protected override void OnResume()
                         editor.PutInt("emailId", Convert.ToInt32(reusables.pushDictionary["pushId"]));
                         editor.Apply();
                         reusables.messageAndEmailBackpress = true;
-                        reusables.navigate(this, typeof(OpenEmail).Name, null);
+                        reusables.navigate(this, "OpenEmail", null);
                     }
                     else
                     {
@@ -637,11 +637,11 @@ protected override void OnResume()
                 }
                 else if (TAG.Equals("directory"))
                 {
-                    reusables.navigate(this, typeof(Directory).Name, null);
+                    reusables.navigate(this, "Directory", null);
                 }
                 else if (TAG.Equals("LinksAndFiles"))
                 {
-                    reusables.navigate(this, typeof(LinksAndFiles).Name, null);
+                    reusables.navigate(this, "LinksAndFiles", null);
                 }
                 else if (TAG.Equals("E-Mail"))
                 {
@@ -649,11 +649,11 @@ protected override void OnResume()
                     var editor = preference.Edit();
                     editor.PutString("frompage", "");
                     editor.Apply();
-                    reusables.navigate(this, typeof(OpenEmail).Name, null);
+                    reusables.navigate(this, "OpenEmail", null);
                 }
                 else if (TAG.Equals("Homework"))
                 {
-                    reusables.navigate(this, typeof(Homework).Name, null);
+                    reusables.navigate(this, "Homework", null);
                 }
                 if (nav_drawer.IsDrawerOpen((int)GravityFlags.Start))
                 {

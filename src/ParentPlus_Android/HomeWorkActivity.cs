@@ -20,7 +20,6 @@ using Android.Views;
 using Android.Util;
 using Android.Text;
 using Android.Text.Style;
-using OCC.Droid.Services;
 using Java.IO;
 using Android.Support.V4.App;
 using Android.Support.V4.Content;
@@ -28,7 +27,6 @@ using Android.Support.V4.View;
 using Android.Support.V4.Widget;
 using System.Reflection;
 using Android.Content.PM;
-using OCC.Droid.Core;
 
 namespace ParentPlus_Android
 {

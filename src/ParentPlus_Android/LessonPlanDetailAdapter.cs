@@ -6,7 +6,6 @@ using Android.Widget;
 using VelbeTix;
 using System;
 using System.Reflection;
-using static ParentPlus_Android.InternalDialog.LessonDetailInfo;
 
 namespace ParentPlus_Android
 {

@@ -13,7 +13,6 @@ using Android.Views;
 using Android.Widget;
 using Android.Content.PM;
 using Android.Support.V4.Content;
-using ParentPlus_Android.Helpers;
 using VelbeTix;
 using System.ComponentModel;
 using Android.Support.V7.Widget;
@@ -24,6 +23,8 @@ using Android.Text;
 using Android.Graphics;
 using ParentPlus_Android.Activities;
 using Android.Content;
+using Android.Support.V4.View;
+using AlertDialog = Android.Support.V7.App.AlertDialog;
 
 
 namespace ParentPlus_Android

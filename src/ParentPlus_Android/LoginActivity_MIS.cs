@@ -1,6 +1,5 @@
 using VelbeTix;
 using VelbeTix.DataAccessLayer;
-using VelbeTix.ViewModels;
 using Android;
 using Android.App;
 using Android.Content;

@@ -10,7 +10,6 @@ using Android.Views;
 using Android.Widget;
 using System;
 using System.Linq;
-using static VelbeTix.Json_Parsing;
 using static VelbeTix.CyteRix;
 using Android.Support.V4.Content;
 using static Android.Support.V4.Widget.SwipeRefreshLayout;
@@ -24,13 +23,9 @@ using Android.Gms.Common;
 using Newtonsoft.Json;
 using System.Reflection;
 using Android.Support.V4.Text;
-using VelbeTix.SQLite;
-using static VelbeTix.CalendarView_WithEventApps;
 using Android.Support.V4.App;
-using static VelbeTix.StaffPopUpListAdapter_StaffSchedule;
 using System.Net.Http;
 using System.Net.Http.Headers;
-using System.Net.Http.Formatting;
 
 namespace ParentPlus_Android
 {

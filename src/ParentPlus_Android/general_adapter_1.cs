@@ -1,4 +1,5 @@
 using System;
+using VelbeTix;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Globalization;
@@ -14,7 +15,6 @@ using Android.Webkit;
 using Android.Widget;
 using Java.Interop;
 using Microsoft.AppCenter.Analytics;
-using static VelbeTix.Enums;
 
 namespace ParentPlus_Android
 {
@@ -59,7 +59,7 @@ namespace ParentPlus_Android
         /// This constructor only prepares recipient data for the "AddRecipients" tag; every other
         /// tag reads shared state later, in Count and GetView.
         /// </summary>
-        public general_adapter_1(Activity context, int stu_ref, string arg_tag, List<string> DisDtil)
+        public general_adapter_1(Activity context, int stu_ref, string arg_tag, List<string> DisDtil = null)
         {
             try
             {

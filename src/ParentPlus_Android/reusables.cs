@@ -15,11 +15,9 @@ using Java.IO;
 using Android.Text;
 using System.Threading;
 using System.Reflection;
-using VelbeTix.NotificationsService;
 using Android.Graphics.Drawables;
 
 using Newtonsoft.Json;
-using ParentPlus_Android.AdapterClasses;
 using ParentPlus_Android.Model;
 using VelbeTix.DataAccessLayer;
 
@@ -27,6 +25,7 @@ namespace ParentPlus_Android
 {
     public static class reusables
     {
+        public enum Announcement { announcements = 0, alerts = 1, notifications = 2, newsFeedPage = 4 }
         public static string RegisteredSchool = "";
         public static int ShrtCutImg = 0;
         public static int lastSeenStu = 0;
@@ -332,7 +331,7 @@ namespace ParentPlus_Android
         /// catch. argsname and argsvalue are attached as one int extra only when argsname is not
         /// null.
         /// </summary>
-        public static void navigate(Context context, string windowname, string argsname, int argsvalue)
+        public static void navigate(Context context, string windowname, string argsname = null, int argsvalue = 0)
         {
             try
             {

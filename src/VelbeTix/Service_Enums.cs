@@ -24,7 +24,7 @@ namespace VelbeTix
         GroupsLinksNFiles, GroupsAlertAnnouncement, GroupsHead, GroupCalendarEvents, DashboardCountService, AppUserDetails, SearchUsername, homeworkCompleted,
         homeworkNOTCompleted, homeworkALL, AllSpinner, PasswordLogin, LoginRegister, SchoolFilesDownloadFile_Portfolio, PortfolioDocumentsService, SchoolFilesDownloadFile_LinksAndFiles,
         StudentSectionsForProgressReports, ProgressReportsService, CombinedProgressReportsService, ProgressReportsFileDownload, LiveNarratives, OLF, RegisterUserforPush, PushNotifPermission,
-        UnreadEmail, BiometricLogin, healthResult, submitHealthResult, healthResultforPush, CanReplay
+        UnreadEmail, BiometricLogin, healthResult, submitHealthResult, healthResultforPush, CanReplay, User_Auth_T, SchoolContext
     }
     
     /// <summary>

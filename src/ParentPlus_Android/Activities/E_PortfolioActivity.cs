@@ -24,7 +24,6 @@ using ParentPlus_Android.Adapter;
 using Microsoft.AppCenter.Crashes;
 using Android.Support.V4.Content;
 using Newtonsoft.Json;
-using ParentPlus_Android.Activities.AttendanceCalendarNamespace;
 using ParentPlus_Android.Model;
 using System.Reflection;
 using System.Globalization;

@@ -12,7 +12,6 @@ using Firebase.Messaging;
 using Android.Util;
 using VelbeTix.DataAccessLayer;
 using Android.Support.V4.App;
-using VelbeTix.Services;
 using System.Collections.Generic;
 using System.Linq;
 using Android.Graphics;
@@ -25,9 +24,7 @@ using Microsoft.AppCenter.Crashes;
 using Microsoft.AppCenter.Analytics;
 using Microsoft.AppCenter;
 using Android.Webkit;
-using VelbeTix.WSHelper;
 using Android.Gms.Common.Apis;
-using VelbeTix.Models;
 using Newtonsoft.Json;
 
 namespace ParentPlus_Android.Activities

@@ -1,4 +1,5 @@
 using System;
+using VelbeTix;
 using System.Globalization;
 using System.Reflection;
 using Android.App;

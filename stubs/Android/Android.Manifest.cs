@@ -1,0 +1,17 @@
+// Stand-in for Android.Manifest (Mono.Android): permission names.
+namespace Android
+{
+    public static class Manifest
+    {
+        public static class Permission
+        {
+            public const string ReadCalendar = "android.permission.READ_CALENDAR";
+            public const string WriteCalendar = "android.permission.WRITE_CALENDAR";
+            public const string UseBiometric = "android.permission.USE_BIOMETRIC";
+            public const string UseFingerprint = "android.permission.USE_FINGERPRINT";
+            public const string Internet = "android.permission.INTERNET";
+            public const string WriteExternalStorage = "android.permission.WRITE_EXTERNAL_STORAGE";
+            public const string ReadExternalStorage = "android.permission.READ_EXTERNAL_STORAGE";
+        }
+    }
+}
