@@ -336,6 +336,10 @@ namespace SchoolStandIn
             var server = Start(url, args.Length > 1 ? args[1] : null);
             server.Log = s => Console.Error.WriteLine("[school] " + s);
             Console.Error.WriteLine("[school] listening on " + server.BaseUrl);
+            foreach (var m in server.Unimplemented())
+            {
+                Console.Error.WriteLine("[school] not implemented: " + m);
+            }
             var buf = new byte[256];
             int n = readlink("/proc/self/fd/0", buf, buf.Length);
             if (n > 0 && Encoding.ASCII.GetString(buf, 0, n).StartsWith("pipe:"))

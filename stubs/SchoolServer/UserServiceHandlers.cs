@@ -1,6 +1,8 @@
 // Stand-in for the school's UserService.svc: sign-in, saved-session tokens, forgotten passwords, the parent's home data.
 using System;
 using System.Linq;
+using System.Security.Cryptography;
+using System.Text;
 using Newtonsoft.Json.Linq;
 using VelbeTix;
 
@@ -32,7 +34,7 @@ namespace SchoolStandIn
             {
                 return null;
             }
-            var token = S.Add("Tokens", new JObject { ["AuthToken"] = Guid.NewGuid().ToString("N"), ["DeviceName"] = loginDetails?.HttpHeader ?? "device", ["UserLoginID"] = user["UserLoginID"], ["Password"] = password }, "Id");
+            var token = Issue(user, loginDetails?.HttpHeader ?? "device");
             foreach (var t in S.Rows("Tokens", "UserLoginID", (string)user["UserLoginID"]).Where(t => t != token && (string)t["DeviceName"] != (string)token["DeviceName"]))
             {
                 t["Revoked"] = true;
@@ -46,6 +48,22 @@ namespace SchoolStandIn
                 PermissionChangeTime = details.PermissionChangeTime,
                 RestrictionListTimeChange = details.RestrictionListTimeChange
             };
+        }
+
+        /// <summary>Tokens are derived from user, password and device, so a saved token still holds after the server restarts.</summary>
+        static string TokenFor(JObject user, string device)
+        {
+            using (var sha = SHA256.Create())
+            {
+                return BitConverter.ToString(sha.ComputeHash(Encoding.UTF8.GetBytes(user["UserLoginID"] + "\n" + user["Password"] + "\n" + device))).Replace("-", "").Substring(0, 32);
+            }
+        }
+
+        JObject Issue(JObject user, string device)
+        {
+            var value = TokenFor(user, device);
+            S.Rows("Tokens", "AuthToken", value).ToList().ForEach(t => t.Remove());
+            return S.Add("Tokens", new JObject { ["AuthToken"] = value, ["DeviceName"] = device, ["UserLoginID"] = user["UserLoginID"], ["Password"] = user["Password"] }, "Id");
         }
 
         UserDetails Details(JObject account)
@@ -81,6 +99,10 @@ namespace SchoolStandIn
                 return new UserAuthTokenPermissions { TokenStatus = false };
             }
             account = account ?? S.Row("Accounts", "UserLoginID", (string)user["UserLoginID"]);
+            if (token == null && authToken != null && authToken == TokenFor(user, deviceName))
+            {
+                token = Issue(user, deviceName);
+            }
             bool passwordChanged = token != null && (string)token["Password"] != (string)user["Password"];
             bool valid = token != null && !passwordChanged && !((bool?)token["Revoked"] ?? false) && (string)token["UserLoginID"] == (string)user["UserLoginID"];
             var school = SchoolByCode((string)account["SchoolCode"]);

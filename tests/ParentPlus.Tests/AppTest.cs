@@ -1,0 +1,83 @@
+// Test helper: starts the school server stand-in and the app on the phone stand-in, one test at a time.
+using System;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Android.StandIn;
+using ParentPlus_Android;
+using SchoolStandIn;
+using VelbeTix;
+using Xunit;
+
+namespace ParentPlus.Tests
+{
+    public abstract class AppTest : IDisposable
+    {
+        protected readonly SchoolServer Server;
+        protected readonly string DataFolder;
+
+        protected AppTest()
+        {
+            DataFolder = Path.Combine(Path.GetTempPath(), "parentplus-test-" + Guid.NewGuid().ToString("N"));
+            Environment.SetEnvironmentVariable("PARENTPLUS_DATA", DataFolder);
+            string strings = File.ReadAllText(Path.Combine(AppFolder, "Resources", "values", "strings.xml"));
+            Server = SchoolServer.Start(Regex.Match(strings, "name=\"service_url\">([^<]+)<").Groups[1].Value);
+            StartApp();
+        }
+
+        static string AppFolder => Path.GetDirectoryName(typeof(reusables).Assembly.Location);
+
+        protected void StartApp()
+        {
+            Phone.Start(typeof(reusables).Assembly);
+        }
+
+        protected void RestartApp()
+        {
+            Phone.Stop();
+            StartApp();
+        }
+
+        protected string Screen => Phone.Screen();
+
+        protected void SignIn(string user, string password)
+        {
+            Phone.Type("editUsername", user);
+            Phone.Type("editPassword", password);
+            Phone.Tap("loginBtn");
+        }
+
+        /// <summary>
+        /// Signs in for real; the server's school has no parent app licence, so the app stops there.
+        /// The test then grants the licence itself and hands the sign-in screen the completion again.
+        /// </summary>
+        protected void SignInBehindLicence(string user, string password)
+        {
+            SignIn(user, password);
+            Assert.False(CyteRix.mobileContext.ParentMobileAppLicense);
+            PassLicence(ServiceTag.Login);
+        }
+
+        /// <summary>Grants the licence and delivers the completion that the licence check stopped.</summary>
+        protected void PassLicence(ServiceTag tag)
+        {
+            CyteRix.mobileContext.ParentMobileAppLicense = true;
+            var screen = Phone.Top;
+            Phone.RunOnUi(() => screen.GetType().GetMethod("downloadComplete").Invoke(screen, new object[] { tag }));
+            Phone.WaitIdle();
+        }
+
+        public virtual void Dispose()
+        {
+            Phone.Stop();
+            Server.Stop();
+            try
+            {
+                Directory.Delete(DataFolder, true);
+            }
+            catch (IOException)
+            {
+            }
+        }
+    }
+}
