@@ -104,7 +104,7 @@ namespace ParentPlus_Android
 
         public bool isFromHWALL = false, isFromCurrent = false, isFromCompleted = false;
         public bool popUpAll = false;
-        public bool popUpCurrent = false;
+        public bool popUpCurrent = true;
         public bool popUpCompleted = false;
 
         private LinearLayout progressBar;

@@ -114,6 +114,7 @@ namespace ParentPlus_Android
                 ll_finger = (LinearLayout)FindViewById(Resource.Id.ll_fingerprint);
                 tv_change = (TextView)FindViewById(Resource.Id.tv_change);
                 spinner = (Spinner)FindViewById(Resource.Id.spinner);
+                spinner.SetOnTouchListener(this);
 
                 sylerioSchoolDetailsList = new List<SylerioSchoolDetails>();
                 // The order of these two entries fixes the meaning of the stored

@@ -1151,7 +1151,7 @@ namespace ParentPlus_Android
                                     {
                                         linkClicked = true;
                                         RelativeLayout clicklayout = (RelativeLayout)send;
-                                        string getfile = clicklayout.FindViewById<TextView>(Resource.Id.lastcharacterids).Text;
+                                        string getfile = clicklayout.Tag.ToString();
                                         string getPath = clicklayout.FindViewById<TextView>(Resource.Id.lastcharacteridss).Text;
                                         if (clicklayout.FindViewById<TextView>(Resource.Id.lastcharacterids).Text == "Found")
                                         {

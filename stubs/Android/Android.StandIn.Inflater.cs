@@ -149,6 +149,15 @@ namespace Android.StandIn
             }
             view.Enabled = a.Bool("enabled") ?? view.Enabled;
             view.Clickable = a.Bool("clickable") ?? view.Clickable;
+            var background = a.Raw("background");
+            if (background != null && background.StartsWith("@drawable/"))
+            {
+                var file = System.IO.Path.Combine(Res.Dir, "Resources", "drawable", background.Substring(10) + ".xml");
+                if (System.IO.File.Exists(file) && XDocument.Load(file).Root.Name.LocalName == "shape")
+                {
+                    view.Background = new Android.Graphics.Drawables.GradientDrawable();
+                }
+            }
             var onClick = a.Raw("onClick");
             if (onClick != null)
             {

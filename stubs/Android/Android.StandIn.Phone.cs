@@ -154,6 +154,14 @@ namespace Android.StandIn
             {
                 throw new PhoneException(id + " is disabled");
             }
+            if (Touched(v))
+            {
+                return;
+            }
+            while (!v.HasClick && v.Parent is View up)
+            {
+                v = up;
+            }
             v.PerformClick();
         });
 
@@ -162,6 +170,10 @@ namespace Android.StandIn
             if (!(Find(id) is TextView t))
             {
                 throw new PhoneException(id + " is not a text field");
+            }
+            if (Touched(t))
+            {
+                return;
             }
             t.RequestFocus();
             t.Text = text;
@@ -172,6 +184,10 @@ namespace Android.StandIn
             if (!(Find(id) is CompoundButton b))
             {
                 throw new PhoneException(id + " is not a check box, switch or radio button");
+            }
+            if (Touched(b))
+            {
+                return;
             }
             b.PerformClick();
         });
@@ -186,8 +202,15 @@ namespace Android.StandIn
             {
                 throw new PhoneException(id + " is an expandable list: use group/child");
             }
+            if (Touched(list))
+            {
+                return;
+            }
             list.PhoneItem(n);
         });
+
+        /// <summary>A touch goes to the view's touch listener first; when it consumes the touch, the view does not act.</summary>
+        static bool Touched(View v) => v.DispatchTouch(new MotionEvent(MotionEventActions.Down));
 
         public static void Group(string id, int n) => Command(() => Expandable(id).PhoneGroup(n));
 

@@ -21,6 +21,7 @@ namespace Android.StandIn
         {
             internal long Due, Seq;
             internal Action Action;
+            /// <summary>Whether the phone waits for it: a post delayed 2 s or more is a later change a person sees happen (a message reset after 2 s), so it does not.</summary>
             internal bool Counts;
         }
 
@@ -51,7 +52,7 @@ namespace Android.StandIn
         public Item Enqueue(Action action, long delayMillis)
         {
             EnsureStarted();
-            var item = new Item { Action = action, Due = Now + Math.Max(0, delayMillis), Counts = delayMillis <= 5000 };
+            var item = new Item { Action = action, Due = Now + Math.Max(0, delayMillis), Counts = delayMillis < 2000 };
             lock (gate)
             {
                 item.Seq = seq++;

@@ -11,7 +11,7 @@ namespace SchoolStandIn
 {
     public class School
     {
-        static readonly JsonSerializer Json = JsonSerializer.Create(new JsonSerializerSettings { DateTimeZoneHandling = DateTimeZoneHandling.Local });
+        static readonly JsonSerializer Json = JsonSerializer.Create(new JsonSerializerSettings { DateTimeZoneHandling = DateTimeZoneHandling.Unspecified });
 
         public JObject Data { get; }
 

@@ -88,7 +88,7 @@ namespace SchoolStandIn
             return new UserDetails { UserLoginInfo = login, MobileContext = MobileContext(school), PermissionChangeTime = (string)account["PermissionChangeTime"], RestrictionListTimeChange = (string)account["RestrictionListTimeChange"] };
         }
 
-        /// <summary>Token unknown, revoked (signed in on another device) or older than a password change: TokenStatus false.</summary>
+        /// <summary>Token unknown, revoked (signed in on another device) or older than a password change: TokenStatus false, with an empty token the app saves in place of the old one.</summary>
         public UserAuthTokenPermissions ValidateMobileAuthToken(string authToken, string deviceName, string permissionChangeDate, string userGuid, ApplicationContext context, string restrictionListChangeDate)
         {
             var token = S.Row("Tokens", "AuthToken", authToken);
@@ -96,7 +96,7 @@ namespace SchoolStandIn
             var user = UserOf(account) ?? User((string)token?["UserLoginID"]);
             if (user == null)
             {
-                return new UserAuthTokenPermissions { TokenStatus = false };
+                return new UserAuthTokenPermissions { TokenStatus = false, UserAuthDetails = new UserAuthToken { AuthToken = "", DeviceName = deviceName } };
             }
             account = account ?? S.Row("Accounts", "UserLoginID", (string)user["UserLoginID"]);
             if (token == null && authToken != null && authToken == TokenFor(user, deviceName))
@@ -117,7 +117,7 @@ namespace SchoolStandIn
                 ChangeInRestrictionList = restrictionListChangeDate != null && restrictionListChangeDate != (string)account["RestrictionListTimeChange"],
                 PermissionChangeDate = (string)account["PermissionChangeTime"],
                 RestrictionListPermissionChangeDate = (string)account["RestrictionListTimeChange"],
-                UserAuthDetails = valid ? Make<UserAuthToken>(token) : null
+                UserAuthDetails = valid ? Make<UserAuthToken>(token) : new UserAuthToken { AuthToken = "", DeviceName = deviceName }
             };
         }
 

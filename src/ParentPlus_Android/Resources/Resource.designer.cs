@@ -65,6 +65,7 @@ namespace ParentPlus_Android
             public const int gpavalueclickable_mis = 0x7f020037;
             public const int groupsmenu = 0x7f020038;
             public const int header_top = 0x7f020039;
+            public const int home_tile_circle = 0x7f02009e;
             public const int homemenu = 0x7f02003a;
             public const int homeworkmenu = 0x7f02003b;
             public const int ic_public_black_24dp = 0x7f02003c;
@@ -1173,6 +1174,7 @@ namespace ParentPlus_Android
             public const int tvImg = 0x7f0a02a6;
             public const int tvMessage = 0x7f0a02a7;
             public const int tvMyGroup = 0x7f0a02a8;
+            public const int tvStudentGroup = 0x7f0a0343;
             public const int tvTitle = 0x7f0a02a9;
             public const int tx_3 = 0x7f0a02aa;
             public const int tx_4 = 0x7f0a02ab;
