@@ -2255,7 +2255,7 @@ namespace ParentPlus_Android
                     {
                         // For the discipline detail screen, _sturef is the index of the selected
                         // incident in disciplineInfo, and position is an index into DispDetail.
-                        if (VelbeTix.CyteRix.cyteRix().student.disciplineInfo == null || position >= VelbeTix.CyteRix.cyteRix().student.disciplineInfo.Count() || _sturef >= VelbeTix.CyteRix.cyteRix().student.disciplineInfo.Count() || _sturef < 0 || position < 0)
+                        if (VelbeTix.CyteRix.cyteRix().student.disciplineInfo == null || position >= DispDetail.Count() || _sturef >= VelbeTix.CyteRix.cyteRix().student.disciplineInfo.Count() || _sturef < 0 || position < 0)
                         {
                             view = _activity.LayoutInflater.Inflate(Resource.Layout.general_noinfomation_rc_layout, parent, false);
                             view.FindViewById<TextView>(Resource.Id.txt_Message).Text = _no_info_text;

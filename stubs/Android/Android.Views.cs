@@ -214,7 +214,7 @@ namespace Android.Views
                 Click(this, EventArgs.Empty);
                 handled = true;
             }
-            if (onClickName != null)
+            if (onClickName != null && !handled)
             {
                 Inflater.InvokeOnClick(this, onClickName);
                 handled = true;

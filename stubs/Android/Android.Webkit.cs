@@ -82,7 +82,8 @@ namespace Android.Webkit
             {
                 return Url != null ? "url=" + Url : null;
             }
-            var text = Regex.Replace(Regex.Replace(html, "<(script|style)[^>]*>.*?</\\1>", " ", RegexOptions.Singleline | RegexOptions.IgnoreCase), "<[^>]+>", " ");
+            var text = Regex.Replace(html, "<img[^>]*\\ssrc=\"([^\"]*)\"[^>]*>", " [image $1] ", RegexOptions.IgnoreCase);
+            text = Regex.Replace(Regex.Replace(text, "<(script|style)[^>]*>.*?</\\1>", " ", RegexOptions.Singleline | RegexOptions.IgnoreCase), "<[^>]+>", " ");
             text = Regex.Replace(System.Net.WebUtility.HtmlDecode(text), "\\s+", " ").Trim();
             return "html: \"" + (text.Length > 200 ? text.Substring(0, 200) + "..." : text) + "\"";
         }

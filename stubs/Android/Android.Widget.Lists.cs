@@ -243,6 +243,7 @@ namespace Android.Widget
                 (adapter as BaseAdapter)?.observers.Remove(this);
                 adapter = value;
                 (adapter as BaseAdapter)?.observers.Add(this);
+                _ = adapter?.Count;
                 OnAdapterSet();
                 Dirty();
             }
@@ -414,13 +415,13 @@ namespace Android.Widget
         public bool FastScrollEnabled { get; set; }
         public bool SmoothScrollbarEnabled { get; set; }
 
-        public void SmoothScrollToPosition(int position)
-        {
-        }
+        internal int scrolledTo = -1;
 
-        public void SmoothScrollToPositionFromTop(int position, int offset)
-        {
-        }
+        public void SmoothScrollToPosition(int position) => scrolledTo = position;
+
+        public void SmoothScrollToPositionFromTop(int position, int offset) => scrolledTo = position;
+
+        internal override string Describe() => scrolledTo >= 0 ? "scrolled to [" + scrolledTo + "]" : base.Describe();
 
         public void InvalidateViews() => Dirty();
 
@@ -445,13 +446,9 @@ namespace Android.Widget
         public int DividerHeight { get; set; }
         public Android.Graphics.Drawables.Drawable Divider { get; set; }
 
-        public override void SetSelection(int position)
-        {
-        }
+        public override void SetSelection(int position) => scrolledTo = position;
 
-        public void SetSelectionFromTop(int position, int y)
-        {
-        }
+        public void SetSelectionFromTop(int position, int y) => scrolledTo = position;
     }
 
     public class GridView : AbsListView
@@ -499,6 +496,7 @@ namespace Android.Widget
         internal override void OnAdapterSet()
         {
             selected = Count > 0 ? Math.Max(0, selected) : -1;
+            notified = -1;
         }
 
         internal override void Render()

@@ -335,6 +335,8 @@ namespace Android.Widget
 
         public void SetImageResource(int resId) => ImageResource = resId;
         public void SetImageBitmap(Android.Graphics.Bitmap bm) => Drawable = new Android.Graphics.Drawables.BitmapDrawable(null, bm);
+
+        internal override string Describe() => (Drawable as Android.Graphics.Drawables.BitmapDrawable)?.Bitmap is Android.Graphics.Bitmap b ? "image (" + b.Source + ")" : null;
     }
 
     public class ProgressBar : View

@@ -253,7 +253,22 @@ namespace SchoolStandIn
 
         public PeriodAttendanceSummaryInfo[] GetPeriodAttendanceSummary(long studentId, ApplicationContext context)
         {
-            return All<PeriodAttendanceSummaryInfo>(Of("PeriodAttendance", StudentId(context, studentId)));
+            return Of("PeriodAttendance", StudentId(context, studentId)).Select(r =>
+            {
+                var kinds = r["AttendanceDescription"].Select(d => (string)d["m_Item3"]).ToList();
+                int N(string kind) => kinds.Count(k => k.StartsWith(kind));
+                var row = (JObject)r.DeepClone();
+                row["AbsentCount"] = N("Absent");
+                row["ExAbsentCount"] = N("Absent - Excused");
+                row["UnExAbsentCount"] = N("Absent - Unexcused");
+                row["TardyCount"] = N("Tardy");
+                row["ExTardyCount"] = N("Tardy - Excused");
+                row["UnExTardyCount"] = N("Tardy - Unexcused");
+                row["OtherTypeCount"] = kinds.Count - N("Absent") - N("Tardy");
+                row["AbsentDetails"] = "";
+                row["AttendanceData"] = new JArray(kinds);
+                return Make<PeriodAttendanceSummaryInfo>(row);
+            }).ToArray();
         }
     }
 }

@@ -64,14 +64,18 @@ namespace SchoolStandIn
             return Make<StudentGPAInfo>(Student(context, studentId)?["GPA"]);
         }
 
+        /// <summary>The report card: every graded section with a row for each marking period (comment periods included), blank where no grade is posted yet.</summary>
         public StudentGradeInfo[] GetStudentGrades(long studentId, ApplicationContext context)
         {
-            return Of("Grades", context, studentId).Select(g =>
+            var grades = Of("Grades", context, studentId).ToList();
+            var periods = S.Rows("MarkingPeriods").Select(m => (int)m["MarkingPeriodId"]).ToList();
+            return grades.Select(g => (int)g["SectionId"]).Distinct().SelectMany(sectionId => periods.Select(mp => new StudentGradeInfo
             {
-                var r = Make<StudentGradeInfo>(g);
-                r.CourseName = (string)S.Row("Sections", "SectionId", r.SectionId)?["CourseName"];
-                return r;
-            }).ToArray();
+                SectionId = sectionId,
+                MarkingPeriodId = mp,
+                CourseName = (string)S.Row("Sections", "SectionId", sectionId)?["CourseName"],
+                GradeSymbol = (string)grades.FirstOrDefault(g => (int)g["SectionId"] == sectionId && (int)g["MarkingPeriodId"] == mp)?["GradeSymbol"] ?? ""
+            })).ToArray();
         }
 
         public byte[] GetStudentImage(long studentId, ApplicationContext context)

@@ -118,6 +118,8 @@ namespace ParentPlus.Tests
             Phone.Tap("btnAddSchool");
             Assert.Contains("\"Alert\" \"Invalid School Name.\"", Screen);
             Phone.Press("OK");
+            // The refused answer is not stored; the test asks the server for it, as the screen did.
+            CyteRix.mobileContext = new UserService().ParseSchoolString("TORMETO Lower", "SCHOOL_STRING_KEY_PLACEHOLDER");
             PassLicence(ServiceTag.Register);
             Assert.Contains("== LoginActivity_MIS ==", Screen);
             SignIn("locked1", "secret3");

@@ -29,6 +29,8 @@ namespace ParentPlus.Tests
 
         protected void StartApp()
         {
+            // A new process starts without a school context; the previous test's must not carry over.
+            CyteRix.mobileContext = null;
             Phone.Start(typeof(reusables).Assembly);
         }
 
@@ -39,6 +41,16 @@ namespace ParentPlus.Tests
         }
 
         protected string Screen => Phone.Screen();
+
+        /// <summary>Waits (up to 10 s) for work the app runs off the UI thread with Task.Run, which the phone's idle wait does not see.</summary>
+        protected static void Until(Func<bool> done)
+        {
+            for (int i = 0; i < 200 && !done(); i++)
+            {
+                System.Threading.Thread.Sleep(50);
+                Phone.WaitIdle();
+            }
+        }
 
         protected void SignIn(string user, string password)
         {

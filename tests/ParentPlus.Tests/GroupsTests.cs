@@ -29,18 +29,6 @@ namespace ParentPlus.Tests
                 o.AppendLine(Screen);
                 o.AppendLine("TOASTS: " + string.Join(" | ", Phone.Toasts) + "\nOUTSIDE: " + string.Join(" | ", Phone.Outside) + "\nERR: " + string.Join("\n", Phone.Errors));
             }
-            Phone.RunOnUi(() =>
-            {
-                foreach (var f in ((Android.Support.V4.App.FragmentActivity)Phone.Top).SupportFragmentManager.Fragments)
-                {
-                    var l = f.GetType().GetField("layout", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.GetValue(f) as Android.Views.View;
-                    if (l != null)
-                    {
-                        var fd = (Android.Views.ViewGroup)l.FindViewById(ParentPlus_Android.Resource.Id.filedisplay);
-                        o.AppendLine("FD " + fd.ChildCount + " " + fd.Visibility + " " + (fd.ChildCount > 0 ? fd.GetChildAt(0).Visibility.ToString() : ""));
-                    }
-                }
-            });
             File.WriteAllText("/tmp/misc/out.txt", o.ToString());
         }
     }

@@ -533,7 +533,7 @@ namespace VelbeTix
     {
         public int AbsentCount { get; set; }
         public string AbsentDetails { get; set; }
-        public string AttendanceData { get; set; }
+        public string[] AttendanceData { get; set; }
         public TupleOfdateTimestringstring[] AttendanceDescription { get; set; }
         public string CourseName { get; set; }
         public string CourseSection { get; set; }
