@@ -783,7 +783,7 @@ namespace ParentPlus_Android
                     {
                         // Whenever text is present, this branch shows the fixed word "sample"
                         // instead of that text.
-                        view.FindViewById<TextView>(Resource.Id.txt_Message).Text = "sample";
+                        view.FindViewById<TextView>(Resource.Id.txt_Message).Text = _no_info_text;
                     }
                     else
                     {

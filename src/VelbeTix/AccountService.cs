@@ -464,7 +464,7 @@ namespace VelbeTix
             string ip;
             // This is a blocking web request on the calling thread. Any failure propagates to
             // getUserInfoDetails.
-            HttpWebRequest request = (HttpWebRequest)WebRequest.Create("http://ipv4.icanhazip.com/");
+            HttpWebRequest request = (HttpWebRequest)WebRequest.Create(Application.Context.GetString(Resource.String.ip_lookup_url));
             using (WebResponse response = request.GetResponse())
             using (StreamReader stream = new StreamReader(response.GetResponseStream()))
             {

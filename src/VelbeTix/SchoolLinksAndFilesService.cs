@@ -114,11 +114,6 @@ namespace VelbeTix
                     serviceDelegate.socketError();
                     return;
                 }
-                if (args.Result == null)
-                {
-                    serviceDelegate.error();
-                    return;
-                }
                 CyteRix.cyteRix().student.SectionFileInfo = args.Result;
                 serviceDelegate.downloadComplete(tag);
             }

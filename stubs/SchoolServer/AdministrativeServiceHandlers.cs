@@ -334,7 +334,8 @@ namespace SchoolStandIn
 
         public SectionClassFileInfo GetFileDetailsById(int fileId)
         {
-            return Make<SectionClassFileInfo>(S.Rows("LinksAndFiles").FirstOrDefault(l => (int)l["ID"] == fileId && !(bool)l["IsLink"]));
+            var row = S.Rows("LinksAndFiles").FirstOrDefault(l => (int)l["ID"] == fileId && !(bool)l["IsLink"]);
+            return row == null || FileBytes((string)row["StorageFileName"]) == null ? null : Make<SectionClassFileInfo>(row);
         }
 
         public byte[] DownloadFile(string storageFileName)

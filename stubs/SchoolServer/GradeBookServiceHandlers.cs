@@ -230,7 +230,7 @@ namespace SchoolStandIn
             return new StudentProgressReportsInfo
             {
                 ShowProgressReports = (bool?)SchoolByCode(code)?["ProgressReports"] ?? false,
-                ProgressReports = All<StudentEdlineInfo>(Of("ProgressReports", studentId).Where(r => sectionId == 0 || (int?)r["SectionId"] == sectionId || r["SectionId"] == null))
+                ProgressReports = All<StudentEdlineInfo>(Of("ProgressReports", studentId).Where(r => r["SectionId"] != null && (sectionId == 0 || (int?)r["SectionId"] == sectionId)))
             };
         }
 

@@ -114,7 +114,7 @@ namespace SchoolStandIn
         /// <summary>The bytes of a stored file: its text content.</summary>
         protected byte[] FileBytes(string storageFileName)
         {
-            var f = S.Row("Files", "StorageFileName", storageFileName);
+            var f = S.Row("Files", "StorageFileName", storageFileName?.TrimStart('/'));
             return f == null ? null : Encoding.UTF8.GetBytes((string)f["Content"] ?? "");
         }
     }

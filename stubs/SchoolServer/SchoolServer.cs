@@ -219,6 +219,14 @@ namespace SchoolStandIn
         {
             string service = Path.GetFileNameWithoutExtension(ctx.Request.Url.AbsolutePath.TrimEnd('/'));
             string method = "?";
+            if (service == "ip")
+            {
+                // Stands in for the public address echo the app asks at sign-in (the ip_lookup_url setting).
+                byte[] address = Encoding.ASCII.GetBytes(ctx.Request.RemoteEndPoint.Address + "\n");
+                ctx.Response.OutputStream.Write(address, 0, address.Length);
+                ctx.Response.Close();
+                return;
+            }
             try
             {
                 var body = new MemoryStream();

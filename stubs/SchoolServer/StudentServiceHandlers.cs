@@ -106,7 +106,8 @@ namespace SchoolStandIn
 
         public GetPortfolioDocumentsResultSet[] GetPortfolioDocuments(long studentId, ApplicationContext context)
         {
-            return All<GetPortfolioDocumentsResultSet>(Of("Portfolio", context, studentId).OrderByDescending(d => (DateTime)d["DocumentDate"]));
+            // The result set's ID is the student's: the app lists the rows whose ID is the selected child.
+            return All<GetPortfolioDocumentsResultSet>(Of("Portfolio", context, studentId).OrderByDescending(d => (DateTime)d["DocumentDate"]).Select(d => new JObject(d) { ["ID"] = d["StudentId"] }));
         }
 
         public byte[] DownloadPortfolioDocument(string storageFileName)
@@ -130,7 +131,8 @@ namespace SchoolStandIn
 
         public bool UpdateHealthQuestions(HqResponseInfo[] responses)
         {
-            if (responses == null || responses.Length == 0)
+            var asked = S.Data["HealthQuestionnaire"]["Sections"].SelectMany(x => x["Questions"]).Select(x => (int)x["Id"]).ToList();
+            if (responses == null || responses.Length == 0 || responses.Any(r => !asked.Contains(r.QuestionId)))
             {
                 return false;
             }

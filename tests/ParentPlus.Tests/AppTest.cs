@@ -79,6 +79,18 @@ namespace ParentPlus.Tests
             Phone.WaitIdle();
         }
 
+        /// <summary>From Home: skips the fingerprint offer, opens the drawer and taps a group (and child) of its menu.</summary>
+        protected void OpenDrawer(int group, int child = -1)
+        {
+            Phone.Tap("tv_skip");
+            Phone.Tap("btn_menuopen");
+            Phone.Group("nav_expandableList", group);
+            if (child >= 0)
+            {
+                Phone.Child("nav_expandableList", group, child);
+            }
+        }
+
         public virtual void Dispose()
         {
             Phone.Stop();

@@ -76,7 +76,7 @@ namespace ParentPlus.Tests
             Phone.Tap("tv_skip");
             Phone.Tap("btn_menuopen");
             Phone.Tap("mnu_homework");
-            Phone.Tap("studentImage");
+            Phone.Tap("stuName");
             Phone.Tap("studentImage#0");
             Assert.Contains("This feature is temporarily unavailable. It will be re-enabled once your school has completed its scheduling process.", Screen);
         }

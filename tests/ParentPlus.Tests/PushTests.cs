@@ -71,9 +71,6 @@ namespace ParentPlus.Tests
             Push("Message", "1");
             Phone.Notification(0);
             Assert.Contains("== AddSchoolActivity ==", Screen);
-            Phone.Type("txtSchoolName", "pcaupper");
-            Phone.Tap("btnAddSchool");
-            System.IO.File.WriteAllText("/tmp/home/as.txt", Screen);
         }
     }
 }

@@ -379,6 +379,7 @@ namespace ParentPlus_Android
             public const int drawer_open = 0x7f070008;
             public const int eSisLoggedInUsingOtherDevices = 0x7f070009;
             public const int eSisPasswordChanged = 0x7f07000a;
+            public const int ip_lookup_url = 0x7f070027;
             public const int label_reportcard_title = 0x7f07000b;
             public const int LTMsg = 0x7f07000c;
             public const int navigation_drawer_close = 0x7f07000d;
