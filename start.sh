@@ -1,6 +1,6 @@
 #!/usr/bin/env bash
 # Starts the school server stand-in on the port of the service_url setting, then the phone; stops the server on exit.
-# Build first with the README's command (dotnet test ParentPlus.sln).
+# Build first with the README's command.
 set -euo pipefail
 cd "$(dirname "$0")"
 URL=$(sed -n 's/.*name="service_url">\([^<]*\)<.*/\1/p' src/ParentPlus_Android/Resources/values/strings.xml)
