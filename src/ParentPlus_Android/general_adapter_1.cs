@@ -781,8 +781,6 @@ namespace ParentPlus_Android
                     heightfix.SetMinimumHeight(0);
                     if (_no_info_text.Length > 0)
                     {
-                        // Whenever text is present, this branch shows the fixed word "sample"
-                        // instead of that text.
                         view.FindViewById<TextView>(Resource.Id.txt_Message).Text = _no_info_text;
                     }
                     else
