@@ -39,6 +39,16 @@ namespace ParentPlus.Tests
         }
 
         [Fact]
+        public void GuidelinesOpenThePrivacyPolicyOutside()
+        {
+            SignIn("parent2", "secret2");
+            Phone.Item("GridViewSwitchSchools", 1);
+            PassLicence(ServiceTag.groupsPermission);
+            Phone.Tap("ll_newpolicy");
+            Assert.Contains(Phone.Outside, o => o.Contains("http://127.0.0.1:5390/privacy-policy"));
+        }
+
+        [Fact]
         public void UnansweredQuestionIsScrolledToAndNothingSent()
         {
             StartQuestionnaire();
