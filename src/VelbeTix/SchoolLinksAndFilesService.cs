@@ -162,43 +162,12 @@ namespace VelbeTix
             }
         }
 
+        /// <summary>
+        /// A calendar event's file comes from the same file store as links and files.
+        /// </summary>
         public void DownloadFilesForCalendar(string storageFileName, string storageFilePath)
         {
-            try
-            {
-                fileName = storageFileName;
-                filePath = storageFilePath;
-                AdministrativeService service = new AdministrativeService();
-                service.DownloadFileAsync(storageFileName, storageFilePath, GradeBook.getContext());
-                service.DownloadFileCompleted += DownloadFilesForCalendarCompleted;
-            }
-            catch (Exception ex)
-            {
-                serviceDelegate.socketError();
-            }
-        }
-
-        private void DownloadFilesForCalendarCompleted(object sender, DownloadFileCompletedEventArgs args)
-        {
-            try
-            {
-                if (args.Error != null && args.Error is WebException)
-                {
-                    serviceDelegate.socketError();
-                    return;
-                }
-                if (args.Result == null)
-                {
-                    serviceDelegate.error();
-                    return;
-                }
-                storeDownloadedFile(args.Result);
-                serviceDelegate.downloadComplete(tag);
-            }
-            catch (Exception ex)
-            {
-                serviceDelegate.socketError();
-            }
+            DownloadFileForLinksNFiles(storageFileName, storageFilePath);
         }
 
         public void DownloadFileForEmailAttachment(string attachmentName, string attachmentDirectory)
