@@ -21,8 +21,6 @@ namespace Android.App
     public enum NotificationDefaults
     {
         Sound = 1,
-        Vibrate = 2,
-        Lights = 4,
         All = -1
     }
 
@@ -49,7 +47,6 @@ namespace Android.App
         NoCreate = 536870912,
         CancelCurrent = 268435456,
         UpdateCurrent = 134217728,
-        Immutable = 67108864
     }
 
     public class Notification : Java.Lang.Object
@@ -104,8 +101,6 @@ namespace Android.App
                 }
             }
         }
-
-        public bool AreNotificationsEnabled() => Enabled;
 
         public void Notify(int id, Notification notification) => Notify(null, id, notification);
 

@@ -11,7 +11,6 @@ namespace Android.App
     public enum Result
     {
         Canceled = 0,
-        FirstUser = 1,
         Ok = -1
     }
 
@@ -19,8 +18,6 @@ namespace Android.App
     {
         None = 0,
         FragmentOpen = 4097,
-        FragmentClose = 8194,
-        FragmentFade = 4099
     }
 
     [AttributeUsage(AttributeTargets.Class)]
@@ -32,7 +29,6 @@ namespace Android.App
         public string Theme { get; set; }
         public string Icon { get; set; }
         public string Name { get; set; }
-        public bool Exported { get; set; }
         public Android.Content.PM.ScreenOrientation ScreenOrientation { get; set; }
         public Android.Content.PM.ConfigChanges ConfigurationChanges { get; set; }
         public SoftInput WindowSoftInputMode { get; set; }
@@ -43,7 +39,6 @@ namespace Android.App
     public sealed class ServiceAttribute : Attribute
     {
         public string Name { get; set; }
-        public bool Exported { get; set; }
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
@@ -55,16 +50,6 @@ namespace Android.App
         }
 
         public string[] Actions { get; }
-        public string[] Categories { get; set; }
-        public string DataScheme { get; set; }
-    }
-
-    [AttributeUsage(AttributeTargets.Class)]
-    public sealed class ApplicationAttribute : Attribute
-    {
-        public string Label { get; set; }
-        public string Icon { get; set; }
-        public string Theme { get; set; }
     }
 
     public class Application : ContextWrapper
@@ -95,12 +80,10 @@ namespace Android.App
         public LayoutInflater LayoutInflater => inflater ?? (inflater = new LayoutInflater(this));
         public MenuInflater MenuInflater => new MenuInflater(this);
         public bool IsFinishing => finishing;
-        public bool IsDestroyed => destroyed;
         public View CurrentFocus => null;
         public string Title { get; set; }
         public Activity Parent => null;
         public virtual FragmentManager FragmentManager => null;
-        public Android.Content.PM.ScreenOrientation RequestedOrientation { get; set; }
         public View ContentView => window.decor;
 
         protected virtual void OnCreate(Bundle savedInstanceState)
@@ -139,10 +122,6 @@ namespace Android.App
         {
         }
 
-        protected virtual void OnSaveInstanceState(Bundle outState)
-        {
-        }
-
         protected virtual void OnActivityResult(int requestCode, [Android.Runtime.GeneratedEnum] Result resultCode, Intent data)
         {
         }
@@ -158,14 +137,6 @@ namespace Android.App
         public virtual bool OnOptionsItemSelected(IMenuItem item) => false;
 
         public virtual bool DispatchTouchEvent(MotionEvent ev) => false;
-
-        public virtual void OnWindowFocusChanged(bool hasFocus)
-        {
-        }
-
-        public virtual void OnUserInteraction()
-        {
-        }
 
         public virtual void SetContentView(int layoutResID)
         {
@@ -203,19 +174,6 @@ namespace Android.App
             }
         }
 
-        public virtual void StartActivityForResult(Intent intent, int requestCode) => Activities.Start(this, intent, requestCode);
-
-        public void SetResult(Result resultCode)
-        {
-            this.resultCode = resultCode;
-        }
-
-        public void SetResult(Result resultCode, Intent data)
-        {
-            this.resultCode = resultCode;
-            resultData = data;
-        }
-
         public void OverridePendingTransition(int enterAnim, int exitAnim)
         {
         }
@@ -225,14 +183,6 @@ namespace Android.App
             var results = Array.ConvertAll(permissions, p => Android.Content.PM.Permission.Granted);
             UiLoop.Main.Enqueue(() => OnRequestPermissionsResult(requestCode, permissions, results), 0);
         }
-
-        public bool ShouldShowRequestPermissionRationale(string permission) => false;
-
-        public void InvalidateOptionsMenu()
-        {
-        }
-
-        public void MoveTaskToBack(bool nonRoot) => Activities.FinishAffinity(this);
 
         internal void PerformCreate()
         {
@@ -328,10 +278,6 @@ namespace Android.App
         public virtual void OnDestroy()
         {
         }
-
-        public void StopSelf()
-        {
-        }
     }
 
     public class Fragment : Java.Lang.Object
@@ -389,11 +335,6 @@ namespace Android.App
         public virtual void SetTitle(string title) => this.title = title;
         public void SetTitle(int titleId) => title = Res.GetString(titleId);
         public void SetCancelable(bool flag) => cancelable = flag;
-        public void SetCanceledOnTouchOutside(bool cancel)
-        {
-        }
-
-        public bool RequestWindowFeature(int featureId) => true;
 
         public virtual void Show()
         {
@@ -438,8 +379,6 @@ namespace Android.App
     {
         internal readonly SortedDictionary<int, KeyValuePair<string, EventHandler<DialogClickEventArgs>>> buttons = new SortedDictionary<int, KeyValuePair<string, EventHandler<DialogClickEventArgs>>>();
         internal string message;
-        internal string[] items;
-        internal EventHandler<DialogClickEventArgs> itemsHandler;
 
         protected AlertDialog(Context context) : base(context)
         {
@@ -449,13 +388,7 @@ namespace Android.App
 
         public void SetView(View view) => SetContentView(view);
 
-        public void SetIcon(int iconId)
-        {
-        }
-
         public void SetButton(string text, EventHandler<DialogClickEventArgs> handler) => SetButton((int)DialogButtonType.Positive, text, handler);
-
-        public void SetButton2(string text, EventHandler<DialogClickEventArgs> handler) => SetButton((int)DialogButtonType.Negative, text, handler);
 
         public void SetButton(int whichButton, string text, EventHandler<DialogClickEventArgs> handler) => buttons[whichButton] = new KeyValuePair<string, EventHandler<DialogClickEventArgs>>(text, handler);
 
@@ -472,16 +405,6 @@ namespace Android.App
 
         internal override bool Press(string label)
         {
-            if (items != null)
-            {
-                int i = Array.FindIndex(items, s => string.Equals(s, label, StringComparison.OrdinalIgnoreCase));
-                if (i >= 0)
-                {
-                    Dismiss();
-                    itemsHandler?.Invoke(this, new DialogClickEventArgs(i));
-                    return true;
-                }
-            }
             foreach (var b in buttons)
             {
                 if (string.Equals(b.Value.Key, label, StringComparison.OrdinalIgnoreCase))
@@ -500,10 +423,6 @@ namespace Android.App
             if (message != null)
             {
                 s += (s.Length > 0 ? " " : "") + "\"" + message + "\"";
-            }
-            if (items != null)
-            {
-                s += " items: " + string.Join(" | ", items);
             }
             return s;
         }
@@ -535,12 +454,6 @@ namespace Android.App
         {
         }
 
-        public bool Indeterminate { get; set; }
-
-        public void SetProgressStyle(ProgressDialogStyle style)
-        {
-        }
-
         public static ProgressDialog Show(Context context, string title, string message)
         {
             var d = new ProgressDialog(context);
@@ -549,11 +462,5 @@ namespace Android.App
             d.Show();
             return d;
         }
-    }
-
-    public enum ProgressDialogStyle
-    {
-        Spinner = 0,
-        Horizontal = 1
     }
 }

@@ -9,26 +9,19 @@ namespace Android.Content.PM
         Keyboard = 16,
         KeyboardHidden = 32,
         Orientation = 128,
-        ScreenLayout = 256,
-        UiMode = 512,
         ScreenSize = 1024,
-        SmallestScreenSize = 2048
     }
 
     public enum ScreenOrientation
     {
         Unspecified = -1,
-        Landscape = 0,
         Portrait = 1,
         Sensor = 4
     }
 
     public enum LaunchMode
     {
-        Multiple = 0,
         SingleTop = 1,
-        SingleTask = 2,
-        SingleInstance = 3
     }
 
     public enum Permission

@@ -11,10 +11,7 @@ namespace Android.Content
     public enum FileCreationMode
     {
         Private = 0,
-        WorldReadable = 1,
-        WorldWriteable = 2,
         Append = 32768,
-        MultiProcess = 4
     }
 
     [Flags]
@@ -24,21 +21,11 @@ namespace Android.Content
         GrantWriteUriPermission = 2,
         SingleTop = 536870912,
         NewTask = 268435456,
-        MultipleTask = 134217728,
         ClearTop = 67108864,
-        ForwardResult = 33554432,
-        PreviousIsTop = 16777216,
-        ExcludeFromRecents = 8388608,
         BroughtToFront = 4194304,
-        ResetTaskIfNeeded = 2097152,
-        NoAnimation = 65536,
         ReorderToFront = 131072,
         NoHistory = 1073741824,
         ClearTask = 32768,
-        ClearWhenTaskReset = 524288,
-        NewDocument = 524288,
-        NoUserAction = 262144,
-        TaskOnHome = 16384
     }
 
     public class Context : Java.Lang.Object
@@ -47,22 +34,14 @@ namespace Android.Content
         public const string InputMethodService = "input_method";
         public const string NotificationService = "notification";
         public const string ConnectivityService = "connectivity";
-        public const string WindowService = "window";
-        public const string AlarmService = "alarm";
-        public const string VibratorService = "vibrator";
         public const string FingerprintService = "fingerprint";
-        public const string KeyguardService = "keyguard";
-        public const string DownloadService = "download";
-        public const string ClipboardService = "clipboard";
 
         public virtual Android.Content.Res.Resources Resources => Android.Content.Res.Resources.Instance;
-        public virtual Context ApplicationContext => Application.Context;
         public virtual string PackageName => Phone.PackageName;
         public virtual Android.Content.PM.PackageManager PackageManager => new Android.Content.PM.PackageManager();
         public virtual Android.Content.PM.ApplicationInfo ApplicationInfo => new Android.Content.PM.ApplicationInfo();
         public virtual ContentResolver ContentResolver => new ContentResolver();
         public virtual Java.IO.File FilesDir => new Java.IO.File(Storage.Folder("files"));
-        public virtual Java.IO.File CacheDir => new Java.IO.File(Storage.Folder("cache"));
 
         public string GetString(int resId) => Resources.GetString(resId);
         public string GetString(int resId, params Java.Lang.Object[] formatArgs) => Resources.GetString(resId, formatArgs);
@@ -75,15 +54,6 @@ namespace Android.Content
         public virtual Java.Lang.Object GetSystemService(string name) => Services.Get(this, name);
 
         public virtual Java.IO.File GetExternalFilesDir(string type) => new Java.IO.File(Storage.Folder(Path.Combine("external", "files", type ?? "")));
-        public virtual Java.IO.File GetDir(string name, FileCreationMode mode) => new Java.IO.File(Storage.Folder("app_" + name));
-
-        public virtual void SendBroadcast(Intent intent)
-        {
-        }
-
-        public virtual void StartService(Intent intent)
-        {
-        }
     }
 
     public class ContextWrapper : Context
@@ -101,21 +71,9 @@ namespace Android.Content
     {
         public const string ActionView = "android.intent.action.VIEW";
         public const string ActionSend = "android.intent.action.SEND";
-        public const string ActionSendto = "android.intent.action.SENDTO";
         public const string ActionDial = "android.intent.action.DIAL";
-        public const string ActionCall = "android.intent.action.CALL";
-        public const string ActionInsert = "android.intent.action.INSERT";
-        public const string ActionEdit = "android.intent.action.EDIT";
-        public const string ActionMain = "android.intent.action.MAIN";
         public const string ActionChooser = "android.intent.action.CHOOSER";
-        public const string ActionGetContent = "android.intent.action.GET_CONTENT";
-        public const string CategoryLauncher = "android.intent.category.LAUNCHER";
-        public const string CategoryDefault = "android.intent.category.DEFAULT";
-        public const string CategoryBrowsable = "android.intent.category.BROWSABLE";
         public const string ExtraEmail = "android.intent.extra.EMAIL";
-        public const string ExtraSubject = "android.intent.extra.SUBJECT";
-        public const string ExtraText = "android.intent.extra.TEXT";
-        public const string ExtraStream = "android.intent.extra.STREAM";
         public const string ExtraIntent = "android.intent.extra.INTENT";
         public const string ExtraTitle = "android.intent.extra.TITLE";
 
@@ -159,7 +117,6 @@ namespace Android.Content
         public string Type { get; set; }
         public ActivityFlags Flags { get; set; }
         public Bundle Extras { get; private set; }
-        internal List<string> Categories { get; } = new List<string>();
 
         Bundle X => Extras ?? (Extras = new Bundle());
 
@@ -181,42 +138,15 @@ namespace Android.Content
             return this;
         }
 
-        public Intent PutExtra(string name, long value)
-        {
-            X.PutLong(name, value);
-            return this;
-        }
-
         public Intent PutExtra(string name, bool value)
         {
             X.PutBoolean(name, value);
             return this;
         }
 
-        public Intent PutExtra(string name, double value)
-        {
-            X.Put(name, value);
-            return this;
-        }
-
-        public Intent PutExtra(string name, Android.OS.IParcelable value)
-        {
-            X.Put(name, value);
-            return this;
-        }
-
-        public Intent PutExtras(Bundle extras)
-        {
-            X.PutAll(extras);
-            return this;
-        }
-
         public string GetStringExtra(string name) => Extras?.GetString(name);
-        public string[] GetStringArrayExtra(string name) => Extras?.Raw(name) as string[];
         public int GetIntExtra(string name, int defaultValue) => Extras != null ? Extras.GetInt(name, defaultValue) : defaultValue;
-        public long GetLongExtra(string name, long defaultValue) => Extras != null ? Extras.GetLong(name, defaultValue) : defaultValue;
         public bool GetBooleanExtra(string name, bool defaultValue) => Extras != null ? Extras.GetBoolean(name, defaultValue) : defaultValue;
-        public bool HasExtra(string name) => Extras != null && Extras.ContainsKey(name);
 
         public Intent AddFlags(ActivityFlags flags)
         {
@@ -253,28 +183,6 @@ namespace Android.Content
             Data = data;
             Type = type;
             return this;
-        }
-
-        public Intent SetClass(Context context, Type type)
-        {
-            ComponentType = type;
-            return this;
-        }
-
-        public Intent AddCategory(string category)
-        {
-            Categories.Add(category);
-            return this;
-        }
-
-        public Intent SetPackage(string package) => this;
-
-        public static Intent CreateChooser(Intent target, string title)
-        {
-            var i = new Intent(ActionChooser);
-            i.X.Put(ExtraIntent, target);
-            i.X.PutString(ExtraTitle, title);
-            return i;
         }
 
         public override string ToString()
@@ -317,11 +225,9 @@ namespace Android.Content
         bool Contains(string key);
         ISharedPreferencesEditor Edit();
         bool GetBoolean(string key, bool defValue);
-        float GetFloat(string key, float defValue);
         int GetInt(string key, int defValue);
         long GetLong(string key, long defValue);
         string GetString(string key, string defValue);
-        ICollection<string> GetStringSet(string key, ICollection<string> defValues);
     }
 
     public interface ISharedPreferencesEditor : Android.Runtime.IJavaObject
@@ -330,11 +236,9 @@ namespace Android.Content
         ISharedPreferencesEditor Clear();
         bool Commit();
         ISharedPreferencesEditor PutBoolean(string key, bool value);
-        ISharedPreferencesEditor PutFloat(string key, float value);
         ISharedPreferencesEditor PutInt(string key, int value);
         ISharedPreferencesEditor PutLong(string key, long value);
         ISharedPreferencesEditor PutString(string key, string value);
-        ISharedPreferencesEditor PutStringSet(string key, ICollection<string> values);
         ISharedPreferencesEditor Remove(string key);
     }
 
@@ -342,11 +246,6 @@ namespace Android.Content
     {
         void Cancel();
         void Dismiss();
-    }
-
-    public interface IDialogInterfaceOnClickListener : Android.Runtime.IJavaObject
-    {
-        void OnClick(IDialogInterface dialog, int which);
     }
 
     public class DialogClickEventArgs : EventArgs
@@ -357,13 +256,6 @@ namespace Android.Content
         }
 
         public int Which { get; }
-    }
-
-    public class BroadcastReceiver : Java.Lang.Object
-    {
-        public virtual void OnReceive(Context context, Intent intent)
-        {
-        }
     }
 
     public class IntentFilter : Java.Lang.Object
@@ -425,8 +317,6 @@ namespace Android.Content.Res
         public Android.Graphics.Color GetColor(int id, Theme theme) => GetColor(id);
         public Android.Graphics.Drawables.Drawable GetDrawable(int id) => new Android.Graphics.Drawables.ColorDrawable(Android.Graphics.Color.Transparent);
         public Android.Graphics.Drawables.Drawable GetDrawable(int id, Theme theme) => GetDrawable(id);
-        public string GetResourceEntryName(int id) => StandInRes.NameOf(id);
-        public int GetIdentifier(string name, string defType, string defPackage) => StandInRes.Find(defType, name);
 
         public class Theme : Java.Lang.Object
         {
@@ -442,6 +332,5 @@ namespace Android.Content.Res
 
     public class Configuration : Java.Lang.Object
     {
-        public float FontScale { get; set; } = 1;
     }
 }

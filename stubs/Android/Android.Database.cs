@@ -8,10 +8,8 @@ namespace Android.Database
         int Count { get; }
         int Position { get; }
         bool MoveToNext();
-        bool MoveToFirst();
         bool MoveToPosition(int position);
         string GetString(int columnIndex);
-        int GetColumnIndex(string columnName);
         void Close();
     }
 
@@ -30,7 +28,6 @@ namespace Android.Database
         public int Count => rows.Count;
         public int Position { get; private set; } = -1;
         public bool MoveToNext() => MoveToPosition(Position + 1);
-        public bool MoveToFirst() => MoveToPosition(0);
 
         public bool MoveToPosition(int position)
         {
@@ -39,7 +36,6 @@ namespace Android.Database
         }
 
         public string GetString(int columnIndex) => rows[Position][columnIndex]?.ToString();
-        public int GetColumnIndex(string columnName) => System.Array.IndexOf(columns, columnName);
 
         public void Close()
         {

@@ -4,9 +4,6 @@ namespace Android.Gms.Common
     public static class ConnectionResult
     {
         public const int Success = 0;
-        public const int ServiceMissing = 1;
-        public const int ServiceVersionUpdateRequired = 2;
-        public const int ServiceDisabled = 3;
     }
 
     public class GoogleApiAvailability : Java.Lang.Object
@@ -16,8 +13,6 @@ namespace Android.Gms.Common
         public virtual int IsGooglePlayServicesAvailable(Android.Content.Context context) => ConnectionResult.Success;
 
         public bool IsUserResolvableError(int errorCode) => errorCode >= 1 && errorCode <= 3;
-
-        public string GetErrorString(int errorCode) => errorCode == 0 ? "SUCCESS" : "SERVICE_ERROR_" + errorCode;
     }
 }
 
@@ -25,8 +20,5 @@ namespace Android.Gms.Common.Apis
 {
     public class ApiException : Java.Lang.Exception
     {
-        public ApiException(string message) : base(message)
-        {
-        }
     }
 }

@@ -28,11 +28,8 @@ namespace Android.Graphics
         public byte G => (byte)(argb >> 8);
         public byte B => (byte)argb;
 
-        public int ToArgb() => argb;
-
         public static Color Transparent => new Color(0);
         public static Color White => new Color(unchecked((int)0xFFFFFFFF));
-        public static Color Black => new Color(unchecked((int)0xFF000000));
 
         public static Color ParseColor(string colorString)
         {
@@ -100,13 +97,6 @@ namespace Android.Graphics
         static bool IsImage(byte[] d, int o) => (d[o] == 0x89 && d[o + 1] == 'P' && d[o + 2] == 'N' && d[o + 3] == 'G')
             || (d[o] == 0xFF && d[o + 1] == 0xD8) || (d[o] == 'G' && d[o + 1] == 'I' && d[o + 2] == 'F')
             || (d[o] == 'B' && d[o + 1] == 'M') || (d[o] == 'R' && d[o + 1] == 'I' && d[o + 2] == 'F' && d[o + 3] == 'F');
-
-        public static Bitmap DecodeStream(Stream stream)
-        {
-            var ms = new MemoryStream();
-            stream.CopyTo(ms);
-            return DecodeByteArray(ms.ToArray(), 0, (int)ms.Length);
-        }
 
         public static Bitmap DecodeResource(Android.Content.Res.Resources res, int id)
         {

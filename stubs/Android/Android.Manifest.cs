@@ -9,9 +9,6 @@ namespace Android
             public const string WriteCalendar = "android.permission.WRITE_CALENDAR";
             public const string UseBiometric = "android.permission.USE_BIOMETRIC";
             public const string UseFingerprint = "android.permission.USE_FINGERPRINT";
-            public const string Internet = "android.permission.INTERNET";
-            public const string WriteExternalStorage = "android.permission.WRITE_EXTERNAL_STORAGE";
-            public const string ReadExternalStorage = "android.permission.READ_EXTERNAL_STORAGE";
         }
     }
 }

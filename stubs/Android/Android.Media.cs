@@ -3,9 +3,7 @@ namespace Android.Media
 {
     public enum RingtoneType
     {
-        Ringtone = 1,
         Notification = 2,
-        Alarm = 4,
         All = 7
     }
 

@@ -8,7 +8,6 @@ namespace Android.Provider
     {
         public const string ActionSecuritySettings = "android.settings.SECURITY_SETTINGS";
         public const string ActionApplicationDetailsSettings = "android.settings.APPLICATION_DETAILS_SETTINGS";
-        public const string ActionSettings = "android.settings.SETTINGS";
     }
 
     public static class CalendarContract

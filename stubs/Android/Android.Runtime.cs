@@ -10,9 +10,6 @@ namespace Android.Runtime
 
     public enum JniHandleOwnership
     {
-        DoNotTransfer = 0,
-        TransferLocalRef = 1,
-        TransferGlobalRef = 2
     }
 
     [AttributeUsage(AttributeTargets.Assembly)]
@@ -27,30 +24,8 @@ namespace Android.Runtime
         public bool IsApplication { get; set; }
     }
 
-    [AttributeUsage(AttributeTargets.All)]
-    public sealed class RegisterAttribute : Attribute
-    {
-        public RegisterAttribute(string name)
-        {
-            Name = name;
-        }
-
-        public RegisterAttribute(string name, string signature, string connector) : this(name)
-        {
-        }
-
-        public string Name { get; }
-        public bool DoNotGenerateAcw { get; set; }
-    }
-
     [AttributeUsage(AttributeTargets.Parameter | AttributeTargets.ReturnValue)]
     public sealed class GeneratedEnumAttribute : Attribute
     {
-    }
-
-    [AttributeUsage(AttributeTargets.All)]
-    public sealed class PreserveAttribute : Attribute
-    {
-        public bool AllMembers { get; set; }
     }
 }

@@ -9,7 +9,6 @@ namespace Android.Security.Keystore
         Encrypt = 1,
         Decrypt = 2,
         Sign = 4,
-        Verify = 8
     }
 
     public static class KeyProperties
@@ -49,12 +48,6 @@ namespace Android.Security.Keystore
 
             public Builder SetBlockModes(params string[] blockModes) => this;
             public Builder SetEncryptionPaddings(params string[] paddings) => this;
-
-            public Builder SetKeySize(int keySize)
-            {
-                spec.KeySize = keySize;
-                return this;
-            }
 
             public Builder SetUserAuthenticationRequired(bool required)
             {

@@ -33,9 +33,6 @@ namespace Android.StandIn
                 var v = Raw(name);
                 return v == null ? (bool?)null : v == "true";
             }
-
-            public int AttributeCount => e.Attributes().Count();
-            public string GetAttributeValue(string ns, string name) => (string)e.Attribute(XNamespace.Get(ns ?? "") + name);
         }
 
         internal static View Inflate(Context context, int layout, ViewGroup root, bool attach)

@@ -38,14 +38,10 @@ namespace Android.StandIn
         public static string PackageName = "com.parentplus.android";
         public static readonly List<PostedNotification> Notifications = new List<PostedNotification>();
         public static Action<bool> FingerHandler;
-        public static Action<IDictionary<string, string>> PushHandler = Device.Push;
-        public static Func<Context, string, Java.Lang.Object> ServiceFactory = Device.Service;
         public static readonly List<Func<string, bool>> PressHooks = new List<Func<string, bool>>();
 
         public static Activity Top => Activities.Top;
-        public static IList<string> Toasts => Copy(toasts);
         public static IList<string> Outside => Copy(outside);
-        public static IList<string> Errors => Copy(errors);
 
         static IList<string> Copy(List<string> l)
         {

@@ -504,11 +504,9 @@ namespace Android.StandIn
 
         public ISharedPreferencesEditor Edit() => new Editor(this);
         public bool GetBoolean(string key, bool defValue) => Read(key, defValue);
-        public float GetFloat(string key, float defValue) => Read(key, defValue);
         public int GetInt(string key, int defValue) => Read(key, defValue);
         public long GetLong(string key, long defValue) => Read(key, defValue);
         public string GetString(string key, string defValue) => Read(key, defValue);
-        public ICollection<string> GetStringSet(string key, ICollection<string> defValues) => Read(key, defValues);
 
         void Save()
         {
@@ -593,11 +591,9 @@ namespace Android.StandIn
             }
 
             public ISharedPreferencesEditor PutBoolean(string key, bool value) => Put(key, value);
-            public ISharedPreferencesEditor PutFloat(string key, float value) => Put(key, value);
             public ISharedPreferencesEditor PutInt(string key, int value) => Put(key, value);
             public ISharedPreferencesEditor PutLong(string key, long value) => Put(key, value);
             public ISharedPreferencesEditor PutString(string key, string value) => Put(key, value);
-            public ISharedPreferencesEditor PutStringSet(string key, ICollection<string> values) => Put(key, values?.ToList());
 
             public ISharedPreferencesEditor Remove(string key)
             {
@@ -819,8 +815,6 @@ namespace Android.StandIn
         public TBuilder SetMessage(string message) => Step(d => d.SetMessage(message));
         public TBuilder SetMessage(int messageId) => SetMessage(Text(messageId));
         public TBuilder SetMessage(Java.Lang.ICharSequence message) => SetMessage(message?.ToString());
-        public TBuilder SetIcon(int iconId) => (TBuilder)this;
-        public TBuilder SetIcon(Android.Graphics.Drawables.Drawable icon) => (TBuilder)this;
         public TBuilder SetCancelable(bool cancelable) => Step(d => d.SetCancelable(cancelable));
         public TBuilder SetView(View view) => Step(d => d.SetView(view));
         public TBuilder SetView(int layoutResId) => Step(d => d.SetContentView(layoutResId));
@@ -830,12 +824,6 @@ namespace Android.StandIn
         public TBuilder SetNegativeButton(int textId, EventHandler<DialogClickEventArgs> handler) => SetNegativeButton(Text(textId), handler);
         public TBuilder SetNeutralButton(string text, EventHandler<DialogClickEventArgs> handler) => Step(d => d.SetButton((int)DialogButtonType.Neutral, text, handler));
         public TBuilder SetNeutralButton(int textId, EventHandler<DialogClickEventArgs> handler) => SetNeutralButton(Text(textId), handler);
-
-        public TBuilder SetItems(string[] items, EventHandler<DialogClickEventArgs> handler) => Step(d =>
-        {
-            d.items = items;
-            d.itemsHandler = handler;
-        });
 
         public TDialog Create()
         {
@@ -865,7 +853,6 @@ namespace Android.StandIn
         public Java.Lang.ICharSequence TitleFormatted => new Java.Lang.String(title);
         public bool IsChecked { get; private set; }
         public bool IsVisible { get; private set; } = true;
-        public bool IsEnabled { get; private set; } = true;
 
         public IMenuItem SetTitle(string t)
         {
@@ -873,28 +860,10 @@ namespace Android.StandIn
             return this;
         }
 
-        public IMenuItem SetChecked(bool c)
-        {
-            IsChecked = c;
-            return this;
-        }
-
         public IMenuItem SetVisible(bool v)
         {
             IsVisible = v;
             return this;
-        }
-
-        public IMenuItem SetIcon(int iconRes) => this;
-
-        public IMenuItem SetEnabled(bool e)
-        {
-            IsEnabled = e;
-            return this;
-        }
-
-        public void SetShowAsAction(ShowAsAction action)
-        {
         }
 
         public override string ToString() => title;
@@ -906,7 +875,6 @@ namespace Android.StandIn
 
         public int Size() => items.Count;
         public IMenuItem GetItem(int index) => items[index];
-        public IMenuItem FindItem(int id) => items.FirstOrDefault(i => i.ItemId == id);
         public IMenuItem Add(string title) => Add(0, 0, 0, title);
         public IMenuItem Add(int groupId, int itemId, int order, Java.Lang.ICharSequence title) => Add(groupId, itemId, order, title?.ToString());
 
@@ -917,7 +885,6 @@ namespace Android.StandIn
             return i;
         }
 
-        public void RemoveItem(int id) => items.RemoveAll(i => i.ItemId == id);
         public void Clear() => items.Clear();
 
         internal StandInMenuItem Find(string label) => items.FirstOrDefault(i => i.IsVisible && string.Equals(i.title, label, StringComparison.OrdinalIgnoreCase));

@@ -6,9 +6,6 @@ namespace Android.Support.V4.App
 {
     public static class NotificationCompat
     {
-        public const int PriorityMax = 2;
-        public const int VisibilityPublic = 1;
-
         public class Builder : Java.Lang.Object
         {
             readonly Notification n = new Notification();

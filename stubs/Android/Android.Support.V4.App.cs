@@ -18,26 +18,19 @@ namespace Android.Support.V4.App
         internal FragmentManager manager;
         internal int containerId;
         internal string tag;
-        internal bool added, hidden, created, viewCreated, started, resumed, inBackStack;
+        internal bool added, hidden, created, viewCreated, started, resumed;
         internal View view;
 
         public FragmentActivity Activity => activity;
         public Context Context => activity;
         public Bundle Arguments { get; set; }
         public FragmentManager FragmentManager => manager;
-        public FragmentManager ChildFragmentManager => manager;
         public View View => view;
-        public bool IsAdded => added;
         public bool IsVisible => added && !hidden && view != null && resumed;
-        public bool IsHidden => hidden;
-        public bool IsResumed => resumed;
-        public bool IsDetached => !added;
         public bool IsRemoving { get; internal set; }
         public string Tag => tag;
         public int Id => containerId;
         public Android.Content.Res.Resources Resources => Android.Content.Res.Resources.Instance;
-        public bool RetainInstance { get; set; }
-        public bool HasOptionsMenu { get; private set; }
         public LayoutInflater LayoutInflater => activity?.LayoutInflater;
 
         public virtual void OnAttach(Context context)
@@ -105,21 +98,6 @@ namespace Android.Support.V4.App
         public string GetString(int resId) => Res.GetString(resId);
 
         public void StartActivity(Intent intent) => Activities.Start(activity, intent, -1);
-
-        public void StartActivityForResult(Intent intent, int requestCode) => Activities.Start(activity, intent, requestCode);
-
-        public void SetHasOptionsMenu(bool hasMenu) => HasOptionsMenu = hasMenu;
-
-        public FragmentActivity RequireActivity() => activity ?? throw new Java.Lang.IllegalStateException("Fragment not attached to an activity.");
-
-        public Context RequireContext() => RequireActivity();
-    }
-
-    public class DialogFragment : Fragment
-    {
-        public void Dismiss() => manager?.BeginTransaction().Remove(this).Commit();
-
-        public void Show(FragmentManager manager, string tag) => manager.BeginTransaction().Add(this, tag).Commit();
     }
 
     public class FragmentActivity : Android.App.Activity
@@ -153,20 +131,9 @@ namespace Android.Support.V4.App
             this.activity = activity;
         }
 
-        public IList<Fragment> Fragments => fragments.ToList();
-        public int BackStackEntryCount => backStack.Count;
-
         public event EventHandler BackStackChanged;
 
         public FragmentTransaction BeginTransaction() => new FragmentTransaction(this);
-
-        public Fragment FindFragmentById(int id) => fragments.LastOrDefault(f => f.containerId == id);
-
-        public Fragment FindFragmentByTag(string tag) => fragments.LastOrDefault(f => f.tag == tag);
-
-        public bool ExecutePendingTransactions() => true;
-
-        public void PopBackStack() => UiLoop.Main.Enqueue(() => PopBackStackImmediate(), 0);
 
         public bool PopBackStackImmediate()
         {
@@ -438,8 +405,6 @@ namespace Android.Support.V4.App
     public class FragmentTransaction : Java.Lang.Object
     {
         public const int TransitFragmentOpen = 4097;
-        public const int TransitFragmentClose = 8194;
-        public const int TransitFragmentFade = 4099;
 
         internal enum Kind
         {
@@ -492,7 +457,6 @@ namespace Android.Support.V4.App
 
         public FragmentTransaction SetTransition(int transit) => this;
         public FragmentTransaction SetTransition(Android.App.FragmentTransit transit) => this;
-        public FragmentTransaction SetCustomAnimations(int enter, int exit) => this;
 
         public int Commit()
         {
@@ -503,14 +467,6 @@ namespace Android.Support.V4.App
             committed = true;
             UiLoop.Main.Enqueue(() => manager.Execute(this), 0);
             return 0;
-        }
-
-        public int CommitAllowingStateLoss() => Commit();
-
-        public void CommitNow()
-        {
-            committed = true;
-            manager.Execute(this);
         }
     }
 

@@ -123,7 +123,6 @@ namespace Android.Hardware.Fingerprints
 {
     public class FingerprintManager : Java.Lang.Object
     {
-        public bool IsHardwareDetected => Device.FingerprintHardware;
         public bool HasEnrolledFingerprints => Device.FingerprintHardware && Device.FingerprintsEnrolled;
     }
 }

@@ -4,7 +4,6 @@ namespace Android.Support.V4.Text
     public static class HtmlCompat
     {
         public const int FromHtmlModeLegacy = 0;
-        public const int FromHtmlModeCompact = 63;
 
         public static Android.Text.ISpanned FromHtml(string source, int flags) => Android.Text.Html.FromHtml(source, (Android.Text.FromHtmlOptions)flags);
     }

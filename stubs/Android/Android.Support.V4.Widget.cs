@@ -27,8 +27,6 @@ namespace Android.Support.V4.Widget
         {
             void OnDrawerClosed(View drawerView);
             void OnDrawerOpened(View drawerView);
-            void OnDrawerSlide(View drawerView, float slideOffset);
-            void OnDrawerStateChanged(int newState);
         }
 
         internal override IEnumerable<View> Children => children.Where((c, i) => i == 0 || open.Contains(c));
@@ -42,10 +40,8 @@ namespace Android.Support.V4.Widget
         View Drawer(int gravity) => Find(gravity) ?? throw new Java.Lang.IllegalArgumentException("No drawer view found with gravity " + (gravity == (int)GravityFlags.End || gravity == (int)GravityFlags.Right ? "RIGHT" : "LEFT"));
 
         public void AddDrawerListener(IDrawerListener listener) => listeners.Add(listener);
-        public void RemoveDrawerListener(IDrawerListener listener) => listeners.Remove(listener);
 
         public bool IsDrawerOpen(int drawerGravity) => Find(drawerGravity) is View d && open.Contains(d);
-        public bool IsDrawerOpen(View drawer) => open.Contains(drawer);
 
         public void OpenDrawer(int gravity) => OpenDrawer(Drawer(gravity));
 

@@ -18,8 +18,6 @@ namespace Android.Support.V7.App
         {
         }
 
-        public bool DrawerIndicatorEnabled { get; set; } = true;
-
         public void SyncState()
         {
         }
@@ -29,14 +27,6 @@ namespace Android.Support.V7.App
         }
 
         public virtual void OnDrawerOpened(Android.Views.View drawerView)
-        {
-        }
-
-        public virtual void OnDrawerSlide(Android.Views.View drawerView, float slideOffset)
-        {
-        }
-
-        public virtual void OnDrawerStateChanged(int newState)
         {
         }
     }

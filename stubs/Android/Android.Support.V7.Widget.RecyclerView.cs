@@ -1,4 +1,4 @@
-// Stand-in for Android.Support.V7.Widget RecyclerView and PopupMenu (Xamarin.Android.Support): holders created and bound per item; menus pressed by label.
+// Stand-in for Android.Support.V7.Widget RecyclerView and PopupMenu (Xamarin.Android.Support): menus pressed by label.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -11,10 +11,6 @@ namespace Android.Support.V7.Widget
 {
     public class RecyclerView : ViewGroup
     {
-        Adapter adapter;
-        bool dirty;
-        internal readonly List<ViewHolder> holders = new List<ViewHolder>();
-
         public RecyclerView(Context context) : base(context)
         {
         }
@@ -23,81 +19,8 @@ namespace Android.Support.V7.Widget
         {
         }
 
-        public bool HasFixedSize { get; set; }
-        public LayoutManager GetLayoutManager() => layoutManager;
-        LayoutManager layoutManager;
-
-        public void SetLayoutManager(LayoutManager layout) => layoutManager = layout;
-
-        public void SetAdapter(Adapter adapter)
-        {
-            this.adapter?.observers.Remove(this);
-            this.adapter = adapter;
-            adapter?.observers.Add(this);
-            Dirty();
-        }
-
-        public Adapter GetAdapter() => adapter;
-
-        public void SetHasFixedSize(bool hasFixedSize) => HasFixedSize = hasFixedSize;
-
-        public void SetItemAnimator(ItemAnimator animator)
-        {
-        }
-
-        public void AddItemDecoration(ItemDecoration decor)
-        {
-        }
-
-        public void ScrollToPosition(int position)
-        {
-        }
-
-        public void SmoothScrollToPosition(int position)
-        {
-        }
-
-        internal void Dirty()
-        {
-            if (dirty)
-            {
-                return;
-            }
-            dirty = true;
-            UiLoop.Main.Enqueue(() =>
-            {
-                if (dirty)
-                {
-                    dirty = false;
-                    Render();
-                }
-            }, 0);
-        }
-
-        void Render()
-        {
-            RemoveAllViews();
-            holders.Clear();
-            if (adapter == null)
-            {
-                return;
-            }
-            for (int i = 0; i < adapter.ItemCount; i++)
-            {
-                var holder = adapter.OnCreateViewHolder(this, adapter.GetItemViewType(i));
-                holder.position = i;
-                holder.ItemViewType = adapter.GetItemViewType(i);
-                adapter.OnBindViewHolder(holder, i);
-                holders.Add(holder);
-                holder.ItemView.parent?.RemoveView(holder.ItemView);
-                AddView(holder.ItemView);
-            }
-        }
-
         public abstract class Adapter : Java.Lang.Object
         {
-            internal readonly List<RecyclerView> observers = new List<RecyclerView>();
-
             public abstract int ItemCount { get; }
             public abstract ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType);
             public abstract void OnBindViewHolder(ViewHolder holder, int position);
@@ -105,64 +28,20 @@ namespace Android.Support.V7.Widget
             public virtual long GetItemId(int position) => -1;
             public bool HasStableIds { get; set; }
 
-            public void NotifyDataSetChanged() => observers.ToList().ForEach(o => o.Dirty());
-            public void NotifyItemChanged(int position) => NotifyDataSetChanged();
-            public void NotifyItemInserted(int position) => NotifyDataSetChanged();
-            public void NotifyItemRemoved(int position) => NotifyDataSetChanged();
-            public void NotifyItemRangeChanged(int start, int count) => NotifyDataSetChanged();
+            public void NotifyDataSetChanged()
+            {
+            }
         }
 
         public abstract class ViewHolder : Java.Lang.Object
         {
-            internal int position = -1;
-
             protected ViewHolder(View itemView)
             {
                 ItemView = itemView ?? throw new ArgumentNullException(nameof(itemView));
             }
 
             public View ItemView { get; }
-            public int AdapterPosition => position;
-            public int LayoutPosition => position;
-            public int ItemViewType { get; internal set; }
         }
-
-        public abstract class LayoutManager : Java.Lang.Object
-        {
-        }
-
-        public abstract class ItemAnimator : Java.Lang.Object
-        {
-        }
-
-        public abstract class ItemDecoration : Java.Lang.Object
-        {
-        }
-    }
-
-    public class LinearLayoutManager : RecyclerView.LayoutManager
-    {
-        public const int Horizontal = 0;
-        public const int Vertical = 1;
-
-        public LinearLayoutManager(Context context)
-        {
-        }
-
-        public LinearLayoutManager(Context context, int orientation, bool reverseLayout)
-        {
-        }
-    }
-
-    public class GridLayoutManager : LinearLayoutManager
-    {
-        public GridLayoutManager(Context context, int spanCount) : base(context)
-        {
-        }
-    }
-
-    public class DefaultItemAnimator : RecyclerView.ItemAnimator
-    {
     }
 
     public class PopupMenu : Java.Lang.Object

@@ -9,26 +9,16 @@ namespace Android.Text
     {
         Null = 0,
         ClassText = 1,
-        ClassNumber = 2,
-        ClassPhone = 3,
-        TextVariationEmailAddress = 32,
         TextVariationPassword = 128,
-        TextVariationVisiblePassword = 144,
-        NumberVariationPassword = 16
     }
 
     public enum FromHtmlOptions
     {
         ModeLegacy = 0,
-        ModeCompact = 63
     }
 
     public enum SpanTypes
     {
-        InclusiveExclusive = 17,
-        InclusiveInclusive = 18,
-        ExclusiveExclusive = 33,
-        ExclusiveInclusive = 34
     }
 
     public enum JustificationMode
@@ -63,7 +53,6 @@ namespace Android.Text
         }
 
         public bool Underlined { get; private set; }
-        public char CharAt(int index) => text[index];
         public int Length() => text.Length;
         public override string ToString() => text;
     }

@@ -6,7 +6,6 @@ namespace Android.Util
         public int WidthPixels { get; set; } = 1080;
         public int HeightPixels { get; set; } = 1920;
         public float Density { get; set; } = 2.625f;
-        public int DensityDpi { get; set; } = 420;
     }
 
     public interface IAttributeSet

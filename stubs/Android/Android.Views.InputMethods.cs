@@ -4,19 +4,11 @@ namespace Android.Views.InputMethods
     public enum HideSoftInputFlags
     {
         None = 0,
-        ImplicitOnly = 1,
         NotAlways = 2
-    }
-
-    public enum ShowFlags
-    {
-        Implicit = 1,
-        Forced = 2
     }
 
     public enum ImeAction
     {
-        ImeNull = 0,
         Unspecified = 0,
         None = 1,
         Go = 2,
@@ -29,11 +21,5 @@ namespace Android.Views.InputMethods
     public class InputMethodManager : Java.Lang.Object
     {
         public bool HideSoftInputFromWindow(Android.OS.IBinder windowToken, HideSoftInputFlags flags) => true;
-
-        public bool ShowSoftInput(View view, ShowFlags flags) => true;
-
-        public void ToggleSoftInput(ShowFlags showFlags, HideSoftInputFlags hideFlags)
-        {
-        }
     }
 }

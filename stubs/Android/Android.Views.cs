@@ -19,7 +19,6 @@ namespace Android.Views
     [Flags]
     public enum GravityFlags
     {
-        NoGravity = 0,
         Left = 3,
         Right = 5,
         Top = 48,
@@ -27,8 +26,6 @@ namespace Android.Views
         CenterHorizontal = 1,
         CenterVertical = 16,
         Center = 17,
-        FillHorizontal = 7,
-        FillVertical = 112,
         Fill = 119,
         Start = 8388611,
         End = 8388613
@@ -43,11 +40,7 @@ namespace Android.Views
     [Flags]
     public enum SoftInput
     {
-        StateUnspecified = 0,
         StateHidden = 2,
-        StateAlwaysHidden = 3,
-        StateVisible = 4,
-        AdjustResize = 16,
         AdjustPan = 32
     }
 
@@ -55,8 +48,6 @@ namespace Android.Views
     public enum WindowManagerFlags
     {
         Secure = 8192,
-        Fullscreen = 1024,
-        KeepScreenOn = 128
     }
 
     public enum FocusSearchDirection
@@ -78,13 +69,6 @@ namespace Android.Views
         Outside = 4
     }
 
-    public enum ShowAsAction
-    {
-        Never = 0,
-        IfRoom = 1,
-        Always = 2
-    }
-
     public interface IViewParent
     {
     }
@@ -99,11 +83,8 @@ namespace Android.Views
         }
 
         public MotionEventActions Action { get; }
-        public MotionEventActions ActionMasked => Action;
         public float X { get; }
         public float Y { get; }
-        public float RawX => X;
-        public float RawY => Y;
         public float GetX() => X;
         public float GetY() => Y;
     }
@@ -112,13 +93,9 @@ namespace Android.Views
     {
         internal ViewGroup parent;
         internal string onClickName;
-        internal bool isListItem;
         ViewStates visibility;
         Java.Lang.Object tag;
-        Dictionary<int, Java.Lang.Object> keyedTags;
-        IOnClickListener clickListener;
         IOnTouchListener touchListener;
-        IOnLongClickListener longClickListener;
 
         public View(Context context)
         {
@@ -152,20 +129,11 @@ namespace Android.Views
         }
         public virtual bool Enabled { get; set; } = true;
         public bool Clickable { get; set; }
-        public bool LongClickable { get; set; }
         public bool Focusable { get; set; }
         public bool FocusableInTouchMode { get; set; }
         public bool Selected { get; set; }
-        public bool Activated { get; set; }
         public bool HasFocus { get; private set; }
-        public bool IsFocused => HasFocus;
         public float Alpha { get; set; } = 1;
-        public float ScaleX { get; set; } = 1;
-        public float ScaleY { get; set; } = 1;
-        public float TranslationX { get; set; }
-        public float TranslationY { get; set; }
-        public float Rotation { get; set; }
-        public float Elevation { get; set; }
         public int ScrollX { get; private set; }
         public int ScrollY { get; private set; }
         public virtual ViewGroup.LayoutParams LayoutParameters { get; set; }
@@ -174,8 +142,6 @@ namespace Android.Views
         public Android.Graphics.Drawables.Drawable Background { get; set; }
         public int Width { get; set; } = 1080;
         public int Height { get; set; } = 100;
-        public int MeasuredWidth => Width;
-        public int MeasuredHeight => Height;
         public int Left { get; set; }
         public int Top { get; set; }
         public int Right => Left + Width;
@@ -185,30 +151,15 @@ namespace Android.Views
         public int PaddingRight { get; private set; }
         public int PaddingBottom { get; private set; }
         public int MinimumHeight { get; private set; }
-        public int MinimumWidth { get; private set; }
         public IBinder WindowToken { get; } = new Android.OS.Binder();
         public Android.Content.Res.Resources Resources => Context?.Resources ?? Android.App.Application.Context.Resources;
-        public string ContentDescription { get; set; }
-        public bool VerticalScrollBarEnabled { get; set; }
-        public bool HorizontalScrollBarEnabled { get; set; }
-        public bool SoundEffectsEnabled { get; set; }
-        public View.IOnClickListener ClickListener => clickListener;
 
         public event EventHandler Click;
-        public event EventHandler<LongClickEventArgs> LongClick;
         public event EventHandler<TouchEventArgs> Touch;
-        public event EventHandler<FocusChangeEventArgs> FocusChange;
-
-        public bool HasOnClickListeners => Click != null || clickListener != null || onClickName != null;
 
         public virtual bool PerformClick()
         {
             bool handled = false;
-            if (clickListener != null)
-            {
-                clickListener.OnClick(this);
-                handled = true;
-            }
             if (Click != null)
             {
                 Click(this, EventArgs.Empty);
@@ -222,18 +173,7 @@ namespace Android.Views
             return handled;
         }
 
-        public bool PerformLongClick()
-        {
-            if (longClickListener != null)
-            {
-                return longClickListener.OnLongClick(this);
-            }
-            var args = new LongClickEventArgs(true);
-            LongClick?.Invoke(this, args);
-            return LongClick != null && args.Handled;
-        }
-
-        internal bool HasClick => clickListener != null || Click != null || onClickName != null;
+        internal bool HasClick => Click != null || onClickName != null;
 
         public bool DispatchTouch(MotionEvent e)
         {
@@ -254,22 +194,11 @@ namespace Android.Views
         }
 
         public virtual bool OnTouchEvent(MotionEvent e) => false;
-        public void SetOnClickListener(IOnClickListener l) => clickListener = l;
         public void SetOnTouchListener(IOnTouchListener l) => touchListener = l;
-        public void SetOnLongClickListener(IOnLongClickListener l) => longClickListener = l;
-
-        public Java.Lang.Object GetTag(int key) => keyedTags != null && keyedTags.TryGetValue(key, out var v) ? v : null;
-
-        public void SetTag(int key, Java.Lang.Object value)
-        {
-            keyedTags = keyedTags ?? new Dictionary<int, Java.Lang.Object>();
-            keyedTags[key] = value;
-        }
 
         public View FindViewById(int id) => FindViewTraversal(id);
         public T FindViewById<T>(int id) where T : View => (T)FindViewTraversal(id);
         public View FindViewWithTag(Java.Lang.Object tag) => FindTagTraversal(tag);
-        public T FindViewWithTag<T>(Java.Lang.Object tag) where T : View => (T)FindTagTraversal(tag);
 
         internal virtual View FindViewTraversal(int id) => Id == id ? this : null;
         internal virtual View FindTagTraversal(Java.Lang.Object t) => t != null && t.Equals(tag) ? this : null;
@@ -283,8 +212,6 @@ namespace Android.Views
         {
         }
 
-        public void SetBackgroundDrawable(Android.Graphics.Drawables.Drawable d) => Background = d;
-
         public void SetPadding(int left, int top, int right, int bottom)
         {
             PaddingLeft = left;
@@ -294,15 +221,12 @@ namespace Android.Views
         }
 
         public void SetMinimumHeight(int h) => MinimumHeight = h;
-        public void SetMinimumWidth(int w) => MinimumWidth = w;
 
         public virtual void ScrollTo(int x, int y)
         {
             ScrollX = x;
             ScrollY = y;
         }
-
-        public void ScrollBy(int x, int y) => ScrollTo(ScrollX + x, ScrollY + y);
 
         public bool RequestFocus()
         {
@@ -311,23 +235,6 @@ namespace Android.Views
         }
 
         public bool RequestFocus(FocusSearchDirection direction) => RequestFocus();
-
-        public void ClearFocus() => HasFocus = false;
-        public void Invalidate()
-        {
-        }
-
-        public void RequestLayout()
-        {
-        }
-
-        public void Measure(int w, int h)
-        {
-        }
-
-        public void BringToFront()
-        {
-        }
 
         public bool Post(Action action)
         {
@@ -347,19 +254,9 @@ namespace Android.Views
 
         internal virtual string Describe() => null;
 
-        public interface IOnClickListener : Android.Runtime.IJavaObject
-        {
-            void OnClick(View v);
-        }
-
         public interface IOnTouchListener : Android.Runtime.IJavaObject
         {
             bool OnTouch(View v, MotionEvent e);
-        }
-
-        public interface IOnLongClickListener : Android.Runtime.IJavaObject
-        {
-            bool OnLongClick(View v);
         }
 
         public class TouchEventArgs : EventArgs
@@ -373,38 +270,6 @@ namespace Android.Views
             public bool Handled { get; set; }
             public MotionEvent Event { get; }
         }
-
-        public class LongClickEventArgs : EventArgs
-        {
-            public LongClickEventArgs(bool handled)
-            {
-                Handled = handled;
-            }
-
-            public bool Handled { get; set; }
-        }
-
-        public class FocusChangeEventArgs : EventArgs
-        {
-            public FocusChangeEventArgs(bool hasFocus)
-            {
-                HasFocus = hasFocus;
-            }
-
-            public bool HasFocus { get; }
-        }
-
-        public static class MeasureSpec
-        {
-            public static int MakeMeasureSpec(int size, MeasureSpecMode mode) => size;
-        }
-    }
-
-    public enum MeasureSpecMode
-    {
-        Unspecified = 0,
-        Exactly = 1073741824,
-        AtMost = -2147483648
     }
 
     public class ViewGroup : View, IViewParent
@@ -424,11 +289,9 @@ namespace Android.Views
         }
 
         public int ChildCount => children.Count;
-        public bool DescendantFocusability { get; set; }
         internal override IEnumerable<View> Children => children;
 
         public View GetChildAt(int index) => index >= 0 && index < children.Count ? children[index] : null;
-        public int IndexOfChild(View child) => children.IndexOf(child);
         public void AddView(View child) => AddView(child, -1, null);
         public void AddView(View child, int index) => AddView(child, index, null);
         public void AddView(View child, LayoutParams lp) => AddView(child, -1, lp);
@@ -478,8 +341,6 @@ namespace Android.Views
             children.Clear();
         }
 
-        public void RemoveAllViewsInLayout() => RemoveAllViews();
-
         internal override View FindViewTraversal(int id)
         {
             if (Id == id)
@@ -518,7 +379,6 @@ namespace Android.Views
         public class LayoutParams : Java.Lang.Object
         {
             public const int MatchParent = -1;
-            public const int FillParent = -1;
             public const int WrapContent = -2;
 
             public LayoutParams(int width, int height)
@@ -545,20 +405,7 @@ namespace Android.Views
             {
             }
 
-            public int LeftMargin { get; set; }
             public int TopMargin { get; set; }
-            public int RightMargin { get; set; }
-            public int BottomMargin { get; set; }
-            public int MarginStart { get; set; }
-            public int MarginEnd { get; set; }
-
-            public void SetMargins(int left, int top, int right, int bottom)
-            {
-                LeftMargin = left;
-                TopMargin = top;
-                RightMargin = right;
-                BottomMargin = bottom;
-            }
         }
     }
 
@@ -582,15 +429,8 @@ namespace Android.Views
     {
         internal View decor;
 
-        public View DecorView => decor;
-        public WindowManagerLayoutParams Attributes { get; set; } = new WindowManagerLayoutParams();
-
         public bool RequestFeature(WindowFeatures feature) => true;
         public void SetBackgroundDrawable(Android.Graphics.Drawables.Drawable drawable)
-        {
-        }
-
-        public void SetBackgroundDrawableResource(int resId)
         {
         }
 
@@ -598,27 +438,7 @@ namespace Android.Views
         {
         }
 
-        public void SetSoftInputMode(SoftInput mode)
-        {
-        }
-
-        public void SetFlags(WindowManagerFlags flags, WindowManagerFlags mask)
-        {
-        }
-
         public void AddFlags(WindowManagerFlags flags)
-        {
-        }
-
-        public void ClearFlags(WindowManagerFlags flags)
-        {
-        }
-
-        public void SetGravity(GravityFlags gravity)
-        {
-        }
-
-        public void SetStatusBarColor(Android.Graphics.Color color)
         {
         }
 
@@ -632,7 +452,6 @@ namespace Android.Views
         }
 
         public GravityFlags Gravity { get; set; }
-        public float DimAmount { get; set; }
     }
 
     public interface IMenuItem : Android.Runtime.IJavaObject
@@ -644,22 +463,16 @@ namespace Android.Views
         bool IsChecked { get; }
         bool IsVisible { get; }
         IMenuItem SetTitle(string title);
-        IMenuItem SetChecked(bool checkedState);
         IMenuItem SetVisible(bool visible);
-        IMenuItem SetIcon(int iconRes);
-        IMenuItem SetEnabled(bool enabled);
-        void SetShowAsAction(ShowAsAction action);
     }
 
     public interface IMenu : Android.Runtime.IJavaObject
     {
         int Size();
         IMenuItem GetItem(int index);
-        IMenuItem FindItem(int id);
         IMenuItem Add(string title);
         IMenuItem Add(int groupId, int itemId, int order, string title);
         IMenuItem Add(int groupId, int itemId, int order, Java.Lang.ICharSequence title);
-        void RemoveItem(int id);
         void Clear();
     }
 
@@ -693,29 +506,12 @@ namespace Android.Views
 
         public interface IOnGestureListener : Android.Runtime.IJavaObject
         {
-            bool OnDown(MotionEvent e);
             bool OnFling(MotionEvent e1, MotionEvent e2, float velocityX, float velocityY);
-            void OnLongPress(MotionEvent e);
-            bool OnScroll(MotionEvent e1, MotionEvent e2, float distanceX, float distanceY);
-            void OnShowPress(MotionEvent e);
-            bool OnSingleTapUp(MotionEvent e);
         }
 
         public class SimpleOnGestureListener : Java.Lang.Object, IOnGestureListener
         {
-            public virtual bool OnDown(MotionEvent e) => false;
             public virtual bool OnFling(MotionEvent e1, MotionEvent e2, float velocityX, float velocityY) => false;
-            public virtual void OnLongPress(MotionEvent e)
-            {
-            }
-
-            public virtual bool OnScroll(MotionEvent e1, MotionEvent e2, float distanceX, float distanceY) => false;
-            public virtual void OnShowPress(MotionEvent e)
-            {
-            }
-
-            public virtual bool OnSingleTapUp(MotionEvent e) => false;
-            public virtual bool OnDoubleTap(MotionEvent e) => false;
         }
     }
 }

@@ -23,13 +23,8 @@ namespace Android.Webkit
         public WebSettings Settings { get; } = new WebSettings();
         public string Url { get; private set; }
         public string Title => null;
-        public int Progress => 100;
 
         public void SetWebViewClient(WebViewClient client) => this.client = client;
-
-        public void SetWebChromeClient(WebChromeClient client)
-        {
-        }
 
         public void LoadUrl(string url)
         {
@@ -40,8 +35,6 @@ namespace Android.Webkit
             Load(url, null);
         }
 
-        public void LoadData(string data, string mimeType, string encoding) => Load("data:" + mimeType, data);
-
         public void LoadDataWithBaseURL(string baseUrl, string data, string mimeType, string encoding, string historyUrl) => Load(baseUrl ?? "about:blank", data);
 
         void Load(string url, string data)
@@ -50,26 +43,6 @@ namespace Android.Webkit
             html = data;
             client?.OnPageStarted(this, url, null);
             UiLoop.Main.Enqueue(() => client?.OnPageFinished(this, url), 0);
-        }
-
-        public void Reload() => Load(Url, html);
-
-        public void StopLoading()
-        {
-        }
-
-        public bool CanGoBack() => false;
-
-        public void GoBack()
-        {
-        }
-
-        public void ClearCache(bool includeDiskFiles)
-        {
-        }
-
-        public void ClearHistory()
-        {
         }
 
         public void Destroy()
@@ -93,15 +66,9 @@ namespace Android.Webkit
     {
         public bool JavaScriptEnabled { get; set; }
         public bool BuiltInZoomControls { get; set; }
-        public bool DisplayZoomControls { get; set; }
         public bool LoadWithOverviewMode { get; set; }
         public bool UseWideViewPort { get; set; }
         public bool AllowFileAccess { get; set; }
-        public bool DomStorageEnabled { get; set; }
-        public bool JavaScriptCanOpenWindowsAutomatically { get; set; }
-        public bool SupportZoom { get; set; }
-        public string DefaultTextEncodingName { get; set; }
-        public string UserAgentString { get; set; } = "Mozilla/5.0 (Linux; Android 9; Console Phone)";
     }
 
     public class WebViewClient : Java.Lang.Object
@@ -115,9 +82,5 @@ namespace Android.Webkit
         public virtual void OnPageFinished(WebView view, string url)
         {
         }
-    }
-
-    public class WebChromeClient : Java.Lang.Object
-    {
     }
 }

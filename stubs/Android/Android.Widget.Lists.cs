@@ -36,11 +36,7 @@ namespace Android.Widget
         public abstract View GetView(int position, View convertView, ViewGroup parent);
         public virtual View GetDropDownView(int position, View convertView, ViewGroup parent) => GetView(position, convertView, parent);
         public virtual bool HasStableIds => false;
-        public virtual bool IsEmpty => Count == 0;
-        public virtual int ViewTypeCount => 1;
         public virtual int GetItemViewType(int position) => 0;
-        public virtual bool AreAllItemsEnabled() => true;
-        public virtual bool IsEnabled(int position) => true;
 
         public virtual void NotifyDataSetChanged()
         {
@@ -49,8 +45,6 @@ namespace Android.Widget
                 o.Dirty();
             }
         }
-
-        public virtual void NotifyDataSetInvalidated() => NotifyDataSetChanged();
     }
 
     public abstract class BaseAdapter<T> : BaseAdapter
@@ -151,12 +145,6 @@ namespace Android.Widget
             Changed();
         }
 
-        public void AddAll(ICollection<T> collection)
-        {
-            items.AddRange(collection.Cast<object>());
-            Changed();
-        }
-
         public void Insert(T item, int index)
         {
             items.Insert(index, item);
@@ -168,8 +156,6 @@ namespace Android.Widget
             items.Remove(item);
             Changed();
         }
-
-        public int GetPosition(T item) => items.IndexOf(item);
     }
 
     public interface IExpandableListAdapter : Android.Runtime.IJavaObject
@@ -200,7 +186,6 @@ namespace Android.Widget
         public abstract long GetGroupId(int groupPosition);
         public abstract View GetGroupView(int groupPosition, bool isExpanded, View convertView, ViewGroup parent);
         public abstract bool IsChildSelectable(int groupPosition, int childPosition);
-        public virtual bool IsEmpty => GroupCount == 0;
 
         public virtual void OnGroupExpanded(int groupPosition)
         {
@@ -252,15 +237,12 @@ namespace Android.Widget
         public int Count => adapter?.Count ?? 0;
         public virtual int SelectedItemPosition { get; protected set; } = -1;
         public Java.Lang.Object SelectedItem => SelectedItemPosition >= 0 && SelectedItemPosition < Count ? adapter.GetItem(SelectedItemPosition) : null;
-        public View SelectedView => null;
 
         public event EventHandler<ItemClickEventArgs> ItemClick;
-        public event EventHandler<ItemLongClickEventArgs> ItemLongClick;
         public event EventHandler<ItemSelectedEventArgs> ItemSelected;
         public event EventHandler<NothingSelectedEventArgs> NothingSelected;
 
         public Java.Lang.Object GetItemAtPosition(int position) => adapter?.GetItem(position);
-        public long GetItemIdAtPosition(int position) => adapter?.GetItemId(position) ?? -1;
 
         public virtual void SetSelection(int position)
         {
@@ -374,16 +356,6 @@ namespace Android.Widget
             public long Id { get; }
         }
 
-        public class ItemLongClickEventArgs : ItemClickEventArgs
-        {
-            public ItemLongClickEventArgs(bool handled, AdapterView parent, View view, int position, long id) : base(parent, view, position, id)
-            {
-                Handled = handled;
-            }
-
-            public bool Handled { get; set; }
-        }
-
         public class ItemSelectedEventArgs : ItemClickEventArgs
         {
             public ItemSelectedEventArgs(AdapterView parent, View view, int position, long id) : base(parent, view, position, id)
@@ -413,11 +385,8 @@ namespace Android.Widget
         }
 
         public bool FastScrollEnabled { get; set; }
-        public bool SmoothScrollbarEnabled { get; set; }
 
         internal int scrolledTo = -1;
-
-        public void SmoothScrollToPosition(int position) => scrolledTo = position;
 
         public void SmoothScrollToPositionFromTop(int position, int offset) => scrolledTo = position;
 
@@ -444,11 +413,8 @@ namespace Android.Widget
         }
 
         public int DividerHeight { get; set; }
-        public Android.Graphics.Drawables.Drawable Divider { get; set; }
 
         public override void SetSelection(int position) => scrolledTo = position;
-
-        public void SetSelectionFromTop(int position, int y) => scrolledTo = position;
     }
 
     public class GridView : AbsListView
@@ -460,8 +426,6 @@ namespace Android.Widget
         public GridView(Context context, IAttributeSet attrs) : base(context, attrs)
         {
         }
-
-        public int NumColumns { get; set; }
     }
 
     public class Spinner : AdapterView
@@ -482,8 +446,6 @@ namespace Android.Widget
             get => selected;
             protected set => selected = value;
         }
-
-        public string Prompt { get; set; }
 
         public override void SetSelection(int position)
         {
@@ -564,8 +526,6 @@ namespace Android.Widget
         {
         }
 
-        public IExpandableListAdapter ExpandableListAdapter => expandable;
-
         public event EventHandler<GroupClickEventArgs> GroupClick;
         public event EventHandler<ChildClickEventArgs> ChildClick;
         public event EventHandler<GroupExpandEventArgs> GroupExpand;
@@ -612,29 +572,12 @@ namespace Android.Widget
         {
         }
 
-        public void SetChildIndicator(Android.Graphics.Drawables.Drawable childIndicator)
-        {
-        }
-
-        public void SetIndicatorBounds(int left, int right)
-        {
-        }
-
         public void SetIndicatorBoundsRelative(int start, int end)
         {
         }
 
         public void SetSelectedGroup(int groupPosition)
         {
-        }
-
-        public bool SetSelectedChild(int groupPosition, int childPosition, bool shouldExpandGroup)
-        {
-            if (shouldExpandGroup)
-            {
-                ExpandGroup(groupPosition);
-            }
-            return true;
         }
 
         internal override void Render()

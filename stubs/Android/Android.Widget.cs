@@ -16,28 +16,11 @@ namespace Android.Widget
 
     public enum LayoutRules
     {
-        LeftOf = 0,
-        RightOf = 1,
         Above = 2,
         Below = 3,
-        AlignBaseline = 4,
-        AlignLeft = 5,
-        AlignTop = 6,
-        AlignRight = 7,
-        AlignBottom = 8,
-        AlignParentLeft = 9,
-        AlignParentTop = 10,
         AlignParentRight = 11,
-        AlignParentBottom = 12,
-        CenterInParent = 13,
         CenterHorizontal = 14,
         CenterVertical = 15,
-        StartOf = 16,
-        EndOf = 17,
-        AlignStart = 18,
-        AlignEnd = 19,
-        AlignParentStart = 20,
-        AlignParentEnd = 21
     }
 
     public enum Orientation
@@ -96,21 +79,12 @@ namespace Android.Widget
 
         public void SetText(string value, BufferType type) => Text = value;
         public void SetText(Java.Lang.ICharSequence value, BufferType type) => Text = value?.ToString();
-        public void SetText(int resId) => Text = Res.GetString(resId);
         public void SetTextColor(Android.Graphics.Color color) => CurrentTextColor = color;
         public void SetSingleLine(bool singleLine)
         {
         }
 
-        public void SetSingleLine()
-        {
-        }
-
         public void SetCompoundDrawablesWithIntrinsicBounds(int left, int top, int right, int bottom)
-        {
-        }
-
-        public void SetCompoundDrawablesWithIntrinsicBounds(Android.Graphics.Drawables.Drawable left, Android.Graphics.Drawables.Drawable top, Android.Graphics.Drawables.Drawable right, Android.Graphics.Drawables.Drawable bottom)
         {
         }
 
@@ -141,8 +115,6 @@ namespace Android.Widget
         public sealed class BufferType
         {
             public static readonly BufferType Normal = new BufferType();
-            public static readonly BufferType Spannable = new BufferType();
-            public static readonly BufferType Editable = new BufferType();
         }
 
         public class EditorActionEventArgs : EventArgs
@@ -174,10 +146,6 @@ namespace Android.Widget
         }
 
         public void SetSelection(int start, int stop)
-        {
-        }
-
-        public void SelectAll()
         {
         }
     }
@@ -232,10 +200,6 @@ namespace Android.Widget
         {
             Toggle();
             return base.PerformClick();
-        }
-
-        public void SetButtonDrawable(int resId)
-        {
         }
 
         internal override void ApplyXml(Inflater.Attrs a)
@@ -301,9 +265,6 @@ namespace Android.Widget
         public Switch(Context context, IAttributeSet attrs) : base(context, attrs)
         {
         }
-
-        public string TextOn { get; set; }
-        public string TextOff { get; set; }
     }
 
     public class ToggleButton : CompoundButton
@@ -315,9 +276,6 @@ namespace Android.Widget
         public ToggleButton(Context context, IAttributeSet attrs) : base(context, attrs)
         {
         }
-
-        public string TextOn { get; set; }
-        public string TextOff { get; set; }
     }
 
     public class ImageView : View
@@ -349,9 +307,7 @@ namespace Android.Widget
         {
         }
 
-        public int Progress { get; set; }
         public int Max { get; set; } = 100;
-        public bool Indeterminate { get; set; }
     }
 
     public class FrameLayout : ViewGroup
@@ -398,11 +354,6 @@ namespace Android.Widget
         }
 
         public Orientation Orientation { get; set; }
-        public float WeightSum { get; set; }
-
-        public void SetGravity(GravityFlags gravity)
-        {
-        }
 
         public new class LayoutParams : MarginLayoutParams
         {
@@ -438,10 +389,6 @@ namespace Android.Widget
         {
         }
 
-        public void SetGravity(GravityFlags gravity)
-        {
-        }
-
         public new class LayoutParams : MarginLayoutParams
         {
             readonly Dictionary<LayoutRules, int> rules = new Dictionary<LayoutRules, int>();
@@ -456,7 +403,6 @@ namespace Android.Widget
 
             public void AddRule(LayoutRules verb) => rules[verb] = -1;
             public void AddRule(LayoutRules verb, int subject) => rules[verb] = subject;
-            public void RemoveRule(LayoutRules verb) => rules.Remove(verb);
         }
     }
 
@@ -565,11 +511,6 @@ namespace Android.Widget
         public ScrollView(Context context, IAttributeSet attrs) : base(context, attrs)
         {
         }
-
-        public bool FillViewport { get; set; }
-
-        public bool FullScroll(FocusSearchDirection direction) => true;
-        public void SmoothScrollTo(int x, int y) => ScrollTo(x, y);
     }
 
     public class HorizontalScrollView : FrameLayout
@@ -583,7 +524,6 @@ namespace Android.Widget
         }
 
         public bool FullScroll(FocusSearchDirection direction) => true;
-        public void SmoothScrollTo(int x, int y) => ScrollTo(x, y);
     }
 
     public class Toast : Java.Lang.Object
@@ -600,11 +540,6 @@ namespace Android.Widget
         public static Toast MakeText(Context context, string text, ToastLength duration) => new Toast(context) { text = text, Duration = duration };
         public static Toast MakeText(Context context, Java.Lang.ICharSequence text, ToastLength duration) => MakeText(context, text?.ToString(), duration);
         public static Toast MakeText(Context context, int resId, ToastLength duration) => MakeText(context, Res.GetString(resId), duration);
-
-        public void SetText(string s) => text = s;
-        public void SetGravity(GravityFlags gravity, int xOffset, int yOffset)
-        {
-        }
 
         public void Show() => Phone.AddToast(text ?? (View as TextView)?.Text);
         public void Cancel()
@@ -638,22 +573,12 @@ namespace Android.Widget
         public int Width { get; set; }
         public int Height { get; set; }
         public bool Focusable { get; set; }
-        public bool OutsideTouchable { get; set; }
-        public bool Touchable { get; set; } = true;
-        public int AnimationStyle { get; set; }
         public bool IsShowing { get; private set; }
-        public SoftInput SoftInputMode { get; set; }
         internal Android.App.Activity Owner { get; private set; }
 
         public event EventHandler DismissEvent;
 
-        public void SetBackgroundDrawable(Android.Graphics.Drawables.Drawable background)
-        {
-        }
-
         public void ShowAtLocation(View parent, GravityFlags gravity, int x, int y) => Show(parent);
-        public void ShowAsDropDown(View anchor) => Show(anchor);
-        public void ShowAsDropDown(View anchor, int xoff, int yoff) => Show(anchor);
 
         void Show(View anchor)
         {
@@ -664,14 +589,6 @@ namespace Android.Widget
             Owner = anchor?.Context as Android.App.Activity ?? ContentView?.Context as Android.App.Activity ?? Phone.Top;
             IsShowing = true;
             Phone.AddWindow(this);
-        }
-
-        public void Update()
-        {
-        }
-
-        public void Update(int width, int height)
-        {
         }
 
         public void Dismiss()

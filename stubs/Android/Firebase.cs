@@ -8,8 +8,6 @@ namespace Firebase
         static FirebaseApp instance;
 
         public static FirebaseApp Instance => instance ?? (instance = new FirebaseApp());
-
-        public static FirebaseApp InitializeApp(Android.Content.Context context) => Instance;
     }
 }
 
@@ -37,7 +35,6 @@ namespace Firebase.Messaging
         }
 
         public IDictionary<string, string> Data { get; }
-        public string MessageId { get; } = System.Guid.NewGuid().ToString("N");
 
         public Notification GetNotification() => notification;
 

@@ -56,7 +56,6 @@ namespace Java.Lang
 
     public interface ICharSequence : IDisposable
     {
-        char CharAt(int index);
         int Length();
         string ToString();
     }
@@ -68,25 +67,12 @@ namespace Java.Lang
             Value = s ?? "";
         }
 
-        public char CharAt(int index) => ((string)Value)[index];
         public int Length() => ((string)Value).Length;
     }
 
     public interface IRunnable
     {
         void Run();
-    }
-
-    public class Runnable : Object, IRunnable
-    {
-        readonly Action action;
-
-        public Runnable(Action action)
-        {
-            this.action = action;
-        }
-
-        public void Run() => action?.Invoke();
     }
 
     public static class JavaSystem

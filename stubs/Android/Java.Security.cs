@@ -67,8 +67,6 @@ namespace Java.Security
             }
         }
 
-        public bool ContainsAlias(string alias) => IsKeyEntry(alias);
-
         public IKey GetKey(string alias, char[] password)
         {
             Check();

@@ -49,7 +49,6 @@ namespace Javax.Crypto
             this.android = android;
         }
 
-        public static KeyGenerator GetInstance(string algorithm) => new KeyGenerator(algorithm, false);
         public static KeyGenerator GetInstance(string algorithm, string provider) => new KeyGenerator(algorithm, provider == "AndroidKeyStore");
 
         public void Init(int keySize) => size = keySize;
@@ -117,22 +116,6 @@ namespace Javax.Crypto
             aes.IV = (spec as Spec.IvParameterSpec)?.GetIV() ?? aes.IV;
             IV = aes.IV;
             transform = opmode == CipherMode.DecryptMode ? aes.CreateDecryptor() : aes.CreateEncryptor();
-        }
-
-        public byte[] DoFinal(byte[] input)
-        {
-            if (transform == null)
-            {
-                throw new Java.Lang.IllegalStateException("Cipher not initialized");
-            }
-            try
-            {
-                return transform.TransformFinalBlock(input, 0, input.Length);
-            }
-            catch (CryptographicException e)
-            {
-                throw new BadPaddingException(e.Message);
-            }
         }
     }
 }

@@ -23,7 +23,6 @@ namespace Microsoft.AppCenter.Analytics
 {
     public static class Analytics
     {
-        public static void TrackEvent(string name, IDictionary<string, string> properties = null) => Console.Error.WriteLine("[AppCenter] event " + name + AppCenter.Props(properties));
     }
 }
 
