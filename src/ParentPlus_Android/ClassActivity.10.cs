@@ -182,7 +182,7 @@ namespace ParentPlus_Android
 
                         if (data != null)
                         {
-                            item = reusables.LinkedFileStatus.Find(r => r.StorageFileName == data.StorageFileName);
+                            item = reusables.LinkedFileStatus.Find(r => r.downloading && r.StorageFileName == data.StorageFileName);
                             if (item == null)
                             {
                                 check = true;
@@ -210,9 +210,6 @@ namespace ParentPlus_Android
                                 alert.SetPositiveButton("Open Existing File",
                                                           delegate (object sender, DialogClickEventArgs e)
                                                           {
-                                                              var file_view = popupWindow_layout.FindViewWithTag(data.StorageFileName) as RelativeLayout;
-                                                              file_view.FindViewById<TextView>(Resource.Id.processingFilestatus).Text = this.GetString(Resource.String.downloaded);
-                                                              file_view.FindViewById<RelativeLayout>(Resource.Id.progressBar).Visibility = ViewStates.Gone;
                                                               popupWindow_layout.FindViewById<RelativeLayout>(Resource.Id.progressBar).Visibility = ViewStates.Gone;
                                                               openFile(filename);
                                                               linkClicked = false;
@@ -292,7 +289,7 @@ namespace ParentPlus_Android
 
                         if (data != null)
                         {
-                            item = reusables.LinkedFileStatus.Find(r => r.StorageFileName == data.ResourceName);
+                            item = reusables.LinkedFileStatus.Find(r => r.downloading && r.StorageFileName == data.ResourceName);
                             if (item == null)
                             {
                                 check = true;
@@ -321,9 +318,6 @@ namespace ParentPlus_Android
                                 alert.SetPositiveButton("Open Existing File",
                                                           delegate (object sender, DialogClickEventArgs e)
                                                           {
-                                                              var filelessons = popupWindow_layout.FindViewWithTag(data.LessonResourceID) as RelativeLayout;
-                                                              filelessons.FindViewById<TextView>(Resource.Id.processingFilestatus).Text = this.GetString(Resource.String.downloaded);
-                                                              filelessons.FindViewById<RelativeLayout>(Resource.Id.progressBar).Visibility = ViewStates.Gone;
                                                               popupWindow_layout.FindViewById<RelativeLayout>(Resource.Id.progressBar).Visibility = ViewStates.Gone;
 
                                                               try

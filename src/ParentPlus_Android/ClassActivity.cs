@@ -169,12 +169,14 @@ namespace ParentPlus_Android
 
                     reusables.menuPermissions(this);
 
-                    // The cached sections, periods and grades of the previous student are cleared
+                    // The cached sections, periods, grades and attendance of the previous student are cleared
                     // so this screen loads fresh data rather than showing stale values.
                     CyteRix.cyteRix().student.sections = null;
                     CyteRix.cyteRix().student.withdrawnCourses = null;
                     CyteRix.cyteRix().student.markingPeriods = null;
                     CyteRix.cyteRix().student.studentGrades = null;
+                    CyteRix.cyteRix().student.periodAttendance = null;
+                    CyteRix.cyteRix().student.attendance = null;
 
                     btnmore = (RadioButton)FindViewById(Resource.Id.radiomore);
 

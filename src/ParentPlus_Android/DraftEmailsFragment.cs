@@ -145,6 +145,15 @@ namespace ParentPlus_Android
                 edit.PutString("compose", "");
                 edit.Apply();
 
+                EditText searchText = this.Activity.FindViewById<EditText>(Resource.Id.search_item);
+                searchText.TextChanged += async (sender, e) =>
+                {
+                    if (emailDraftadapter != null)
+                    {
+                        await emailDraftadapter.searchEmailText(searchText.Text);
+                    }
+                };
+
                 // The select-all checkbox and the delete bar belong to the host activity's layout,
                 // not this fragment's view, so they are looked up through Activity.
                 delSelectAll = this.Activity.FindViewById<CheckBox>(Resource.Id.delSelectAll);

@@ -162,6 +162,15 @@ namespace ParentPlus_Android
 				prefEditor2.PutString("compose", "");
 				prefEditor2.Apply(); 
 
+				EditText searchText = Activity.FindViewById<EditText>(Resource.Id.search_item);
+				searchText.TextChanged += async (sender, e) =>
+				{
+					if (emailSentadapter != null)
+					{
+						await emailSentadapter.searchEmailText(searchText.Text);
+					}
+				};
+
 				delSelectAll = Activity.FindViewById<CheckBox>(Resource.Id.delselectall);
 				delSelectAll.CheckedChange += delegate (object sender, CompoundButton.CheckedChangeEventArgs e) {
 					reusables.TimerReset(Activity);

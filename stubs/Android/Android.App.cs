@@ -80,7 +80,7 @@ namespace Android.App
         public LayoutInflater LayoutInflater => inflater ?? (inflater = new LayoutInflater(this));
         public MenuInflater MenuInflater => new MenuInflater(this);
         public bool IsFinishing => finishing;
-        public View CurrentFocus => null;
+        public View CurrentFocus => View.focused != null && View.focused.RootView == ContentView ? View.focused : null;
         public string Title { get; set; }
         public Activity Parent => null;
         public virtual FragmentManager FragmentManager => null;

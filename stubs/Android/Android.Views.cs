@@ -119,7 +119,20 @@ namespace Android.Views
         public virtual ViewStates Visibility
         {
             get => visibility;
-            set => visibility = value;
+            set
+            {
+                CheckThread();
+                visibility = value;
+            }
+        }
+
+        /// <summary>As on Android, only the UI thread may change a view.</summary>
+        internal static void CheckThread()
+        {
+            if (!UiLoop.Main.IsUiThread)
+            {
+                throw new ViewRootImpl.CalledFromWrongThreadException("Only the original thread that created a view hierarchy can touch its views.");
+            }
         }
         public bool IsShown => Visibility == ViewStates.Visible && (parent == null || parent.IsShown);
         public Java.Lang.Object Tag
@@ -132,7 +145,8 @@ namespace Android.Views
         public bool Focusable { get; set; }
         public bool FocusableInTouchMode { get; set; }
         public bool Selected { get; set; }
-        public bool HasFocus { get; private set; }
+        internal static View focused;
+        public bool HasFocus => focused == this;
         public float Alpha { get; set; } = 1;
         public int ScrollX { get; private set; }
         public int ScrollY { get; private set; }
@@ -230,7 +244,7 @@ namespace Android.Views
 
         public bool RequestFocus()
         {
-            HasFocus = true;
+            focused = this;
             return true;
         }
 
@@ -423,6 +437,16 @@ namespace Android.Views
         public View Inflate(int resource, ViewGroup root) => Inflate(resource, root, root != null);
 
         public View Inflate(int resource, ViewGroup root, bool attachToRoot) => Inflater.Inflate(Context ?? root?.Context, resource, root, attachToRoot);
+    }
+
+    internal static class ViewRootImpl
+    {
+        public sealed class CalledFromWrongThreadException : Java.Lang.RuntimeException
+        {
+            public CalledFromWrongThreadException(string message) : base(message)
+            {
+            }
+        }
     }
 
     public class Window : Java.Lang.Object

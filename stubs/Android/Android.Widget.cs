@@ -50,6 +50,7 @@ namespace Android.Widget
             get => text;
             set
             {
+                CheckThread();
                 var old = text;
                 text = value ?? "";
                 if (old != text)

@@ -50,12 +50,20 @@ namespace SchoolStandIn
             };
         }
 
-        /// <summary>Tokens are derived from user, password and device, so a saved token still holds after the server restarts.</summary>
+        /// <summary>
+        /// Tokens are derived from user and device, then from user, password and device, so a saved token still holds after
+        /// the server restarts, and one issued under an earlier password is still known as that user's.
+        /// </summary>
         static string TokenFor(JObject user, string device)
+        {
+            return Hash(user["UserLoginID"] + "\n" + device) + Hash(user["UserLoginID"] + "\n" + user["Password"] + "\n" + device);
+        }
+
+        static string Hash(string text)
         {
             using (var sha = SHA256.Create())
             {
-                return BitConverter.ToString(sha.ComputeHash(Encoding.UTF8.GetBytes(user["UserLoginID"] + "\n" + user["Password"] + "\n" + device))).Replace("-", "").Substring(0, 32);
+                return BitConverter.ToString(sha.ComputeHash(Encoding.UTF8.GetBytes(text))).Replace("-", "").Substring(0, 16);
             }
         }
 
@@ -80,7 +88,8 @@ namespace SchoolStandIn
                 UserType = "CONTACT",
                 SchoolCode = (string)school["SchoolCode"],
                 SchoolName = (string)school["SchoolName"],
-                DistrictCode = (string)school["DistrictCode"],
+                // Only a district user (several schools) has a district code; a one-school user has none.
+                DistrictCode = S.Rows("Accounts", "UserLoginID", (string)user["UserLoginID"]).Count() > 1 ? (string)school["DistrictCode"] : null,
                 UserAccountLocked = (bool?)user["Locked"] ?? false,
                 LockMessage = (string)user["LockMessage"],
                 NewYearTransitionEnabled = (bool?)school["NewYearTransition"] ?? false
@@ -103,7 +112,7 @@ namespace SchoolStandIn
             {
                 token = Issue(user, deviceName);
             }
-            bool passwordChanged = token != null && (string)token["Password"] != (string)user["Password"];
+            bool passwordChanged = token != null ? (string)token["Password"] != (string)user["Password"] : authToken != null && authToken.StartsWith(Hash(user["UserLoginID"] + "\n" + deviceName));
             bool valid = token != null && !passwordChanged && !((bool?)token["Revoked"] ?? false) && (string)token["UserLoginID"] == (string)user["UserLoginID"];
             var school = SchoolByCode((string)account["SchoolCode"]);
             return new UserAuthTokenPermissions

@@ -93,6 +93,10 @@ namespace ParentPlus.Tests
             Phone.Tap("rbRight");
             Assert.Contains("course_name TextView \"World History\"", Screen);
             Assert.Contains("no_count#1 TextView \"AU\"", Screen);
+            Phone.Back();
+            Phone.Tap("studentimage#0");
+            Phone.Tap("Attendance");
+            Assert.Contains("txtView#0 TextView \"Tardy - Unexcused\"", Screen);
         }
     }
 }

@@ -65,6 +65,26 @@ namespace ParentPlus.Tests
             Assert.Contains("f-worksheet-ch4.pdf (application/pdf)", Phone.Outside.Single());
             var saved = Directory.GetFiles(DataFolder, "*f-worksheet-ch4.pdf", SearchOption.AllDirectories).Single();
             Assert.Equal("Chapter 4 worksheet.", File.ReadAllText(saved));
+            Phone.Tap("pupup_close");
+            Phone.Tap("arrowview_gs_updaterc");
+            Phone.Tap("action_layout");
+            Phone.Press("Open Existing File");
+            Assert.Contains("f-worksheet-ch4.pdf (application/pdf)", Phone.Outside.Single());
+
+            RestartApp();
+            SignInBehindLicence("parent1", "secret1");
+            Phone.Tap("studentimage#0");
+            Phone.Tap("btn2");
+            Phone.Tap("Files");
+            Phone.Tap("arrowview_gs_updaterc");
+            Phone.Tap("action_layout");
+            Phone.Press("Open Existing File");
+            Assert.Contains("f-worksheet-ch4.pdf (application/pdf)", Phone.Outside.Single());
+            Phone.Tap("pupup_close");
+            Phone.Tap("arrowview_gs_updaterc");
+            Phone.Tap("action_layout");
+            Phone.Press("Download Again");
+            Assert.Contains("f-worksheet-ch4.pdf (application/pdf)", Phone.Outside.Single());
         }
 
         [Fact]

@@ -18,6 +18,7 @@ namespace ParentPlus.Tests
         {
             OpenDirectory();
             var screen = Screen;
+            Assert.Contains("Employees RadioButton [x] \"Staff\"", screen);
             Assert.Contains("board_txt_directory#0 TextView \"D\"", screen);
             Assert.Contains("explaintxt_dir#0 TextView \"David Chen\"", screen);
             Assert.Contains("explaintxt_dir_dir#0 TextView \"Title: \"", screen);
@@ -38,6 +39,8 @@ namespace ParentPlus.Tests
             Assert.DoesNotContain("Gale Grant", Screen);
             Phone.Tap("btn_closestudent");
             Assert.Contains("explaintxt_dir#3 TextView \"Sam Parker\"", Screen);
+            Phone.Tap("students");
+            Assert.Contains("parents RadioButton [ ]", Screen);
         }
 
         [Fact]

@@ -59,10 +59,27 @@ namespace ParentPlus.Tests
             Phone.Press("Sent Items");
             Assert.Contains("\"E-Mail: Sent items\"", Screen);
             Assert.Contains("\"Question about homework\"", Screen);
+            Phone.Type("search_item", "absence");
+            Assert.DoesNotContain("\"Question about homework\"", Screen);
+            Phone.Type("search_item", "");
+            Assert.Contains("\"Question about homework\"", Screen);
             Phone.Tap("emailFilter");
             Phone.Press("Drafts");
             Assert.Contains("\"E-Mail: Drafts\"", Screen);
             Assert.Contains("\"Volunteer sign-up\"", Screen);
+            Phone.Type("search_item", "library");
+            Assert.DoesNotContain("\"Volunteer sign-up\"", Screen);
+            Phone.Type("search_item", "");
+            Assert.Contains("\"Volunteer sign-up\"", Screen);
+
+            Phone.Tap("left_slide_menu");
+            Phone.Group("navigation_menu", 6);
+            Phone.Child("navigation_menu", 6, 1);
+            Assert.Contains("tabName TextView \"Messages: All\"", Screen);
+            Phone.Tap("leftMenu");
+            Phone.Group("navigationMenu", 6);
+            Phone.Child("navigationMenu", 6, 0);
+            Assert.Contains("tab_name TextView \"E-Mail: Inbox\"", Screen);
         }
 
         [Fact]

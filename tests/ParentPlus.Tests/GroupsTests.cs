@@ -59,6 +59,18 @@ namespace ParentPlus.Tests
             Phone.Type("searchText", "vol");
             Assert.Contains("\"Parent Volunteers\"", Screen);
             Assert.DoesNotContain("\"Robotics Club\"", Screen);
+            Phone.Type("searchText", "");
+            Assert.Contains("\"Robotics Club\"", Screen);
+        }
+
+        [Fact]
+        public void ChildPickerOpensAnotherChildsGroups()
+        {
+            StudentGroups();
+            Phone.Tap("rl");
+            Phone.Tap("stuImage#0");
+            Assert.Contains("stuname TextView \"Liam Parker\"", Screen);
+            Assert.Contains("\"Biology Study Group\"", Screen);
         }
 
         [Fact]
@@ -68,6 +80,9 @@ namespace ParentPlus.Tests
             Phone.Item("groupList", 0);
             Phone.Tap("grpmemberrelLayout");
             Assert.Contains("\"Robotics Club - Group Members\"", Screen);
+            Assert.Contains("txt_memberName#3 TextView \"Maria Rivera\"", Screen);
+            Phone.Type("searchText", "zzz");
+            Phone.Type("searchText", "");
             Assert.Contains("txt_memberName#3 TextView \"Maria Rivera\"", Screen);
             Phone.Tap("groupFilterLayout");
             Assert.Contains("txt_selectedName TextView \"Robotics Club\"", Screen);

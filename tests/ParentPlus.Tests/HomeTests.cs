@@ -84,7 +84,7 @@ namespace ParentPlus.Tests
             var screen = Screen;
             Assert.DoesNotContain("\"Directory\"", screen.Replace("mnu_directory TextView \"Directory\"", ""));
             Assert.DoesNotContain("\"E-Mails & Messages\"", screen);
-            Assert.DoesNotContain("\"Switch School\"", screen.Replace("mnu_switchschool TextView \"Switch School\"", ""));
+            Assert.DoesNotContain("\"Switch School\"", screen);
             Assert.DoesNotContain("\"E-Mail\"", screen.Replace("mnu_emailTile TextView \"E-Mail\"", ""));
             Phone.Group("nav_expandableList", 6);
             Assert.Equal("MessageActivity", Top);

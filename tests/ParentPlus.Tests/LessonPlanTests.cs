@@ -80,6 +80,27 @@ namespace ParentPlus.Tests
             Assert.Contains(Phone.Outside, o => o.Contains("polynomial-notes.pdf"));
             var file = Directory.GetFiles(DataFolder, "*polynomial-notes.pdf", SearchOption.AllDirectories).Single();
             Assert.Equal("Notes: adding polynomials.", File.ReadAllText(file));
+            Phone.Tap("clsbtn");
+            Phone.Tap("bo#1");
+            Phone.Tap("tableRow3");
+            Phone.Press("Open Existing File");
+            Assert.Contains("polynomial-notes.pdf", Phone.Outside.Single());
+
+            RestartApp();
+            SignInBehindLicence("parent1", "secret1");
+            Phone.Tap("studentimage#0");
+            Phone.Tap("Lesson Plans");
+            Phone.Tap("uName#0");
+            Phone.Tap("Digital Resources");
+            Phone.Tap("bo#1");
+            Phone.Tap("tableRow3");
+            Phone.Press("Open Existing File");
+            Assert.Contains("polynomial-notes.pdf", Phone.Outside.Single());
+            Phone.Tap("clsbtn");
+            Phone.Tap("bo#1");
+            Phone.Tap("tableRow3");
+            Phone.Press("Download Again");
+            Assert.Contains("polynomial-notes.pdf", Phone.Outside.Single());
         }
     }
 }

@@ -42,6 +42,15 @@ namespace ParentPlus.Tests
             Until(() => Screen.Contains(SwitchOff));
             Assert.Empty(Registrations());
 
+            Phone.Back();
+            Phone.Back();
+            Phone.Press("Yes");
+            SignInBehindLicence("parent1", "secret1");
+            Phone.Tap("btn_menuopen");
+            Phone.Tap("mnu_settings");
+            Until(() => Screen.Contains(SwitchOff));
+            Assert.Empty(Registrations());
+
             Phone.Check("enablenotification_switch");
             Until(() => Screen.Contains(SwitchOn));
             Assert.StartsWith("parent1@pcaupper ", Assert.Single(Registrations()));
@@ -71,6 +80,8 @@ namespace ParentPlus.Tests
                 Assert.Contains("You have not allowed Push Notifications for ParentPlus. Please enable this from your phone’s settings.", Screen);
                 Phone.Press("Ok");
                 Assert.DoesNotContain("You have not allowed", Screen);
+                Assert.Contains(SwitchOff, Screen);
+                Assert.DoesNotContain("loading_Settings", Screen);
                 Assert.Empty(Registrations());
             }
             finally

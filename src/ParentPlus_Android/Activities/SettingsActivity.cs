@@ -143,6 +143,8 @@ namespace ParentPlus_Android.Activities
             {                
                 if (!CheckDeviceSettingsPermissions())
                 {
+                    progressBar.Visibility = ViewStates.Gone;
+                    notificationSwitch.Visibility = ViewStates.Visible;
                     Android.Support.V7.App.AlertDialog.Builder alert = new Android.Support.V7.App.AlertDialog.Builder(this);
                     alert.SetTitle("Unsuccessful!");
                     alert.SetMessage("You have not allowed Push Notifications for ParentPlus. Please enable this from your phone’s settings.");
