@@ -446,11 +446,12 @@ namespace ParentPlus_Android.Activities
         public Bitmap getImageStudentId(int studentId, string guid)
         {
             Bitmap bitmap;
+            bytes = null;
             if (Common.isReachable())
             {
                 StudentsService studentsService = new StudentsService(ServiceTag.StudentImage, this);
-                // The bytes field is shared across calls. Offline, the previous student's bytes
-                // are still set and get decoded for this student.
+                // The bytes field is shared across calls, so it is cleared first and an offline
+                // call falls back to the placeholder.
                 bytes = studentsService.downloadStudentImageById(studentId, guid);
             }
             else
