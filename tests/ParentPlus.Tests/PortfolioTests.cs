@@ -26,6 +26,9 @@ namespace ParentPlus.Tests
             Phone.Tap("txtfilepotfolio");
             Assert.Contains("/external/files/f-science-award.pdf (application/pdf)", Screen);
             Assert.Contains("txtFileStatus TextView \"Found\"", Screen);
+            Phone.Tap("button");
+            Phone.Item("listViewEPortfolio", 1);
+            Assert.Contains("txtStatus TextView \"Reading assessment\"", Screen);
         }
 
         [Fact]

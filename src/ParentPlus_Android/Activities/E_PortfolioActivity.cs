@@ -93,10 +93,9 @@ namespace ParentPlus_Android.Activities
                     // the drawer is opening or closing.
                     if (lastExpandedPosition != -1)
                         nav_expandableList.CollapseGroup(lastExpandedPosition);
-                    // The drawer is opened at the start edge but closed by asking for the end
-                    // edge.
+                    // The drawer is opened and closed at the start edge.
                     if (nav_drawer.IsDrawerOpen((int)GravityFlags.Start))
-                        nav_drawer.CloseDrawer((int)GravityFlags.End);
+                        nav_drawer.CloseDrawer((int)GravityFlags.Start);
                     else
                         nav_drawer.OpenDrawer((int)GravityFlags.Start);
                     reusables.TimerReset(this);
@@ -812,7 +811,8 @@ namespace ParentPlus_Android.Activities
                     StudentsService _ss = new StudentsService(ServiceTag.Demogrphics, this);
                     // demobtn_ref is never assigned here, so this looks up the view with ID 0.
                     rb = FindViewById<RadioButton>(demobtn_ref);
-                    rb.Checked = true;
+                    if (rb != null)
+                        rb.Checked = true;
 
                     _ss.downloadStudentDemoGraphics();
                 }
@@ -865,9 +865,10 @@ namespace ParentPlus_Android.Activities
             try
             {
                 reusables.TimerReset(this);
-                // The list is reset on every callback, including the file-download and login ones.
-                // After a download, openpopup finds the list empty and refills it on the next tap.
-                portfolioDocumentsResultSetList = new List<GetPortfolioDocumentsResultSet>();
+                // The list is reset on every callback except the file-download and login ones, so
+                // the shown items stay available to openpopup after a download.
+                if (tag != ServiceTag.SchoolFilesDownloadFile_Portfolio && tag != ServiceTag.Login)
+                    portfolioDocumentsResultSetList = new List<GetPortfolioDocumentsResultSet>();
                 if (tag == ServiceTag.RestrictionPermission)
                 {
                     // Non-null sections send the flow to the StudentSections branch, which has no
@@ -960,11 +961,14 @@ namespace ParentPlus_Android.Activities
                             if (bytes.Length == 0 || path == null)
                             {
                                 // This looks the row up by its tag, which openpopup sets to the
-                                // storage file name. It therefore depends on the popup built for
-                                // this file still being the current popupWindow_layout.
+                                // storage file name. The row is updated only while the popup built
+                                // for this file is still the current popupWindow_layout.
                                 View view = popupWindow_layout.FindViewWithTag(data.StorageFileName) as RelativeLayout;
-                                view.FindViewById<TextView>(Resource.Id.txtFileStatus).Text = "yet to download";
-                                view.FindViewById<RelativeLayout>(Resource.Id.layoutProgress).Visibility = ViewStates.Gone;
+                                if (view != null)
+                                {
+                                    view.FindViewById<TextView>(Resource.Id.txtFileStatus).Text = "yet to download";
+                                    view.FindViewById<RelativeLayout>(Resource.Id.layoutProgress).Visibility = ViewStates.Gone;
+                                }
                                 reusables.FileRef fileRef = new reusables.FileRef();
                                 fileRef.downloading = false;
                                 fileRef.found = false;
