@@ -368,8 +368,8 @@ namespace ParentPlus_Android.Activities
                     string pushId = reusables.pushDictionary["pushId"];
                     string schoolCode = reusables.pushDictionary["schoolCode"];
                     string userName = reusables.pushDictionary["userName"];
-                    // Convert.ToInt32 throws on a non-numeric pushId. The catch only logs the
-                    // error, so no navigation happens.
+                    // Convert.ToInt32 throws on a non-numeric pushId. The catch logs the error and
+                    // opens AddSchoolActivity.
                     if (!string.IsNullOrEmpty(schoolCode) && !string.IsNullOrEmpty(userName) && !string.IsNullOrEmpty(catType) && !string.IsNullOrEmpty(pushId) && Convert.ToInt32(pushId) > 0)
                     {
                         string loginUserId = VelbeTix.CyteRix.cyteRix().userDetailsInfo.UserDetails.UserLoginInfo.UserLoginID;
@@ -395,12 +395,24 @@ namespace ParentPlus_Android.Activities
                                     {
                                         reusables.navigate(this, "SwitchSchoolActivity", null, 0);
                                     }
+                                    else
+                                    {
+                                        Navigation();
+                                    }
+                                }
+                                else
+                                {
+                                    Navigation();
                                 }
                             }
                             else
                             {
                                 reusables.navigate(this, "HomeActivity", null, 0);
                             }
+                        }
+                        else
+                        {
+                            Navigation();
                         }
                     }
                     else
@@ -416,6 +428,7 @@ namespace ParentPlus_Android.Activities
             catch (Exception e)
             {
                 reusables.generalInsight(e, GetType().Name, MethodInfo.GetCurrentMethod().Name);
+                StartActivity(typeof(AddSchoolActivity));
             }
         }
         /// <summary>
