@@ -255,8 +255,11 @@ namespace ParentPlus_Android.Activities
                     else
                     {
                         // This path runs on the pool thread started by Task.Run.
-                        progressBar.Visibility = ViewStates.Gone;
-                        reusables.ShowNetworkAlertMessage(this);
+                        RunOnUiThread(() =>
+                        {
+                            progressBar.Visibility = ViewStates.Gone;
+                            reusables.ShowNetworkAlertMessage(this);
+                        });
                     }                    
             }
             catch( Exception ex)
@@ -424,8 +427,11 @@ namespace ParentPlus_Android.Activities
                     }
                     else
                     {
-                        progressBar.Visibility = ViewStates.Gone;
-                        reusables.ShowNetworkAlertMessage(this);
+                        RunOnUiThread(() =>
+                        {
+                            progressBar.Visibility = ViewStates.Gone;
+                            reusables.ShowNetworkAlertMessage(this);
+                        });
                     }
             }
             catch (Exception ex)
