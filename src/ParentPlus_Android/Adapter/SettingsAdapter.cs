@@ -24,6 +24,7 @@ namespace ParentPlus_Android.Adapter
         private const int TYPE_FOOTER = 2;
         Switch switch_settings;
         Activity activity;
+        private const string SwitchTag = "settingsSwitch";
         public SettingsAdapter(List<string> data,Activity _activity)
         {
             settingsData = data;
@@ -63,10 +64,11 @@ namespace ParentPlus_Android.Adapter
                 {
                     SettingsViewHolder ll = holder as SettingsViewHolder;
                     ll.SettingsPropertyName.Text = settingsData[position];
-                    // A new Switch is added on every bind of position 1. If the holder is bound
-                    // again, more switches pile up in Settings_view, and switch_settings holds
-                    // only the last one.
+                    // A new Switch is added on every bind of position 1. Any switch left from an
+                    // earlier bind is removed first, so Settings_view holds only one.
+                    RemoveSwitch(ll.Settings_view);
                     switch_settings = new Switch(activity);
+                    switch_settings.Tag = new Java.Lang.String(SwitchTag);
                     ll.Settings_view.AddView(switch_settings);
 
                    // Same store and key as Switch_settings_CheckedChange. Both names must change
@@ -89,12 +91,22 @@ namespace ParentPlus_Android.Adapter
                 else
                 {
                     (holder as SettingsViewHolder).SettingsPropertyName.Text = settingsData[position];
+                    RemoveSwitch((holder as SettingsViewHolder).Settings_view);
                    
                 }
             }
             catch (System.Exception csEx)
             {
                 reusables.generalInsight(csEx, GetType().Name, MethodInfo.GetCurrentMethod().Name);
+            }
+        }
+
+        private static void RemoveSwitch(LinearLayout view)
+        {
+            View old = view.FindViewWithTag(new Java.Lang.String(SwitchTag));
+            if (old != null)
+            {
+                view.RemoveView(old);
             }
         }
 
