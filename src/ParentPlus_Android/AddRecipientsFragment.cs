@@ -39,6 +39,9 @@ namespace ParentPlus_Android
             emailId = _emailId;
             fromPage = _fromPage;
         }
+        public AddRecipientsFragment()
+        {
+        }
         public override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
@@ -143,14 +146,16 @@ namespace ParentPlus_Android
                     // The list background is forced to white while filtering. Clearing the search
                     // sets a different colour on the search bar.
                     recipientList.SetBackgroundColor(Android.Graphics.Color.ParseColor("#FFFFFF"));
-                    objAdapter.Filter(searchText.Text);
+                    if (objAdapter != null)
+                        objAdapter.Filter(searchText.Text);
                 };
 
                 searchClr.Click += delegate
                 {
                     sLayout.SetBackgroundColor(Android.Graphics.Color.ParseColor("#918A80"));
                     searchText.Text = "";
-                    objAdapter.Filter(searchText.Text);
+                    if (objAdapter != null)
+                        objAdapter.Filter(searchText.Text);
                     reusables.TimerReset(Activity);
                 };
 
