@@ -105,6 +105,7 @@ namespace ParentPlus_Android
                         // handler passes true and the admin handler passes false, so false loads
                         // administrators and true loads staff.
                         objCommunicationsService.downloadMessagesRecipients(false);
+                        preference.Edit().PutString("recipientpage", "admin").Apply();
                         admin.SetBackgroundResource(Resource.Drawable.new_message_box);
                         adminTxt.SetTextColor(new Color(Android.Support.V4.Content.ContextCompat.GetColor(Activity, Resource.Color.white)));
                         admin.Enabled = false;
@@ -112,6 +113,7 @@ namespace ParentPlus_Android
                     else
                     {
                         objCommunicationsService.downloadMessagesRecipients(true);
+                        preference.Edit().PutString("recipientpage", "staff").Apply();
                         admin.Enabled = true;
                     }
                 }
