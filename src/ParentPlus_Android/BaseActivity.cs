@@ -72,6 +72,7 @@ namespace ParentPlus_Android
                                 SharedPreferencesDataLayer s = new SharedPreferencesDataLayer();
                                 s.SaveUserDeatailsInfo(VelbeTix.CyteRix.cyteRix().userDetailsInfo);
                                 reusables.navigate(cntxt, "HomeActivity", null, 0);
+                                boolt = false;
                             }
 
                             if (VelbeTix.CyteRix.cyteRix().userAuthTokenPermissions.IsPermissionChanged)
