@@ -870,7 +870,7 @@ namespace ParentPlus_Android
                             spec = "SCORES_TAB";
                         }
                         PortalSpecificationInfo[] portalInfo = CyteRix.cyteRix().portalSpecInfo.Where(r => r.SpecificationDescription == "GRADE_LEVEL" && r.SpecificationSubGroup == spec).ToArray();
-                        string str = "," + portalInfo[0].SpecificationValue + ",";
+                        string str = "," + (portalInfo.Length > 0 ? portalInfo[0].SpecificationValue : "") + ",";
 
 
                         string grade = "," + CyteRix.cyteRix().student.studentGrdLvlID.ToString() + ",";
