@@ -13,6 +13,9 @@ namespace ParentPlus_Android
 {
     public partial class ClassActivity : Activities.CommonActivity, VelbeTix.iCyteRixervice
     {
+        private EventHandler<AdapterView.ItemSelectedEventArgs> courseIdsItemSelected;
+        private EventHandler<AdapterView.ItemSelectedEventArgs> scrollSectionsItemSelected;
+
         /// <summary>
         /// Builds the course picker for the current menu and wires up what happens when a course is
         /// chosen. DDcourse holds the labels and section_list holds the section ids, index for
@@ -210,7 +213,11 @@ namespace ParentPlus_Android
                         // Each selection resets the marking period to the current year's period
                         // and drops cached data from the previous course before the new one is
                         // shown.
-                        ScrollSections.ItemSelected += (object sender, AdapterView.ItemSelectedEventArgs e) =>
+                        if (scrollSectionsItemSelected != null)
+                        {
+                            ScrollSections.ItemSelected -= scrollSectionsItemSelected;
+                        }
+                        scrollSectionsItemSelected = (object sender, AdapterView.ItemSelectedEventArgs e) =>
                         {
                             reusables.currentMPId = reusables.CurrentYearMpId;
                             Spinner spinner = (Spinner)sender;
@@ -220,6 +227,7 @@ namespace ParentPlus_Android
                             sectionButtons();
                             DisplaySection();
                         };
+                        ScrollSections.ItemSelected += scrollSectionsItemSelected;
                         ScrollSections.SetSelection(0);
                     }
                     catch (Exception e) {
@@ -234,7 +242,11 @@ namespace ParentPlus_Android
                 // Handler for the courseIds picker, used by every menu except "Classes". It
                 // chooses what to download for the selected course from current_menu_option and
                 // current_tag.
-                courseIds.ItemSelected += (object sender, AdapterView.ItemSelectedEventArgs e) =>
+                if (courseIdsItemSelected != null)
+                {
+                    courseIds.ItemSelected -= courseIdsItemSelected;
+                }
+                courseIdsItemSelected = (object sender, AdapterView.ItemSelectedEventArgs e) =>
                 {
                     Spinner spinner = (Spinner)sender;
 
@@ -365,6 +377,7 @@ namespace ParentPlus_Android
                         }
                     }
                 };
+                courseIds.ItemSelected += courseIdsItemSelected;
 
                 // The adapter is assigned after the handler is attached. The selection that
                 // follows therefore goes through the handler and starts the first download.
