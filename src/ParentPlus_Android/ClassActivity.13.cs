@@ -81,9 +81,10 @@ namespace ParentPlus_Android
                         spinnerArrayAdapter.Insert(ALL_CLASSES, 0);
                         spinnerArrayAdapter.NotifyDataSetChanged();
                         int pos = sectionPos + 1;
-                        // A negative sectionPos selects the all-classes grade view below, so
-                        // setting it to -2 right after the insert always shows all classes.
-                        sectionPos = -2;
+                        // A negative sectionPos selects the all-classes grade view below; a
+                        // chosen class keeps its own sectionPos so its grades are shown.
+                        if (sectionPos < 0)
+                            sectionPos = -2;
                         courseIds.SetSelection(pos);
                     }
                     if (sectionPos < 0)
