@@ -21,6 +21,7 @@ namespace ParentPlus_Android
 {
     public partial class ClassActivity : Activities.CommonActivity, iCyteRixervice, Android.Support.Design.Widget.NavigationView.IOnNavigationItemSelectedListener
     {
+        private bool stuImageClickAdded;
         /// <summary>
         /// Export makes this method visible to Java under the given name, so a layout's
         /// android:onClick can call it. The exported name must match the layout attribute exactly.
@@ -134,20 +135,24 @@ namespace ParentPlus_Android
                         stuImage.Clickable = true;
                         // Tapping the header photo on any tab other than Progress first closes an
                         // open drawer. Otherwise it returns to the first tab.
-                        stuImage.Click += delegate
+                        if (!stuImageClickAdded)
                         {
-                            if (tabName.Text != "Progress")
+                            stuImage.Click += delegate
                             {
-                                if (nav_drawer.IsDrawerOpen((int)GravityFlags.Start | (int)GravityFlags.Left))
+                                if (tabName.Text != "Progress")
                                 {
-                                    nav_drawer.CloseDrawers();
-                                    return;
+                                    if (nav_drawer.IsDrawerOpen((int)GravityFlags.Start | (int)GravityFlags.Left))
+                                    {
+                                        nav_drawer.CloseDrawers();
+                                        return;
+                                    }
+                                    rb = FindViewById<RadioButton>(first_btn_ref);
+                                    rb.Checked = true;
+                                    tabchange(rb);
                                 }
-                                rb = FindViewById<RadioButton>(first_btn_ref);
-                                rb.Checked = true;
-                                tabchange(rb);
-                            }
-                        };
+                            };
+                            stuImageClickAdded = true;
+                        }
                         stuname.Text = student.FirstName + " " + student.LastName;
                     }
                     else
