@@ -591,9 +591,9 @@ namespace ParentPlus_Android
                         progressBar.Visibility = ViewStates.Gone;
                     }
                 }
-                // The lower bound is passed as 0, so after moving forward from -1 the back arrow
-                // is shown again.
-                MpscrollBtns(0);
+                // Report card narratives use -1 as the lower bound, so after moving forward from -1
+                // the back arrow is shown again.
+                MpscrollBtns(current_menu_option == "Reportcard" && current_tag == "RCNarratives" ? -1 : 0);
             }
             catch (Exception ex)
             {
