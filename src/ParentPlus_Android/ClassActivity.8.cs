@@ -207,10 +207,10 @@ namespace ParentPlus_Android
                         else if (current_menu_option == "Classes")
                         {
                             current_tag = tagName;
-                            // This branch and the Progress Reports branch read section_list.Count
-                            // without a null check, unlike the report card branch and the final
-                            // branch.
-                            if (section_list.Count == 0)
+                            // This branch and the Progress Reports branch treat a null section_list
+                            // like an empty one, as the report card branch and the final
+                            // branch do.
+                            if (section_list == null || section_list.Count == 0)
                             {
                                 listswap(1);
                                 List<string> _error = new List<string> { GetString(Resource.String.yourChildHasNoInfo), "test" };
@@ -254,7 +254,7 @@ namespace ParentPlus_Android
                         else if (current_menu_option == "Progress Reports")
                         {
                             progressBar.Visibility = ViewStates.Visible;
-                            if (section_list.Count == 0)
+                            if (section_list == null || section_list.Count == 0)
                             {
                                 listswap(1);
                                 List<string> _error = new List<string> { GetString(Resource.String.yourChildHasNoInfo), "test" };
