@@ -19,6 +19,8 @@ namespace ParentPlus_Android
     public partial class ClassActivity : CommonActivity,
        NavigationView.IOnNavigationItemSelectedListener, iCyteRixervice
     {
+        private EventHandler<AdapterView.ItemSelectedEventArgs> folderSelectedHandler;
+
         /// <summary>
         /// Rebuilds the folder dropdown for the current tab and attaches the selection handler that
         /// downloads the chosen folder's items for the selected section.
@@ -71,9 +73,13 @@ namespace ParentPlus_Android
                 FilesSpinnerArrayAdapter.SetDropDownViewResource(Resource.Layout.reusing_spinner_dropdown);
                 folderIds.Adapter = FilesSpinnerArrayAdapter;
 
-                // A handler is added on every call, so calling this again leaves the earlier
-                // handlers attached and one selection can start more than one download.
-                folderIds.ItemSelected += (sender, e) =>
+                // The handler from an earlier call is detached before a new one is attached, so
+                // one selection starts a single download.
+                if (folderSelectedHandler != null)
+                {
+                    folderIds.ItemSelected -= folderSelectedHandler;
+                }
+                folderSelectedHandler = (sender, e) =>
                 {
                     progressBar.Visibility = ViewStates.Visible;
 
@@ -123,6 +129,7 @@ namespace ParentPlus_Android
                     }
 
                 };
+                folderIds.ItemSelected += folderSelectedHandler;
 
             }
             catch (Exception)
@@ -142,7 +149,7 @@ namespace ParentPlus_Android
                             {
                                 CourseSevice cs = new CourseSevice(ServiceTag.ClassLinksInfo, this);
                                
-                                cs.downloadClassesLinksDetailInformation(section_list[sectionPos], FolderId_list[0]);
+                                cs.downloadClassesLinksDetailInformation(section_list[sectionPos], FolderId_list.FirstOrDefault());
                             }
                         }
                         else
@@ -151,7 +158,7 @@ namespace ParentPlus_Android
                             {
                                 CourseSevice cs = new CourseSevice(ServiceTag.ClassLinksFilesInfo, this);
                               
-                                cs.downloadClassesFilesDetailInformation(section_list[sectionPos], FolderId_list[0]);
+                                cs.downloadClassesFilesDetailInformation(section_list[sectionPos], FolderId_list.FirstOrDefault());
                             }
 
                         }
