@@ -142,7 +142,7 @@ namespace ParentPlus_Android
                         //End here
                         if (nav_drawer.IsDrawerOpen((int)Android.Support.V4.View.GravityCompat.Start))
                         {
-                            nav_drawer.CloseDrawer((int)Android.Support.V4.View.GravityCompat.End);
+                            nav_drawer.CloseDrawer((int)Android.Support.V4.View.GravityCompat.Start);
                         }
                         else
                         {
@@ -250,10 +250,13 @@ namespace ParentPlus_Android
 
                         // When the screen was opened from an attendance notification, the selected
                         // student is switched to the one whose ID came in the push data. If no
-                        // student matches, FindIndex returns -1 and the indexing below throws,
-                        // which the outer catch logs.
+                        // student matches, the previously selected student is kept.
                         if (HomeActivity.attendenceNavigation)
-                            reusables.lastSeenStu = studentIn.ToList().FindIndex(x => x.StudentID == Convert.ToInt32(reusables.pushDictionary["pushId"]));
+                        {
+                            int pushIndex = studentIn.ToList().FindIndex(x => x.StudentID == Convert.ToInt32(reusables.pushDictionary["pushId"]));
+                            if (pushIndex >= 0)
+                                reusables.lastSeenStu = pushIndex;
+                        }
                         CyteRix.cyteRix().student.studentInfo = studentIn[reusables.lastSeenStu];
                     }
 

@@ -20,6 +20,21 @@ namespace ParentPlus.Tests
         }
 
         [Fact]
+        public void MenuButtonClosesTheDrawerItOpened()
+        {
+            OpenChild();
+            Phone.Tap("btnMenu");
+            Assert.Contains("mnu_settings", Screen);
+            Phone.Tap("btnMenu");
+            Assert.DoesNotContain("mnu_settings", Screen);
+            Phone.Back();
+            Phone.Tap("btn_menuopen");
+            Phone.Tap("btn_menuopen");
+            Assert.DoesNotContain("mnu_settings", Screen);
+            Assert.DoesNotContain("app error", Screen);
+        }
+
+        [Fact]
         public void WithdrawnCourseOnlyAmongScoreClasses()
         {
             OpenChild(1);
