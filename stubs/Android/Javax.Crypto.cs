@@ -117,6 +117,22 @@ namespace Javax.Crypto
             IV = aes.IV;
             transform = opmode == CipherMode.DecryptMode ? aes.CreateDecryptor() : aes.CreateEncryptor();
         }
+
+        public byte[] DoFinal(byte[] input)
+        {
+            if (transform == null)
+            {
+                throw new Java.Lang.IllegalStateException("Cipher not initialized");
+            }
+            try
+            {
+                return transform.TransformFinalBlock(input, 0, input.Length);
+            }
+            catch (CryptographicException e)
+            {
+                throw new BadPaddingException(e.Message);
+            }
+        }
     }
 }
 

@@ -27,6 +27,7 @@ namespace ParentPlus_Android.Classes
                 {
                     try
                     {
+                        result.CryptoObject.Cipher.DoFinal(SECRET_BYTES);
                         ReportSuccess();
                     }
                     catch (Javax.Crypto.BadPaddingException)
