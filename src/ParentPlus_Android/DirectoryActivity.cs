@@ -858,8 +858,13 @@ namespace ParentPlus_Android
                     }
                     else
                     {
+                        progressBar.Visibility = ViewStates.Gone;
                         nav_drawer.CloseDrawers();
                     }
+                }
+                else
+                {
+                    progressBar.Visibility = ViewStates.Gone;
                 }
             }
             catch (Exception e)
@@ -1069,6 +1074,7 @@ namespace ParentPlus_Android
                 }
                 else
                 {
+                    bytes = null;
                     progressBar.Visibility = ViewStates.Gone;
                     reusables.ShowNetworkAlertMessage(this);
                 }
