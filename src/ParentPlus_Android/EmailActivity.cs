@@ -94,7 +94,7 @@ namespace ParentPlus_Android
                     }
                     if (nav_drawer.IsDrawerOpen((int)GravityFlags.Start))
                     {
-                        nav_drawer.CloseDrawer((int)GravityFlags.End);
+                        nav_drawer.CloseDrawer((int)GravityFlags.Start);
                     }
                     else
                     {
@@ -1044,6 +1044,7 @@ namespace ParentPlus_Android
                     preference = Android.App.Application.Context.GetSharedPreferences("AppData", FileCreationMode.Private);
                     var prefEdit = preference.Edit();
                     prefEdit.PutString("frompage", "detail_sent");
+                    frompage = "detail_sent";
                     prefEdit.Apply();
                     CallDetailFragment("sent");
                 }
@@ -1052,6 +1053,7 @@ namespace ParentPlus_Android
                     preference = Android.App.Application.Context.GetSharedPreferences("AppData", FileCreationMode.Private);
                     var prefEdit = preference.Edit();
                     prefEdit.PutString("frompage", "detail");
+                    frompage = "detail";
                     prefEdit.Apply();
                     CallDetailFragment("inbox");
                 }
