@@ -40,6 +40,10 @@ namespace ParentPlus_Android
         #endregion
 
         #region Constructor
+        public EmailDetailFragment()
+        {
+        }
+
         /// <summary>
         /// The message id is used for the detail request.
         /// </summary>
@@ -47,6 +51,10 @@ namespace ParentPlus_Android
         {
             emailId = _emailId;
             fromPage = _fromPage;
+            Bundle args = new Bundle();
+            args.PutInt("emailId", _emailId);
+            args.PutString("fromPage", _fromPage);
+            Arguments = args;
         }
         #endregion
 
@@ -276,8 +284,12 @@ namespace ParentPlus_Android
                                 }
                                 else
                                 {
-                                    // When there is no network, the row keeps its "downloading"
-                                    // status and the progress shown above.
+                                    // When there is no network, the row returns to "yet to download"
+                                    // so the user can tap again.
+                                    StorageRef.downloading = false;
+                                    updateStorageFileRef(StorageRef);
+                                    layoutButton.FindViewById<TextView>(Resource.Id.fileStatus).Text = "yet to download";
+                                    layoutButton.FindViewById<RelativeLayout>(Resource.Id.pro_rel_lay).Visibility = ViewStates.Gone;
                                     progressBar.Visibility = ViewStates.Gone;
                                     ShowNetworkAlertMessage(this.Activity);
                                 }
@@ -602,6 +614,11 @@ namespace ParentPlus_Android
         public override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
+            if (Arguments != null)
+            {
+                emailId = Arguments.GetInt("emailId");
+                fromPage = Arguments.GetString("fromPage");
+            }
         }
 
         private static bool IsInsideFolder(string baseDir, string path)
