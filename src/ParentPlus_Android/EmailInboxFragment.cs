@@ -33,6 +33,13 @@ namespace ParentPlus_Android
 		public EmailInboxFragment(string _deleteOption)
 		{
 			deleteOption = _deleteOption;
+			Bundle args = new Bundle();
+			args.PutString("deleteOption", _deleteOption);
+			Arguments = args;
+		}
+
+		public EmailInboxFragment()
+		{
 		}
 
 		/// <summary>
@@ -42,6 +49,10 @@ namespace ParentPlus_Android
 		public override void OnCreate(Bundle savedInstanceState)
 		{
 			base.OnCreate(savedInstanceState);
+			if (Arguments != null)
+			{
+				deleteOption = Arguments.GetString("deleteOption", "");
+			}
 		}
 
 		/// <summary>
