@@ -256,17 +256,6 @@ namespace ParentPlus_Android
                         builder.SetNegativeButton("Download Again", (a, c) =>
                         {
                             builder.Create().Dismiss();
-                            // The spinner appears after a 50 ms delay, while the delete and the
-                            // new download start at once.
-                            System.Timers.Timer delayTimer = new System.Timers.Timer();
-                            delayTimer.Interval = 50;
-
-                            delayTimer.Elapsed += (sender, e) =>
-                            {
-                                layoutLoad.Visibility = ViewStates.Visible;
-                                delayTimer.Stop();
-                            };
-                            delayTimer.Start();
                             // The old copy is deleted first, so the existing file is not opened in
                             // place of the fresh download.
                             System.IO.File.Delete(filename);
@@ -432,6 +421,15 @@ namespace ParentPlus_Android
                     if (layoutLoad != null)
                     {
                         layoutLoad.Visibility = ViewStates.Gone;
+                    }
+                    LinearLayout rowList = FindViewById<LinearLayout>(Resource.Id.calendar_prirorioFile_list);
+                    for (int i = 0; rowList != null && i < rowList.ChildCount; i++)
+                    {
+                        RelativeLayout rowLoad = rowList.GetChildAt(i).FindViewById<RelativeLayout>(Resource.Id.load);
+                        if (rowLoad != null)
+                        {
+                            rowLoad.Visibility = ViewStates.Gone;
+                        }
                     }
                     SectionClassFileInfo sectionFiles = cyteRix().student.SectionFileInfo;
                     bool found = false;

@@ -89,6 +89,11 @@ namespace ParentPlus.Tests
             Phone.Tap("calendar_prirorioFile_txt");
             Assert.Contains("There is already a file with the same name in this device.", Screen);
             Phone.Press("Open Existing File");
+            Phone.Tap("calendar_prirorioFile_txt");
+            Phone.Press("Download Again");
+            Phone.Tap("calendar_prirorioFile_txt");
+            Assert.Contains("There is already a file with the same name in this device.", Screen);
+            Phone.Press("Open Existing File");
             Phone.Back();
             Phone.Back();
             Assert.Contains("== GroupsActivity ==", Screen);
