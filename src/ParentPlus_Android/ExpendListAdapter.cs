@@ -376,9 +376,8 @@ namespace ParentPlus_Android
 						{
 							int mpid = reusables.markingReportCards[k].MarkingPeriodId;
 							// Find returns null when the class has no grade for that marking
-							// period. The resulting exception is caught below and the rest of the
-							// row is not filled.
-							string temp_grade = reusables.AllGradesSorted[groupPosition].GradesList.Find(r => r.MarkingPeriodId == mpid).GradeSymbol;
+							// period, and that cell is then left blank.
+							string temp_grade = reusables.AllGradesSorted[groupPosition].GradesList.Find(r => r.MarkingPeriodId == mpid)?.GradeSymbol ?? "";
 							if (temp_grade.Length > 0)
 							{
 								grade_1.Text = temp_grade;
@@ -393,7 +392,7 @@ namespace ParentPlus_Android
 						if ((reusables.markingReportCards.Count > k))
 						{
 							int mpid = reusables.markingReportCards[k].MarkingPeriodId;
-							string temp_grade = reusables.AllGradesSorted[groupPosition].GradesList.Find(r => r.MarkingPeriodId == mpid).GradeSymbol;
+							string temp_grade = reusables.AllGradesSorted[groupPosition].GradesList.Find(r => r.MarkingPeriodId == mpid)?.GradeSymbol ?? "";
 							if (temp_grade.Length > 0)							
 							{
 								grade_2.Text = temp_grade;
@@ -1523,9 +1522,8 @@ namespace ParentPlus_Android
 					{
 						for (int i1 = 0; i1 < reusables.EmailIds_todelete.Count; i1++)
 						{
-							// The ID is taken from InboxSorted by position, not from the displayed
-							// tempEmailsInbox.
-							if (reusables.EmailIds_todelete.Contains(reusables.InboxSorted[groupPosition].emailDetails[childPosition].EmailID))
+							// The ID is taken by position from the displayed tempEmailsInbox.
+							if (reusables.EmailIds_todelete.Contains(reusables.tempEmailsInbox[groupPosition].emailDetails[childPosition].EmailID))
 							{
 								holderCheckbox.Checked = true;
 							}
@@ -1571,7 +1569,7 @@ namespace ParentPlus_Android
 					{
 						for (int i1 = 0; i1 < reusables.EmailIds_todelete.Count; i1++)
 						{
-							if (reusables.EmailIds_todelete.Contains(reusables.SentSorted[groupPosition].emailDetails[childPosition].EmailID))
+							if (reusables.EmailIds_todelete.Contains(reusables.tempEmailsSent[groupPosition].emailDetails[childPosition].EmailID))
 							{
 								holderCheckbox.Checked = true;
 							}
@@ -1624,7 +1622,7 @@ namespace ParentPlus_Android
 					{
 						for (int i1 = 0; i1 < reusables.EmailIds_todelete.Count; i1++)
 						{
-							if (reusables.EmailIds_todelete.Contains(reusables.DraftSorted[groupPosition].emailDetails[childPosition].EmailID))
+							if (reusables.EmailIds_todelete.Contains(reusables.tempEmailsDraft[groupPosition].emailDetails[childPosition].EmailID))
 							{
 								holderCheckbox.Checked = true;
 							}
@@ -1726,7 +1724,7 @@ namespace ParentPlus_Android
 
 		/// <summary>
 		/// Keeps the shared EmailIds_todelete list in step with one email row's checkbox. The ID is
-		/// looked up by group and child position in the matching Sorted list.
+		/// looked up by group and child position in the matching displayed temp list.
 		/// </summary>
 		private class CheckedChangeListener : Java.Lang.Object, CompoundButton.IOnCheckedChangeListener
 		{
@@ -1755,9 +1753,9 @@ namespace ParentPlus_Android
 						if (isChecked)
 						{
 							// The Contains check keeps each EmailID in the list only once.
-							if (!reusables.EmailIds_todelete.Contains(reusables.InboxSorted[_groupPosition].emailDetails[_childPosition].EmailID))
+							if (!reusables.EmailIds_todelete.Contains(reusables.tempEmailsInbox[_groupPosition].emailDetails[_childPosition].EmailID))
 							{
-								reusables.EmailIds_todelete.Add(reusables.InboxSorted[_groupPosition].emailDetails[_childPosition].EmailID);
+								reusables.EmailIds_todelete.Add(reusables.tempEmailsInbox[_groupPosition].emailDetails[_childPosition].EmailID);
 							}
 						}
 						else
@@ -1765,9 +1763,9 @@ namespace ParentPlus_Android
 							checkBoxMAsterItemforDelete.Checked = false;
 							// Set whenever a row is unticked.
 							reusables.isDeleted = true;
-							if (reusables.EmailIds_todelete.Contains(reusables.InboxSorted[_groupPosition].emailDetails[_childPosition].EmailID))
+							if (reusables.EmailIds_todelete.Contains(reusables.tempEmailsInbox[_groupPosition].emailDetails[_childPosition].EmailID))
 							{
-								reusables.EmailIds_todelete.Remove(reusables.InboxSorted[_groupPosition].emailDetails[_childPosition].EmailID);
+								reusables.EmailIds_todelete.Remove(reusables.tempEmailsInbox[_groupPosition].emailDetails[_childPosition].EmailID);
 							}
 						}
 					}
@@ -1775,18 +1773,18 @@ namespace ParentPlus_Android
 					{
 						if (isChecked)
 						{
-							if (!reusables.EmailIds_todelete.Contains(reusables.SentSorted[_groupPosition].emailDetails[_childPosition].EmailID))
+							if (!reusables.EmailIds_todelete.Contains(reusables.tempEmailsSent[_groupPosition].emailDetails[_childPosition].EmailID))
 							{
-								reusables.EmailIds_todelete.Add(reusables.SentSorted[_groupPosition].emailDetails[_childPosition].EmailID);
+								reusables.EmailIds_todelete.Add(reusables.tempEmailsSent[_groupPosition].emailDetails[_childPosition].EmailID);
 							}
 						}
 						else
 						{
 							checkBoxMAsterItemforDelete.Checked = false;
 							reusables.isDeleted = true;
-							if (reusables.EmailIds_todelete.Contains(reusables.SentSorted[_groupPosition].emailDetails[_childPosition].EmailID))
+							if (reusables.EmailIds_todelete.Contains(reusables.tempEmailsSent[_groupPosition].emailDetails[_childPosition].EmailID))
 							{
-								reusables.EmailIds_todelete.Remove(reusables.SentSorted[_groupPosition].emailDetails[_childPosition].EmailID);
+								reusables.EmailIds_todelete.Remove(reusables.tempEmailsSent[_groupPosition].emailDetails[_childPosition].EmailID);
 							}
 						}
 					}
@@ -1794,18 +1792,18 @@ namespace ParentPlus_Android
 					{
 						if (isChecked)
 						{
-							if (!reusables.EmailIds_todelete.Contains(reusables.DraftSorted[_groupPosition].emailDetails[_childPosition].EmailID))
+							if (!reusables.EmailIds_todelete.Contains(reusables.tempEmailsDraft[_groupPosition].emailDetails[_childPosition].EmailID))
 							{
-								reusables.EmailIds_todelete.Add(reusables.DraftSorted[_groupPosition].emailDetails[_childPosition].EmailID);
+								reusables.EmailIds_todelete.Add(reusables.tempEmailsDraft[_groupPosition].emailDetails[_childPosition].EmailID);
 							}
 						}
 						else
 						{
 							checkBoxMAsterItemforDelete.Checked = false;
 							reusables.isDeleted = true;
-							if (reusables.EmailIds_todelete.Contains(reusables.DraftSorted[_groupPosition].emailDetails[_childPosition].EmailID))
+							if (reusables.EmailIds_todelete.Contains(reusables.tempEmailsDraft[_groupPosition].emailDetails[_childPosition].EmailID))
 							{
-								reusables.EmailIds_todelete.Remove(reusables.DraftSorted[_groupPosition].emailDetails[_childPosition].EmailID);
+								reusables.EmailIds_todelete.Remove(reusables.tempEmailsDraft[_groupPosition].emailDetails[_childPosition].EmailID);
 							}
 						}
 					}

@@ -138,6 +138,20 @@ namespace ParentPlus.Tests
         }
 
         [Fact]
+        public void DeleteModeSearchDeletesTheMailShown()
+        {
+            OpenEmail();
+            Phone.Tap("delete_mail");
+            Phone.Type("search_item", "office");
+            Phone.Check("emailcheckbox#0");
+            Phone.Tap("delete_all_btn");
+            Phone.Press("Ok");
+            Phone.Press("Ok");
+            Assert.Null(Mail(Me, "Office hours"));
+            Assert.NotNull(Mail(Me, "Algebra II progress"));
+        }
+
+        [Fact]
         public void SendNewEmailToAndCc()
         {
             OpenEmail();
