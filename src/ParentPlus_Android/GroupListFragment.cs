@@ -74,6 +74,7 @@ namespace ParentPlus_Android
 
                 searchText.Hint = "Search Group";
 
+                tempGroupArray = null;
                 groupsAdapter = new GroupsAdapter(Activity, CyteRix.cyteRix().customGroupInfoList, "groupsList");
                 groupslist.Adapter = groupsAdapter;
                 // Every keystroke rebuilds the adapter from a fresh copy of the shared list.
@@ -102,9 +103,10 @@ namespace ParentPlus_Android
                 reusables.TimerReset(Activity);
                 Bundle language_bundle = new Bundle();
 
-                // The position is looked up in the shared customGroupInfoList, not in the adapter
-                // currently set on the list.
-                if (CyteRix.cyteRix().customGroupInfoList[e.Position].IsGroupHead)
+                // The position is looked up in the array currently shown by the list, or in the
+                // shared customGroupInfoList while no search has been applied.
+                var group = tempGroupArray != null ? tempGroupArray[e.Position] : CyteRix.cyteRix().customGroupInfoList[e.Position];
+                if (group.IsGroupHead)
                 {
                     language_bundle.PutBoolean("GroupHead", true);
                 }
@@ -114,10 +116,10 @@ namespace ParentPlus_Android
                 }
 
                 GroupContentFragment groupHeadFragment = new GroupContentFragment();
-                language_bundle.PutInt("GroupId", CyteRix.cyteRix().customGroupInfoList[e.Position].CustomGroupID);
+                language_bundle.PutInt("GroupId", group.CustomGroupID);
                 // A null group name is stored as "" so GroupContentFragment always receives a
                 // string.
-                language_bundle.PutString("GroupName", CyteRix.cyteRix().customGroupInfoList[e.Position].GroupName ?? "");
+                language_bundle.PutString("GroupName", group.GroupName ?? "");
                 groupHeadFragment.Arguments = language_bundle;
                 this.FragmentManager.BeginTransaction().Replace(Resource.Id.framelayoutTabMAin, groupHeadFragment).Commit();
 

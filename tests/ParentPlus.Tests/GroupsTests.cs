@@ -61,6 +61,9 @@ namespace ParentPlus.Tests
             Assert.DoesNotContain("\"Robotics Club\"", Screen);
             Phone.Type("searchText", "");
             Assert.Contains("\"Robotics Club\"", Screen);
+            Phone.Type("searchText", "vol");
+            Phone.Item("groupList", 0);
+            Assert.Contains("txt_selectedName TextView \"Parent Volunteers\"", Screen);
         }
 
         [Fact]
