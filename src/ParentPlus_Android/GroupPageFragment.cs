@@ -619,6 +619,7 @@ namespace ParentPlus_Android
                     // fragment underneath.
                     PopupWindow pwindo = new PopupWindow(user_groups_linksNfiles_popup_window, ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent, true);
                     pwindo.ShowAtLocation(user_groups_linksNfiles_popup_window, GravityFlags.Center, 0, 0);
+                    pwindo.DismissEvent += delegate { popupOpened = false; };
 
                     // Closing the popup clears the open flag. Without this, the next item tap
                     // would only reset the flag and show nothing.
@@ -704,7 +705,7 @@ namespace ParentPlus_Android
                             // files directory.
                             Java.IO.File folder = Activity.GetExternalFilesDir(null);
                             string path = folder.AbsolutePath;
-                            if (File.Exists(path + filesD[i].ResourceName))
+                            if (File.Exists(path + data[1]))
                             {
                                 reusables.FileRef temp = new reusables.FileRef();
                                 temp.downloading = false;
@@ -713,7 +714,7 @@ namespace ParentPlus_Android
                                 updateStorageFileRef(temp);
                                 linkTabLayout.FindViewById<TextView>(Resource.Id.fileStatus_txt).Text = "Found";
                             }
-                            else if (StorageFileStatus(filesD[i].ResourceName))
+                            else if (StorageFileStatus(data[1]))
                             {
                                 linkTabLayout.FindViewById<TextView>(Resource.Id.fileStatus_txt).Text = "downloading";
                                 linkTabLayout.FindViewById<RelativeLayout>(Resource.Id.progressBarFile).Visibility = ViewStates.Visible;
@@ -821,6 +822,10 @@ namespace ParentPlus_Android
                                             }
                                             else
                                             {
+                                                temp.downloading = false;
+                                                updateStorageFileRef(temp);
+                                                clickedLayout.FindViewById<TextView>(Resource.Id.fileStatus_txt).Text = "yet to download";
+                                                clickedLayout.FindViewById<RelativeLayout>(Resource.Id.progressBarFile).Visibility = ViewStates.Gone;
                                                 progressBar.Visibility = ViewStates.Gone;
                                                 reusables.ShowNetworkAlertMessage(Activity);
                                             }
