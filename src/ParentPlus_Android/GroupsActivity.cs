@@ -229,9 +229,9 @@ namespace ParentPlus_Android
                     }
                     if (nav_drawer.IsDrawerOpen(GravityCompat.Start))
                     {
-                        // The open check uses Start but the close call uses End, so the two sides
-                        // of this toggle are not symmetric.
-                        nav_drawer.CloseDrawer(GravityCompat.End);
+                        // The open check and the close call both use Start, so the two sides
+                        // of this toggle are symmetric.
+                        nav_drawer.CloseDrawer(GravityCompat.Start);
                     }
                     else
                     {
