@@ -1842,7 +1842,8 @@ namespace ParentPlus_Android
 
                     StudentsService student = new StudentsService(ServiceTag.Demogrphics, this);
                     rb = FindViewById<RadioButton>(demobtn_ref);
-                    rb.Checked = true;
+                    if (rb != null)
+                        rb.Checked = true;
                     student.downloadStudentDemoGraphics();
                 }
                 else
