@@ -112,7 +112,7 @@ namespace ParentPlus_Android
                         }
                         if (nav_drawer.IsDrawerOpen(GravityCompat.Start))
                         {
-                            nav_drawer.CloseDrawer(GravityCompat.End);
+                            nav_drawer.CloseDrawer(GravityCompat.Start);
                         }
                         else
                         {
