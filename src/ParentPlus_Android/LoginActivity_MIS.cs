@@ -1109,7 +1109,7 @@ namespace ParentPlus_Android
                         progressBar.Visibility = ViewStates.Gone;
                         // The message tells a password change apart from a sign-in on another
                         // device.
-                        int returnMessage = CyteRix.cyteRix().userAuthTokenPermissions.IsPasswordChanged == true ? Resource.String.eSisPasswordChanged : Resource.String.eSisLoggedInUsingOtherDevices;
+                        int returnMessage = CyteRix.cyteRix().userAuthTokenPermissions?.IsPasswordChanged == true ? Resource.String.eSisPasswordChanged : Resource.String.eSisLoggedInUsingOtherDevices;
                         AlertDialog.Builder builder = new AlertDialog.Builder(this);
                         builder.SetTitle("Alert");
                         builder.SetMessage(returnMessage);
