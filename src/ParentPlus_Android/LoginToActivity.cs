@@ -71,10 +71,17 @@ namespace ParentPlus_Android
                 {
                     ll_MainLayout.Visibility = ViewStates.Invisible;
                     // The push notification's school code picks the account to open straight away;
-                    // FindIndex gives -1 when no account matches, and the array lookup in
-                    // CallServiceMethod then throws and is only logged.
+                    // FindIndex gives -1 when no account matches, and then the chooser is shown.
                     int index = VelbeTix.CyteRix.cyteRix().userDetailsInfo.UserAndSchoolDetails.ToList().FindIndex(x => x.SchoolCode == reusables.pushDictionary["schoolCode"]);
-                    CallServiceMethod(index);
+                    if (index >= 0)
+                    {
+                        CallServiceMethod(index);
+                    }
+                    else
+                    {
+                        reusables.isPushnotificationRecived = false;
+                        ll_MainLayout.Visibility = ViewStates.Visible;
+                    }
                 }
                 else
                 {
