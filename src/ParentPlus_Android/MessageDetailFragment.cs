@@ -41,19 +41,32 @@ namespace ParentPlus_Android
         bool isRecievedSpecied;
         bool isRecieved;
 
+        public MessageDetailFragment()
+        {
+        }
+
         /// <summary>
-        /// Values are kept only in fields, not in fragment arguments. A fragment recreated by the
-        /// system through its default constructor would not have them.
+        /// Values are kept in fields and in fragment arguments, so a fragment recreated by the
+        /// system through its default constructor restores them in OnCreate.
         /// </summary>
         public MessageDetailFragment(int _msgId, string _fromPage)
         {
             msgId = _msgId;
             fromPage = _fromPage;
+            Android.OS.Bundle args = new Android.OS.Bundle();
+            args.PutInt("msgId", _msgId);
+            args.PutString("fromPage", _fromPage);
+            Arguments = args;
         }
 
         public override void OnCreate(Android.OS.Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
+            if (Arguments != null)
+            {
+                msgId = Arguments.GetInt("msgId");
+                fromPage = Arguments.GetString("fromPage");
+            }
         }
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Android.OS.Bundle savedInstanceState)
@@ -141,18 +154,17 @@ namespace ParentPlus_Android
                     dg.SetPositiveButton("Yes", delegate
                     {
                         // A received message is deleted with the current user's record id and
-                        // type. The sender id and type passed here are not used by
-                        // deleteRecvdMessages.
+                        // type. The sender id and type are not used by deleteRecvdMessages, so
+                        // zero is passed for them.
                         if (isRecieved == true && isRecievedSpecied == true)
                         {
-                            // Reads MessagesDetailsInfo, so this assumes the detail download has
-                            // finished. Pressing delete before that uses whatever the shared
-                            // instance holds.
-                            deleteRecvdMessages(CyteRix.cyteRix().MessagesDetailsInfo.MessageId, CyteRix.cyteRix().MessagesDetailsInfo.CreatedByUserId, (int)CyteRix.cyteRix().MessagesDetailsInfo.CreatedByUserType);
+                            // Uses this fragment's msgId, so it does not depend on the detail
+                            // download having finished.
+                            deleteRecvdMessages(msgId, 0, 0);
                         }
                         else
                         {
-                            deleteSentMessages(CyteRix.cyteRix().MessagesDetailsInfo.MessageId);
+                            deleteSentMessages(msgId);
                         }
                     });
                     dg.SetNegativeButton("No", delegate
