@@ -61,7 +61,7 @@ namespace ParentPlus_Android
                 var intent = new Intent(this, typeof(MainActivity));
                 intent.AddFlags(ActivityFlags.ClearTop);
                 // OneShot lets the pending intent be used only once.
-                var pendingIntent = PendingIntent.GetActivity(this, 0, intent, PendingIntentFlags.OneShot);
+                var pendingIntent = PendingIntent.GetActivity(this, (int)JavaSystem.CurrentTimeMillis(), intent, PendingIntentFlags.OneShot);
 
                 var notificationBuilder = new NotificationCompat.Builder(this, reusables.ChannelId)
                     .SetSmallIcon(Resource.Mipmap.icon)
