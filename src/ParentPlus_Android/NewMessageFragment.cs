@@ -40,14 +40,25 @@ namespace ParentPlus_Android
         private LinearLayout progressBar;
         private string contentReplay = "";
 
+        public NewMessageFragment()
+        {
+        }
+
         public NewMessageFragment(bool _isReply)
         {
             isReply = _isReply;
+            Bundle args = new Bundle();
+            args.PutBoolean("isReply", _isReply);
+            Arguments = args;
         }
 
         public override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
+            if (Arguments != null)
+            {
+                isReply = Arguments.GetBoolean("isReply", isReply);
+            }
         }
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
