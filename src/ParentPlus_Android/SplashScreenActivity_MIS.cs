@@ -317,14 +317,33 @@ namespace ParentPlus_Android
         public void socketError()
         {
             // Showing Socket Error Alert...
-            reusables.ShowErrorMessage(this, "Alert", "Request timed out. Please try again.");
+            ShowErrorAndOpenLogin("Request timed out. Please try again.");
 
         }
         public void error()
         {
             // Showing an Error Alert...
-            reusables.ShowErrorMessage(this, "Alert", "Encountered fault while fetching data. Please try again.");
+            ShowErrorAndOpenLogin("Encountered fault while fetching data. Please try again.");
 
+        }
+        private void ShowErrorAndOpenLogin(string message)
+        {
+            reusables.HideProgressDialog();
+            Android.App.AlertDialog.Builder AlertDialog = new Android.App.AlertDialog.Builder(this);
+            AlertDialog.SetTitle("Alert");
+            AlertDialog.SetMessage(message);
+            AlertDialog.SetCancelable(false);
+            AlertDialog.SetPositiveButton("OK", delegate
+            {
+                Intent intent = new Intent(this, typeof(LoginActivity_MIS));
+                intent.PutExtra("schoolcode", SCHOOL_CODE);
+                intent.SetFlags(ActivityFlags.ClearTop);
+                StartActivity(intent);
+            });
+            if (!IsFinishing)
+            {
+                AlertDialog.Show();
+            }
         }
         /// <summary>
         /// Returns true only when Play Services reports success. On a failure the user cannot
