@@ -90,7 +90,7 @@ namespace ParentPlus_Android
                 }
                 // The background is cast to GradientDrawable, so the RL2 layout must use a shape
                 // drawable; SetColor then changes the fill of that drawable.
-                GradientDrawable g = (GradientDrawable)view.FindViewById<RelativeLayout>(Resource.Id.RL2).Background;
+                GradientDrawable g = (GradientDrawable)view.FindViewById<RelativeLayout>(Resource.Id.RL2).Background.Mutate();
                 // ParseColor throws on a bad colour string; the catch below reports it.
                 Android.Graphics.Color color = Android.Graphics.Color.ParseColor(colors[position]);
                 g.SetColor(color);

@@ -119,6 +119,8 @@ namespace Android.Graphics.Drawables
 {
     public abstract class Drawable : Java.Lang.Object
     {
+        // Each inflated view gets its own drawable here, so nothing is shared to copy.
+        public Drawable Mutate() => this;
     }
 
     public class BitmapDrawable : Drawable
