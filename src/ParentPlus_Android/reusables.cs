@@ -1101,7 +1101,15 @@ namespace ParentPlus_Android
                 #region Reuse Variables
                 RegisteredSchool = bundle.GetString("d_RegisteredSchool");
                 lastSeenStu = bundle.GetInt("d_lastSeenStu");
-                studentDefaultImage = JsonConvert.DeserializeObject<Bitmap>(bundle.GetString("d_studentDefaultImage"));
+                // A native bitmap may not be readable from JSON; the current image is then kept
+                // and the rest of the state is still restored.
+                try
+                {
+                    studentDefaultImage = JsonConvert.DeserializeObject<Bitmap>(bundle.GetString("d_studentDefaultImage"));
+                }
+                catch (Exception)
+                {
+                }
                 DirStaffImgGuid = JsonConvert.DeserializeObject<string[]>(bundle.GetString("d_DirStaffImgGuid"));
                 parentname = bundle.GetString("d_parentname");
                 currentMPId = bundle.GetInt("d_currentMPId");
@@ -1120,7 +1128,9 @@ namespace ParentPlus_Android
                 StudImgWidth_ScreenBased = bundle.GetInt("d_StudImgWidth_ScreenBased");
                 AllGradesSorted = JsonConvert.DeserializeObject<List<GradesSorted>>(bundle.GetString("d_AllGradesSorted"));
                 markingReportCards = JsonConvert.DeserializeObject<List<MarkingPeriodInfo>>(bundle.GetString("d_markingReportCards"));
-                _timer = JsonConvert.DeserializeObject<Timer>(bundle.GetString("d_timer"));
+                // A live timer is kept; when none is running, the session timeout is started again.
+                if (_timer == null)
+                    TimerReset(activity);
                 dailyattendance = JsonConvert.DeserializeObject<List<dailyATTSplit>>(bundle.GetString("d_dailyattendance"));
                 LinkedFileStatus = JsonConvert.DeserializeObject<List<LinkedFilesRef>>(bundle.GetString("d_LinkedFileStatus"));
                 LinksInformation = JsonConvert.DeserializeObject<List<LinksInfo>>(bundle.GetString("d_LinksInformation"));
