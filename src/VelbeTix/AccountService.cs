@@ -770,11 +770,17 @@ namespace VelbeTix
 
                 }
 
+                if (args.Result == null)
+                {
+                    serviceDelegate.error();
+
+                    return;
+                }
+
                 CyteRix.cyteRix().loginPageSpecification = args.Result;
                 serviceDelegate.downloadComplete(tag);
                 SharedPreferencesDataLayer sharedPrefrencesLayer = new SharedPreferencesDataLayer();
-                // A null result passes the delegate call above and then throws here, which also
-                // triggers socketError().
+                // A null result is reported through error() above and never reaches this call.
                 sharedPrefrencesLayer.SaveloginPageSpecInfo(args.Result.checkuserIsInGroup);
                
             }
