@@ -45,7 +45,7 @@ namespace VelbeTix
                     }
                     else
                     {
-                        removeAdminRecipientObject(newData);
+                        removeTeacherRecipientObject(newData);
                     }
 
                 }
@@ -109,10 +109,8 @@ namespace VelbeTix
                 // only on the Exists test below.
                 if (CyteRix.cyteRix().EmailRecipientsTeacherList.Count > 0)
                 {
-                    // Adds when any entry has a different RecipientID and the same
-                    // RecipientTypeID. An entry with the same ID as the new one does not block the
-                    // add, and a list holding only other types blocks it.
-                    if (CyteRix.cyteRix().EmailRecipientsTeacherList.Exists(s => s.RecipientID != recipients.RecipientID && s.RecipientTypeID == recipients.RecipientTypeID))
+                    // Adds only when no entry has the same RecipientID and RecipientTypeID.
+                    if (!CyteRix.cyteRix().EmailRecipientsTeacherList.Exists(s => s.RecipientID == recipients.RecipientID && s.RecipientTypeID == recipients.RecipientTypeID))
                     {
                         CyteRix.cyteRix().EmailRecipientsTeacherList.Add(recipients);
 
@@ -197,6 +195,24 @@ namespace VelbeTix
             catch (System.Exception csEx)
             {
                 reusables.generalInsight(csEx, GetType().Name, MethodInfo.GetCurrentMethod().Name);
+            }
+        }
+
+        private void removeTeacherRecipientObject(EmailRecipientsInfo recipients)
+        {
+            try
+            {
+                if (CyteRix.cyteRix().EmailRecipientsTeacherList.RemoveAll(s => s.RecipientID == recipients.RecipientID && s.RecipientTypeID == recipients.RecipientTypeID) > 0
+                    && recipients.RecipientSentType == "TO" && CyteRix.cyteRix().toEmailAddresses != null)
+                {
+                    List<string> addresses = CyteRix.cyteRix().toEmailAddresses.Split(';').ToList();
+                    addresses.Remove(recipients.RecipientEmailAddress);
+                    CyteRix.cyteRix().toEmailAddresses = string.Join(";", addresses);
+                }
+            }
+            catch (System.Exception ex)
+            {
+                reusables.generalInsight(ex, GetType().Name, MethodInfo.GetCurrentMethod().Name);
             }
         }
 
