@@ -38,6 +38,9 @@ namespace ParentPlus_Android
         {
             fromPage = _fromPage;
         }
+        public AddRecipientsMessageFragment()
+        {
+        }
         public override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);

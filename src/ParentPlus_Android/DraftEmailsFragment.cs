@@ -29,10 +29,22 @@ namespace ParentPlus_Android
         public DraftEmailsFragment(string _deleteOption)
         {
             this.deleteOption = _deleteOption;
+            Bundle args = new Bundle();
+            args.PutString("deleteOption", _deleteOption);
+            Arguments = args;
         }
+
+        public DraftEmailsFragment()
+        {
+        }
+
         public override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
+            if (Arguments != null)
+            {
+                deleteOption = Arguments.GetString("deleteOption", "");
+            }
         }
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)

@@ -52,10 +52,22 @@ namespace ParentPlus_Android
         public NewEmailFragment(string _isReply)
         {
             isReply = _isReply;
+            Bundle args = new Bundle();
+            args.PutString("isReply", _isReply);
+            Arguments = args;
         }
+
+        public NewEmailFragment()
+        {
+        }
+
         public override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
+            if (Arguments != null)
+            {
+                isReply = Arguments.GetString("isReply");
+            }
         }
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {

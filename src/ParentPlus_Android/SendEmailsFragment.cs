@@ -30,6 +30,13 @@ namespace ParentPlus_Android
 		public SendEmailsFragment(string _deleteOption)
 		{
 			deleteOption = _deleteOption;
+			Bundle args = new Bundle();
+			args.PutString("deleteOption", _deleteOption);
+			Arguments = args;
+		}
+
+		public SendEmailsFragment()
+		{
 		}
 
 		
@@ -40,6 +47,10 @@ namespace ParentPlus_Android
 		public override void OnCreate(Bundle savedInstanceState)
 		{
 			base.OnCreate(savedInstanceState);
+			if (Arguments != null)
+			{
+				deleteOption = Arguments.GetString("deleteOption", "");
+			}
 		}
 
 		
