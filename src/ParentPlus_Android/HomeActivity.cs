@@ -88,7 +88,7 @@ namespace ParentPlus_Android
                     }
                     if (nav_drawer.IsDrawerOpen((int)GravityFlags.Start))
                     {
-                        nav_drawer.CloseDrawer((int)GravityFlags.End);
+                        nav_drawer.CloseDrawer((int)GravityFlags.Start);
                     }
                     else
                     {
