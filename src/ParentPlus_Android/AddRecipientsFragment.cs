@@ -110,6 +110,7 @@ namespace ParentPlus_Android
                     if (CyteRix.cyteRix().userDetailsInfo.UserDetails.UserLoginInfo.NewYearTransitionEnabled)
                     {
                         srvc.downloadEmailRecipients(false);
+                        preference.Edit().PutString("recipientpage", "admin").Apply();
                         admin.SetBackgroundResource(Resource.Drawable.roundbutton);
                         adminTxt.SetTextColor(new Android.Graphics.Color(ContextCompat.GetColor(Activity, Resource.Color.black_color)));
                         admin.Enabled = false;
@@ -117,6 +118,7 @@ namespace ParentPlus_Android
                     else
                     {
                         srvc.downloadEmailRecipients(true);
+                        preference.Edit().PutString("recipientpage", "staff").Apply();
                         admin.Enabled = true;
                     }
                 }
