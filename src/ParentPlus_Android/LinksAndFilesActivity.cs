@@ -34,6 +34,7 @@ namespace ParentPlus_Android
     {
         private LinearLayout myGallerymenu;
         private Boolean ibRestart;
+        private EventHandler<AdapterView.ItemSelectedEventArgs> folderSelectedHandler;
         private ListView datalist;
         private Spinner folderIds;
         private List<int?> FolderId_list;
@@ -1058,8 +1059,13 @@ namespace ParentPlus_Android
                 folderIds.Adapter = spinnerArrayAdapter;
 
                 // Setting the adapter makes the spinner fire ItemSelected for position 0, which
-                // loads the first folder's items. Each call to this method adds another handler.
-                folderIds.ItemSelected += new EventHandler<AdapterView.ItemSelectedEventArgs>(delegate (object sender, AdapterView.ItemSelectedEventArgs e)
+                // loads the first folder's items. The handler from an earlier call is detached
+                // first, so one selection starts a single download.
+                if (folderSelectedHandler != null)
+                {
+                    folderIds.ItemSelected -= folderSelectedHandler;
+                }
+                folderSelectedHandler = new EventHandler<AdapterView.ItemSelectedEventArgs>(delegate (object sender, AdapterView.ItemSelectedEventArgs e)
                 {
                     progressBar.Visibility = ViewStates.Visible;
                     int pos = ((Spinner)sender).SelectedItemPosition;
@@ -1074,11 +1080,12 @@ namespace ParentPlus_Android
                         reusables.ShowNetworkAlertMessage(this);
                     }
                 });
+                folderIds.ItemSelected += folderSelectedHandler;
             }
             catch (Exception)
             {
-                // Fallback loads the root folder; if the failure came before the insert,
-                // FolderId_list is empty and indexing throws into the inner catch.
+                // Fallback loads the root folder, also when the failure came before the insert
+                // and FolderId_list is still empty.
                 try
                 {
                     if (Common.isReachable())
@@ -1088,7 +1095,7 @@ namespace ParentPlus_Android
                             progressBar.Visibility = ViewStates.Visible;
                         }
                         SchoolLinksAndFilesService schoolLinksAndFilesService = new SchoolLinksAndFilesService(ServiceTag.LinksAndFilesDetailInfo, (iCyteRixervice)(this));
-                        schoolLinksAndFilesService.GetSchoolLinksAndFilesDetailInfo(FolderId_list[0]);
+                        schoolLinksAndFilesService.GetSchoolLinksAndFilesDetailInfo(FolderId_list.FirstOrDefault());
                     }
                     else
                     {
