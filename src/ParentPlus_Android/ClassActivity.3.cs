@@ -367,6 +367,10 @@ namespace ParentPlus_Android
                                             }
                                             else
                                             {
+                                                fileref.downloading = false;
+                                                updateStorageFileRef(fileref);
+                                                clicklayout.FindViewById<TextView>(Resource.Id.HidStorageStatus).Text = "yet to download";
+                                                clicklayout.FindViewById<RelativeLayout>(Resource.Id.loadingLayout).Visibility = ViewStates.Gone;
                                                 progressBar.Visibility = ViewStates.Gone;
                                                 reusables.ShowNetworkAlertMessage(this);
                                             }

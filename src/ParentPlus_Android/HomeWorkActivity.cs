@@ -1269,6 +1269,10 @@ namespace ParentPlus_Android
                                         }
                                         else
                                         {
+                                            item.downloading = false;
+                                            updateStorageFileRef(item);
+                                            ((TextView)thisLayout.FindViewById(Resource.Id.status)).Text = "yet to download";
+                                            ((RelativeLayout)thisLayout.FindViewById(Resource.Id.saveLayoutRL)).Visibility = ViewStates.Gone;
                                             progressBar.Visibility = ViewStates.Gone;
                                             reusables.ShowNetworkAlertMessage(this);
                                         }

@@ -1220,6 +1220,10 @@ namespace ParentPlus_Android
                                             }
                                             else
                                             {
+                                                entry.downloading = false;
+                                                updateStorageFileRef(entry);
+                                                clicklayout.FindViewById<TextView>(Resource.Id.lastcharacterids).Text = "yet to download";
+                                                clicklayout.FindViewById<RelativeLayout>(Resource.Id.progresslayout).Visibility = ViewStates.Gone;
                                                 progressBar.Visibility = ViewStates.Gone;
                                                 reusables.ShowNetworkAlertMessage(this);
                                             }

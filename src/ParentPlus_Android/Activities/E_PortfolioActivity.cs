@@ -1190,6 +1190,10 @@ namespace ParentPlus_Android.Activities
                                         }
                                         else
                                         {
+                                            fileRef1.downloading = false;
+                                            updateStorageFileRef(fileRef1);
+                                            l_item.FindViewById<TextView>(Resource.Id.txtFileStatus).Text = "yet to download";
+                                            l_item.FindViewById<RelativeLayout>(Resource.Id.layoutProgress).Visibility = ViewStates.Gone;
                                             progressBar.Visibility = ViewStates.Gone;
                                             //not downloaded.
                                             reusables.ShowNetworkAlertMessage(this);
