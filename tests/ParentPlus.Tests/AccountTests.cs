@@ -24,7 +24,7 @@ namespace ParentPlus.Tests
             Phone.Group("nav_expandableList", group);
         }
 
-        // Issue 9: sign in, stay signed in, locked account, log out
+        // Sign in, stay signed in, locked account, log out
 
         [Fact]
         public void SignInOpensHomeWithChildren()
@@ -99,7 +99,7 @@ namespace ParentPlus.Tests
             Assert.Contains("== LoginActivity_MIS ==", Screen);
         }
 
-        // Issue 10: add a school, forgot password
+        // Add a school, forgot password
 
         [Fact]
         public void AddSchoolFromLockPage()
@@ -147,7 +147,7 @@ namespace ParentPlus.Tests
             Assert.Equal("pat.parker@example.org", (string)Server.State.Rows("PasswordResets").Single()["Email"]);
         }
 
-        // Issue 11: fingerprint sign-in and the login-mode setting
+        // Fingerprint sign-in and the login-mode setting
 
         [Fact]
         public void LoginModeIsSavedAndShownAgain()
@@ -236,7 +236,7 @@ namespace ParentPlus.Tests
             Assert.Contains("keepmeloggedin CheckBox", Screen);
         }
 
-        // Issue 12: switch school
+        // Switch school
 
         [Fact]
         public void SwitchSchool()

@@ -3,7 +3,6 @@ using Xunit;
 
 namespace ParentPlus.Tests
 {
-    // Issue 28: directory
     public class DirectoryTests : AppTest
     {
         void OpenDirectory()

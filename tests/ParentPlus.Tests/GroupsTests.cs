@@ -4,7 +4,6 @@ using Xunit;
 
 namespace ParentPlus.Tests
 {
-    // Issue 27: groups
     public class GroupsTests : AppTest
     {
         void StudentGroups()

@@ -5,7 +5,6 @@ using Xunit;
 
 namespace ParentPlus.Tests
 {
-    // Issue 31: health questionnaire
     public class HealthTests : AppTest
     {
         const string Noah = "5d000000-0000-4000-8000-000000001004";

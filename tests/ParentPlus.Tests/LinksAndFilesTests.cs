@@ -3,7 +3,6 @@ using Xunit;
 
 namespace ParentPlus.Tests
 {
-    // Issue 29: links and files
     public class LinksAndFilesTests : AppTest
     {
         void OpenFolder(int folder)

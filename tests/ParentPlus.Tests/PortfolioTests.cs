@@ -4,7 +4,6 @@ using Xunit;
 
 namespace ParentPlus.Tests
 {
-    // Issue 30: e-portfolio
     public class PortfolioTests : AppTest
     {
         void OpenPortfolio()
