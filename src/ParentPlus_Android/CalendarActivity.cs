@@ -179,7 +179,7 @@ namespace ParentPlus_Android
                 }
                 else
                     reusables.leftMenuList[3].IsVisible = true;
-                var menu_img = (ImageView)FindViewById<ImageView>(Resource.Id.menu_img);
+                var menu_img = FindViewById<ImageView>(Resource.Id.menu_img);
                 menu_img.SetImageResource(Resource.Drawable.cloud);
                 // -1 means there is no shortcut, so menu entry 1 is hidden. Otherwise entry 1
                 // takes the shortcut's name and image.

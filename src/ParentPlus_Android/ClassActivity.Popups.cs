@@ -186,7 +186,7 @@ namespace ParentPlus_Android
                 RadioButton RB = progressview.FindViewById<RadioButton>(10000 + reusables.RC_AllClasses_Swipe_Ref);
                 RB.Checked = true;
 
-                TextView TV = (TextView)Exp_heading.FindViewById<TextView>(Resource.Id.MP1_emlinetitle);
+                TextView TV = Exp_heading.FindViewById<TextView>(Resource.Id.MP1_emlinetitle);
 
                 // With an odd card count the last page has no second card, and the heading is left
                 // empty instead of indexing past the end.
@@ -201,7 +201,7 @@ namespace ParentPlus_Android
 
 
                 int indxRef2 = reusables.RC_AllClasses_Swipe_Ref * 2 + 1;
-                TV = (TextView)Exp_heading.FindViewById<TextView>(Resource.Id.MP2_emlinetitle);
+                TV = Exp_heading.FindViewById<TextView>(Resource.Id.MP2_emlinetitle);
                 if (reusables.markingReportCards.Count() > indxRef2)
                 {
                     TV.Text = reusables.markingReportCards[indxRef2].MarkingPeriodHeader;

@@ -672,7 +672,7 @@ namespace ParentPlus_Android
                 PopupWindow pwindo = new PopupWindow(layout, LinearLayout.LayoutParams.MatchParent, LinearLayout.LayoutParams.MatchParent, true);
                 pwindo.ShowAtLocation(layout, GravityFlags.Center, 0, 0);
 
-                ((Button)layout.FindViewById<Button>(Resource.Id.b1)).Click += (send, e) =>
+                layout.FindViewById<Button>(Resource.Id.b1).Click += (send, e) =>
                 {
                     pwindo.Dismiss();
                     reusables.TimerReset(this);
@@ -834,7 +834,7 @@ namespace ParentPlus_Android
                     PopupWindow pwindo = new PopupWindow(layout, LinearLayout.LayoutParams.MatchParent, LinearLayout.LayoutParams.MatchParent, true);
                     pwindo.ShowAtLocation(layout, GravityFlags.Center, 0, 0);
 
-                    ((Button)layout.FindViewById<Button>(Resource.Id.b1)).Click += (send, e) =>
+                    layout.FindViewById<Button>(Resource.Id.b1).Click += (send, e) =>
                     {
                         // Closing resets the open flag and the tracked reference.
                         popupOpened = false;
@@ -1330,7 +1330,7 @@ namespace ParentPlus_Android
                     PopupWindow pwindo = new PopupWindow(layout2, LinearLayout.LayoutParams.MatchParent, LinearLayout.LayoutParams.MatchParent, true);
                     pwindo.ShowAtLocation(layout2, GravityFlags.Center, 0, 0);
 
-                    ((Button)layout2.FindViewById<Button>(Resource.Id.b1)).Click += (send, e) =>
+                    layout2.FindViewById<Button>(Resource.Id.b1).Click += (send, e) =>
                     {
                         // Closing clears the open flag and the file list, so the next popup starts
                         // fresh and openFileNew refuses names from this one.

@@ -174,7 +174,7 @@ namespace ParentPlus_Android
                     // LinksAndFilesFolderInfo, which fills the spinner.
                     if (Common.isReachable())
                     {
-                        SchoolLinksAndFilesService schoolLinksAndFilesService = new SchoolLinksAndFilesService(ServiceTag.LinksAndFilesFolderInfo, (iCyteRixervice)(this));
+                        SchoolLinksAndFilesService schoolLinksAndFilesService = new SchoolLinksAndFilesService(ServiceTag.LinksAndFilesFolderInfo, this);
                         schoolLinksAndFilesService.GetFolderInfoForLinksAndFiles();
                     }
                     else
@@ -689,7 +689,7 @@ namespace ParentPlus_Android
             {
                 if (Common.isReachable())
                 {
-                    SchoolLinksAndFilesService schoolLinksAndFilesService = new SchoolLinksAndFilesService(ServiceTag.DownloadFilePath, (iCyteRixervice)(this));
+                    SchoolLinksAndFilesService schoolLinksAndFilesService = new SchoolLinksAndFilesService(ServiceTag.DownloadFilePath, this);
                     schoolLinksAndFilesService.DownloadPathForLinksNFiles(id);
                 }
                 else
@@ -854,7 +854,7 @@ namespace ParentPlus_Android
                                     popupWindow_layout.FindViewById<RelativeLayout>(Resource.Id.loadingPanel).Visibility = ViewStates.Visible;
                                     if (Common.isReachable())
                                     {
-                                        SchoolLinksAndFilesService schoolLinksAndFilesService = new SchoolLinksAndFilesService(ServiceTag.SchoolFilesDownloadFile, (iCyteRixervice)(this));
+                                        SchoolLinksAndFilesService schoolLinksAndFilesService = new SchoolLinksAndFilesService(ServiceTag.SchoolFilesDownloadFile, this);
                                         schoolLinksAndFilesService.DownloadFileForLinksNFiles(data.StorageFileName, data.StorageFilePath);
                                     }
                                     else
@@ -883,7 +883,7 @@ namespace ParentPlus_Android
                                 linkClicked = false;
                                 if (Common.isReachable())
                                 {
-                                    SchoolLinksAndFilesService schoolLinksAndFilesService = new SchoolLinksAndFilesService(ServiceTag.SchoolFilesDownloadFile, (iCyteRixervice)(this));
+                                    SchoolLinksAndFilesService schoolLinksAndFilesService = new SchoolLinksAndFilesService(ServiceTag.SchoolFilesDownloadFile, this);
                                     schoolLinksAndFilesService.DownloadFileForLinksNFiles(data.StorageFileName, data.StorageFilePath);
                                 }
                                 else
@@ -1071,7 +1071,7 @@ namespace ParentPlus_Android
                     int pos = ((Spinner)sender).SelectedItemPosition;
                     if (Common.isReachable())
                     {
-                        SchoolLinksAndFilesService schoolLinksAndFilesService = new SchoolLinksAndFilesService(ServiceTag.LinksAndFilesDetailInfo, (iCyteRixervice)(this));
+                        SchoolLinksAndFilesService schoolLinksAndFilesService = new SchoolLinksAndFilesService(ServiceTag.LinksAndFilesDetailInfo, this);
                         schoolLinksAndFilesService.GetSchoolLinksAndFilesDetailInfo(FolderId_list[pos]);
                     }
                     else
@@ -1094,7 +1094,7 @@ namespace ParentPlus_Android
                         {
                             progressBar.Visibility = ViewStates.Visible;
                         }
-                        SchoolLinksAndFilesService schoolLinksAndFilesService = new SchoolLinksAndFilesService(ServiceTag.LinksAndFilesDetailInfo, (iCyteRixervice)(this));
+                        SchoolLinksAndFilesService schoolLinksAndFilesService = new SchoolLinksAndFilesService(ServiceTag.LinksAndFilesDetailInfo, this);
                         schoolLinksAndFilesService.GetSchoolLinksAndFilesDetailInfo(FolderId_list.FirstOrDefault());
                     }
                     else

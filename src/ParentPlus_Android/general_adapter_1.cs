@@ -1767,7 +1767,7 @@ namespace ParentPlus_Android
                                 container_header.Visibility = ViewStates.Visible;
                             else
                                 container_header.Visibility = ViewStates.Gone;
-                            LinearLayout RootView = (LinearLayout)view.FindViewById<LinearLayout>(Resource.Id.explaintxt_dir_root);
+                            LinearLayout RootView = view.FindViewById<LinearLayout>(Resource.Id.explaintxt_dir_root);
                             TextView tv = new TextView(_activity);
                             tv.SetTextColor(Color.ParseColor("#000000"));
                             tv.Text = "Student Name : " + VelbeTix.CyteRix.cyteRix().student.viewStudentDetailsInfo[position].m_Item1;

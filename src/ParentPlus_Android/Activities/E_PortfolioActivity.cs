@@ -444,7 +444,7 @@ namespace ParentPlus_Android.Activities
             {
                 if (!nav_drawer.IsDrawerOpen((int)GravityFlags.Start))
                 {
-                    LinearLayout stuoption = (LinearLayout)FindViewById<LinearLayout>(Resource.Id.stuOption);
+                    LinearLayout stuoption = FindViewById<LinearLayout>(Resource.Id.stuOption);
                     myGallery.Visibility = ViewStates.Visible;
                     stuname.SetSingleLine(true);
                     // The fixed width of 500 is in pixels, not dp, so the option box's size varies
@@ -488,7 +488,7 @@ namespace ParentPlus_Android.Activities
         {
             try
             {
-                LinearLayout stuoption = (LinearLayout)FindViewById<LinearLayout>(Resource.Id.stuOption);
+                LinearLayout stuoption = FindViewById<LinearLayout>(Resource.Id.stuOption);
                 // The gallery toggle does nothing when there is only one child.
                 if (CyteRix.cyteRix().getStudents().Length > 1)
                 {
@@ -650,7 +650,7 @@ namespace ParentPlus_Android.Activities
                     else
                     {
                         myGallery.AddView(insertPhotoForClass(_studentImage, student.FirstName + " " + student.LastName, counter));
-                        LinearLayout stuoption = (LinearLayout)FindViewById<LinearLayout>(Resource.Id.stuOption);
+                        LinearLayout stuoption = FindViewById<LinearLayout>(Resource.Id.stuOption);
                         RelativeLayout.LayoutParams llp1 = new RelativeLayout.LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent);
                         llp1.AddRule(LayoutRules.AlignParentRight);
                         llp1.AddRule(LayoutRules.Below, Resource.Id.HSV1);
