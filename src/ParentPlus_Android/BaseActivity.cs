@@ -41,7 +41,7 @@ namespace ParentPlus_Android
                 {
                     // True when the school-year transition flag from the token differs from the
                     // stored user details.
-                    var boolt = VelbeTix.CyteRix.cyteRix().userAuthTokenPermissions.IsNewYearTransition != VelbeTix.CyteRix.cyteRix().userDetailsInfo.UserDetails.UserLoginInfo.NewYearTransitionEnabled ? true : false;
+                    var yearTransitionChanged = VelbeTix.CyteRix.cyteRix().userAuthTokenPermissions.IsNewYearTransition != VelbeTix.CyteRix.cyteRix().userDetailsInfo.UserDetails.UserLoginInfo.NewYearTransitionEnabled;
                     if (VelbeTix.CyteRix.cyteRix().userAuthTokenPermissions.IsAccountLocked)
                     {
                         var activity = (Activity)cntxt;
@@ -58,13 +58,13 @@ namespace ParentPlus_Android
                     {
                         // The single bar is a non-short-circuit OR, so the year-transition check
                         // still takes part when neither change flag is set.
-                        if ((VelbeTix.CyteRix.cyteRix().userAuthTokenPermissions.ChangeInRestrictionList || VelbeTix.CyteRix.cyteRix().userAuthTokenPermissions.IsPermissionChanged) | boolt)
+                        if ((VelbeTix.CyteRix.cyteRix().userAuthTokenPermissions.ChangeInRestrictionList || VelbeTix.CyteRix.cyteRix().userAuthTokenPermissions.IsPermissionChanged) | yearTransitionChanged)
                         {
                             reusables.isFromSplash = true;
                             // When the year changed as well as permissions or restrictions, this
                             // branch and the next one each call navigate, so HomeActivity is
                             // navigated to twice.
-                            if (boolt)
+                            if (yearTransitionChanged)
                             {
                                 // The new transition flag is saved to stored user details first,
                                 // so the same difference does not trigger again on the next check.
@@ -72,7 +72,7 @@ namespace ParentPlus_Android
                                 SharedPreferencesDataLayer s = new SharedPreferencesDataLayer();
                                 s.SaveUserDeatailsInfo(VelbeTix.CyteRix.cyteRix().userDetailsInfo);
                                 reusables.navigate(cntxt, "HomeActivity", null, 0);
-                                boolt = false;
+                                yearTransitionChanged = false;
                             }
 
                             if (VelbeTix.CyteRix.cyteRix().userAuthTokenPermissions.IsPermissionChanged)
@@ -83,7 +83,7 @@ namespace ParentPlus_Android
                             {
                                 reusables.navigate(cntxt, "HomeActivity", null, 0);
                             }
-                            else if (boolt)
+                            else if (yearTransitionChanged)
                             {
                                 VelbeTix.CyteRix.cyteRix().userDetailsInfo.UserDetails.UserLoginInfo.NewYearTransitionEnabled = VelbeTix.CyteRix.cyteRix().userAuthTokenPermissions.IsNewYearTransition;
                                 SharedPreferencesDataLayer s = new SharedPreferencesDataLayer();

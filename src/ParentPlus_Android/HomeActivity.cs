@@ -1432,7 +1432,7 @@ protected override void OnResume()
                 // This looks up the stored opt-in row for this user and school. No row means a new
                 // user, who is always offered registration.
                 var prefUser = PrefList?.FirstOrDefault(x => x.Username.ToLower() == loggedInUsername.ToLower() && x.SchoolCode == loggedInSchoolCode);
-                bool isNewUser = (prefUser == null) ? true : false;
+                bool isNewUser = prefUser == null;
                 //check if its a different user and deregister the user
                 bool isUserChanged;
                 if (!String.IsNullOrEmpty(pushDistrictCode))
