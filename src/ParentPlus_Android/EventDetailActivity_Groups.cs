@@ -232,8 +232,8 @@ namespace ParentPlus_Android
             try
             {
                 var data = cyteRix().calendarEventInfos.MultipleCalendarFile[position];
-                // The tapped row's spinner is kept in a field, so downloadComplete can hide it
-                // after the download finishes.
+                // The tapped row's spinner is kept in a field, so downloadAndDisplay can show it;
+                // downloadComplete hides the spinners of every row.
                 layoutLoad = rowLayout.FindViewById<RelativeLayout>(Resource.Id.load);
                 layoutLoad.FindViewById<Android.Webkit.WebView>(Resource.Id.loader_img).LoadUrl("file:///android_asset/loading_img.html");
                 Java.IO.File file = this.GetExternalFilesDir(null);
@@ -418,10 +418,6 @@ namespace ParentPlus_Android
                 }
                 else
                 {
-                    if (layoutLoad != null)
-                    {
-                        layoutLoad.Visibility = ViewStates.Gone;
-                    }
                     LinearLayout rowList = FindViewById<LinearLayout>(Resource.Id.calendar_prirorioFile_list);
                     for (int i = 0; rowList != null && i < rowList.ChildCount; i++)
                     {
