@@ -208,7 +208,7 @@ namespace ParentPlus.Tests
             Phone.Press("OK");
             Phone.Tap("emailFilter");
             Phone.Press("Drafts");
-            Phone.Child("emailList1", 0, 1);
+            Phone.Child("emailList1", 0, 0);
             Assert.Contains("subject_Edit EditText \"Bake sale\"", Screen);
             Assert.Contains("compose_Edit EditText \"I can bring cookies.\"", Screen);
             Phone.Tap("toText");

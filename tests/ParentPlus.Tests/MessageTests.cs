@@ -58,7 +58,7 @@ namespace ParentPlus.Tests
             Phone.Type("subject", "Goggles");
             Phone.Type("composeMessage", "Liam has his own.");
             Phone.Tap("send");
-            Assert.Contains("note_des#1 TextView \"Goggles\"", Screen);
+            Assert.Contains("note_des#0 TextView \"Goggles\"", Screen);
             var sent = Message("Goggles");
             Assert.Equal(Me, (string)sent["From"]);
             Assert.Equal("STAFF:12", (string)sent["Recipients"].Single()["Key"]);
