@@ -345,8 +345,7 @@ namespace ParentPlus_Android
                         else
                         {
                             // When discipline data is null, there is still one row so that the "No
-                            // data to display." message can appear. GetView draws nothing for the
-                            // "discipline" tag while the data is null.
+                            // data to display." message can appear.
                             cnt = 1;
                         }
                     }
@@ -432,6 +431,13 @@ namespace ParentPlus_Android
                     {
                         if (tempMessages != null)
                             cnt = tempMessages.Count;
+                        // Keeps one row when no recipient matches the search, so the tag stays and
+                        // clearing the search brings the list back.
+                        if (cnt == 0)
+                        {
+                            cnt = 1;
+                            _no_info_text = "No data to display.";
+                        }
                     }
                     else if (_tag == "RCNarratives")
                     {
@@ -828,7 +834,7 @@ namespace ParentPlus_Android
                 {
                     try
                     {
-                        if (VelbeTix.CyteRix.cyteRix().student.disciplineInfo != null)
+                        if (_no_info_text.Length > 0 || VelbeTix.CyteRix.cyteRix().student.disciplineInfo != null)
                         {
                             // Draws a message row instead of a record when _no_info_text is set,
                             // which happens in Count for the null-data case.
@@ -3182,9 +3188,14 @@ namespace ParentPlus_Android
             {
                 try
                 {
-                    // Only the e-mail TO string is cleared here, although this listener handles
-                    // message recipients.
-                    VelbeTix.CyteRix.cyteRix().toEmailAddresses = "";
+                    if (reusables.isRecipientsTeacher)
+                    {
+                        VelbeTix.CyteRix.cyteRix().toTeacherMsgRecipientNames = "";
+                    }
+                    else
+                    {
+                        VelbeTix.CyteRix.cyteRix().toAdminMsgRecipientNames = "";
+                    }
                     for (int i = 1; i < _tempMessages.Count; i++)
                     {
                         MessageRecipientsList recipients = createRecipientsObj(i);
@@ -3209,11 +3220,9 @@ namespace ParentPlus_Android
                 {
                     if (VelbeTix.CyteRix.cyteRix().MsgsRecTeacherList.Count > 0)
                     {
-                        // After the first entry, a recipient is added only when another entry of
-                        // the same type has a different ID. A first recipient of a new type is
-                        // therefore never added once the list has entries, and an ID already in
-                        // the list can be added again when other IDs of that type exist.
-                        if (VelbeTix.CyteRix.cyteRix().MsgsRecTeacherList.Exists(s => s.RecipientID != recipients.RecipientID && s.RecipientTypeID == recipients.RecipientTypeID))
+                        // After the first entry, a recipient is added only when no entry has the
+                        // same ID and type.
+                        if (!VelbeTix.CyteRix.cyteRix().MsgsRecTeacherList.Exists(s => s.RecipientID == recipients.RecipientID && s.RecipientTypeID == recipients.RecipientTypeID))
                         {
                             VelbeTix.CyteRix.cyteRix().MsgsRecTeacherList.Add(recipients);
                             if (VelbeTix.CyteRix.cyteRix().toTeacherMsgRecipientNames == "" || VelbeTix.CyteRix.cyteRix().toTeacherMsgRecipientNames == null)
@@ -3261,7 +3270,7 @@ namespace ParentPlus_Android
                 {
                     // Single throws when the same ID appears more than once, and the catch logs it
                     // and leaves the list unchanged.
-                    if (VelbeTix.CyteRix.cyteRix().MsgsRecTeacherList.Count <= _tempMessages.Count && VelbeTix.CyteRix.cyteRix().MsgsRecTeacherList.Exists(s => s.RecipientID == recipients.RecipientID))
+                    if (VelbeTix.CyteRix.cyteRix().MsgsRecTeacherList.Exists(s => s.RecipientID == recipients.RecipientID))
                     {
                         VelbeTix.CyteRix.cyteRix().MsgsRecTeacherList.Remove(VelbeTix.CyteRix.cyteRix().MsgsRecTeacherList.Single(s => s.RecipientID == recipients.RecipientID));
                     }
@@ -3278,7 +3287,7 @@ namespace ParentPlus_Android
                 {
                     if (VelbeTix.CyteRix.cyteRix().MsgsRecAdminList.Count > 0)
                     {
-                        if (VelbeTix.CyteRix.cyteRix().MsgsRecAdminList.Exists(s => s.RecipientID != recipients.RecipientID && s.RecipientTypeID == recipients.RecipientTypeID))
+                        if (!VelbeTix.CyteRix.cyteRix().MsgsRecAdminList.Exists(s => s.RecipientID == recipients.RecipientID && s.RecipientTypeID == recipients.RecipientTypeID))
                         {
                             VelbeTix.CyteRix.cyteRix().MsgsRecAdminList.Add(recipients);
                             if (VelbeTix.CyteRix.cyteRix().toAdminMsgRecipientNames == "" || VelbeTix.CyteRix.cyteRix().toAdminMsgRecipientNames == null)
@@ -3321,7 +3330,7 @@ namespace ParentPlus_Android
             {
                 try
                 {
-                    if (VelbeTix.CyteRix.cyteRix().MsgsRecAdminList.Count <= _tempMessages.Count && VelbeTix.CyteRix.cyteRix().MsgsRecAdminList.Exists(s => s.RecipientID == recipients.RecipientID))
+                    if (VelbeTix.CyteRix.cyteRix().MsgsRecAdminList.Exists(s => s.RecipientID == recipients.RecipientID))
                     {
                         VelbeTix.CyteRix.cyteRix().MsgsRecAdminList.Remove(VelbeTix.CyteRix.cyteRix().MsgsRecAdminList.Single(s => s.RecipientID == recipients.RecipientID));
                     }
@@ -3708,21 +3717,21 @@ namespace ParentPlus_Android
                     {
                         // Matching is by RecipientID only. Single throws when the ID appears
                         // twice, and the catch logs it without removing anything.
-                        if (VelbeTix.CyteRix.cyteRix().EmailRecipientsTeacherListTO.Count <= _tempEmails.Count && VelbeTix.CyteRix.cyteRix().EmailRecipientsTeacherListTO.Exists(s => s.RecipientID == recipients.RecipientID))
+                        if (VelbeTix.CyteRix.cyteRix().EmailRecipientsTeacherListTO.Exists(s => s.RecipientID == recipients.RecipientID))
                         {
                             VelbeTix.CyteRix.cyteRix().EmailRecipientsTeacherListTO.Remove(VelbeTix.CyteRix.cyteRix().EmailRecipientsTeacherListTO.Single(s => s.RecipientID == recipients.RecipientID));
                         }
                     }
                     else if (recipients.RecipientSentType == "CC")
                     {
-                        if (VelbeTix.CyteRix.cyteRix().EmailRecipientsTeacherListCC.Count <= _tempEmails.Count && VelbeTix.CyteRix.cyteRix().EmailRecipientsTeacherListCC.Exists(s => s.RecipientID == recipients.RecipientID))
+                        if (VelbeTix.CyteRix.cyteRix().EmailRecipientsTeacherListCC.Exists(s => s.RecipientID == recipients.RecipientID))
                         {
                             VelbeTix.CyteRix.cyteRix().EmailRecipientsTeacherListCC.Remove(VelbeTix.CyteRix.cyteRix().EmailRecipientsTeacherListCC.Single(s => s.RecipientID == recipients.RecipientID));
                         }
                     }
                     else
                     {
-                        if (VelbeTix.CyteRix.cyteRix().EmailRecipientsTeacherListBCC.Count <= _tempEmails.Count && VelbeTix.CyteRix.cyteRix().EmailRecipientsTeacherListBCC.Exists(s => s.RecipientID == recipients.RecipientID))
+                        if (VelbeTix.CyteRix.cyteRix().EmailRecipientsTeacherListBCC.Exists(s => s.RecipientID == recipients.RecipientID))
                         {
                             VelbeTix.CyteRix.cyteRix().EmailRecipientsTeacherListBCC.Remove(VelbeTix.CyteRix.cyteRix().EmailRecipientsTeacherListBCC.Single(s => s.RecipientID == recipients.RecipientID));
                         }
@@ -3788,21 +3797,21 @@ namespace ParentPlus_Android
                 {
                     if (recipients.RecipientSentType == "TO")
                     {
-                        if (VelbeTix.CyteRix.cyteRix().EmailRecipientsAdminListTO.Count <= _tempEmails.Count && VelbeTix.CyteRix.cyteRix().EmailRecipientsAdminListTO.Exists(s => s.RecipientID == recipients.RecipientID))
+                        if (VelbeTix.CyteRix.cyteRix().EmailRecipientsAdminListTO.Exists(s => s.RecipientID == recipients.RecipientID))
                         {
                             VelbeTix.CyteRix.cyteRix().EmailRecipientsAdminListTO.Remove(VelbeTix.CyteRix.cyteRix().EmailRecipientsAdminListTO.Single(s => s.RecipientID == recipients.RecipientID));
                         }
                     }
                     else if (recipients.RecipientSentType == "CC")
                     {
-                        if (VelbeTix.CyteRix.cyteRix().EmailRecipientsAdminListCC.Count <= _tempEmails.Count && VelbeTix.CyteRix.cyteRix().EmailRecipientsAdminListCC.Exists(s => s.RecipientID == recipients.RecipientID))
+                        if (VelbeTix.CyteRix.cyteRix().EmailRecipientsAdminListCC.Exists(s => s.RecipientID == recipients.RecipientID))
                         {
                             VelbeTix.CyteRix.cyteRix().EmailRecipientsAdminListCC.Remove(VelbeTix.CyteRix.cyteRix().EmailRecipientsAdminListCC.Single(s => s.RecipientID == recipients.RecipientID));
                         }
                     }
                     else
                     {
-                        if (VelbeTix.CyteRix.cyteRix().EmailRecipientsAdminListBCC.Count <= _tempEmails.Count && VelbeTix.CyteRix.cyteRix().EmailRecipientsAdminListBCC.Exists(s => s.RecipientID == recipients.RecipientID))
+                        if (VelbeTix.CyteRix.cyteRix().EmailRecipientsAdminListBCC.Exists(s => s.RecipientID == recipients.RecipientID))
                         {
                             VelbeTix.CyteRix.cyteRix().EmailRecipientsAdminListBCC.Remove(VelbeTix.CyteRix.cyteRix().EmailRecipientsAdminListBCC.Single(s => s.RecipientID == recipients.RecipientID));
                         }

@@ -181,6 +181,21 @@ namespace ParentPlus.Tests
         }
 
         [Fact]
+        public void RecipientUncheckedWhileSearchingIsLeftOut()
+        {
+            OpenEmail();
+            Phone.Tap("new_mail");
+            Phone.Tap("toText");
+            Phone.Check("checkBox#1");
+            Phone.Check("checkBox#2");
+            Phone.Type("editCoursesSearch", "maria");
+            Phone.Check("checkBox");
+            Phone.Type("editCoursesSearch", "");
+            Phone.Tap("lay_Add");
+            Assert.Contains("to_Address TextView \"d.chen@tormeto.example.org\"", Screen);
+        }
+
+        [Fact]
         public void ReplyPrefillsSenderAndSubject()
         {
             OpenEmail();

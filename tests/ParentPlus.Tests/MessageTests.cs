@@ -66,6 +66,25 @@ namespace ParentPlus.Tests
         }
 
         [Fact]
+        public void RecipientSearchWithNoMatchClearsBackAndARecipientPickedAgainIsSentOnce()
+        {
+            OpenMessages();
+            Phone.Tap("btn_newmessage");
+            Phone.Tap("toBtn");
+            Phone.Check("checkBox#1");
+            Phone.Check("checkBox#2");
+            Phone.Type("searchText", "zz");
+            Assert.DoesNotContain("checkBox", Screen);
+            Phone.Type("searchText", "");
+            Phone.Check("checkBox#1");
+            Phone.Tap("addBtn");
+            Phone.Type("subject", "Goggles");
+            Phone.Type("composeMessage", "Liam has his own.");
+            Phone.Tap("send");
+            Assert.Equal(new[] { "STAFF:11", "STAFF:12" }, Message("Goggles")["Recipients"].Select(r => (string)r["Key"]).OrderBy(k => k));
+        }
+
+        [Fact]
         public void ReplyGoesToTheSender()
         {
             OpenMessages();
