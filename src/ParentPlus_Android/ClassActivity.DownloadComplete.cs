@@ -528,7 +528,8 @@ namespace ParentPlus_Android
                             var webViewDetail = re_layout.FindViewById<WebView>(Resource.Id.smdWebView);
                             webViewDetail.Settings.JavaScriptEnabled = true;
                             webViewDetail.Settings.AllowFileAccess = true;
-                            webViewDetail.LoadUrl(path);
+                            webViewDetail.LoadUrl("file://" + path);
+                            new PopupWindow(re_layout, ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent, true).ShowAtLocation(re_layout, GravityFlags.Center, 0, 0);
                         }
                         else {
                             openFile(path);

@@ -102,5 +102,15 @@ namespace ParentPlus.Tests
             Phone.Press("Download Again");
             Assert.Contains("polynomial-notes.pdf", Phone.Outside.Single());
         }
+
+        [Fact]
+        public void RtfLessonFileIsShownInAView()
+        {
+            OpenLesson(1);
+            Phone.Tap("Digital Resources");
+            Phone.Tap("bo");
+            Phone.Tap("tableRow3");
+            Assert.Matches("smdWebView WebView url=file://.*multiplying.rtf", Screen);
+        }
     }
 }
