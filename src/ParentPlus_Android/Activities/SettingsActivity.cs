@@ -424,6 +424,14 @@ namespace ParentPlus_Android.Activities
                                 notificationSwitch.Visibility = ViewStates.Visible;
                             });
                         }
+                        else
+                        {
+                            RunOnUiThread(() =>
+                            {
+                                progressBar.Visibility = ViewStates.Gone;
+                                notificationSwitch.Visibility = ViewStates.Visible;
+                            });
+                        }
                     }
                     else
                     {
